@@ -840,12 +840,12 @@ public class DBCenterHandler
         aPlayer.Designation = player.Designation;
         aPlayer.Password = player.Password;
         aPlayer.UniqueNumber = player.UniqueNumber;
-        APlayer.Encrypt(player.Coin, APlayer.CodeDigital.coin);
+        APlayer.Encrypt(player.Coin, APlayer.COIN_ID);
         aPlayer.Coin = player.Coin;
-        APlayer.Encrypt(player.Diamond, APlayer.CodeDigital.diamond);
+        APlayer.Encrypt(player.Diamond, APlayer.DIAMOND_ID);
         aPlayer.Diamond = player.Diamond;
         aPlayer.Power = aPlayer.Power;
-        APlayer.Encrypt(player.Power, APlayer.CodeDigital.atk);
+        APlayer.Encrypt(player.Power, APlayer.POWER_ID);
         aPlayer.Power = player.Power;
         aPlayer.Ip = player.Ip;
         aPlayer.Province = player.Province;
@@ -883,7 +883,7 @@ public class DBCenterHandler
                 ss.Defense = player.PlayerWarInsects[i].Defense;
                 if (APlayer.isSaveMDNum)
                 {
-                    APlayer.Encrypt(player.PlayerWarInsects[i].Experience, APlayer.CodeDigital.eta);
+                    APlayer.Encrypt(player.PlayerWarInsects[i].Experience, APlayer.EXP_ID);
                 }
                 ss.Experience = player.PlayerWarInsects[i].Experience;
                 ss.Hp = player.PlayerWarInsects[i].Hp;
@@ -891,7 +891,7 @@ public class DBCenterHandler
                 if (APlayer.isSaveMDNum)
                 {
                     APlayer.isSaveMDNum = false;
-                    APlayer.Encrypt(player.PlayerWarInsects[i].Level, APlayer.CodeDigital.lev);
+                    APlayer.Encrypt(player.PlayerWarInsects[i].Level, APlayer.LEVEL_ID);
                 }
                 ss.Level = player.PlayerWarInsects[i].Level;
                 ss.Locked = player.PlayerWarInsects[i].Locked;
@@ -1202,12 +1202,12 @@ public class DBCenterHandler
             player.Designation = Json_Self.GetVal(playerVal, "Designation");
             player.Password = Json_Self.GetVal(playerVal, "Password");
             player.UniqueNumber = Json_Self.GetVal(playerVal, "UniqueNumber");
-            APlayer.Encrypt(int.Parse(Json_Self.GetVal(playerVal, "Coin")), APlayer.CodeDigital.coin);
+            APlayer.Encrypt(int.Parse(Json_Self.GetVal(playerVal, "Coin")), APlayer.COIN_ID);
             player.Coin = int.Parse(Json_Self.GetVal(playerVal, "Coin"));
-            APlayer.Encrypt(int.Parse(Json_Self.GetVal(playerVal, "Diamond")), APlayer.CodeDigital.diamond);
+            APlayer.Encrypt(int.Parse(Json_Self.GetVal(playerVal, "Diamond")), APlayer.DIAMOND_ID);
             player.Diamond = int.Parse(Json_Self.GetVal(playerVal, "Diamond"));
             player.Power = player.Power;
-            APlayer.Encrypt(int.Parse(Json_Self.GetVal(playerVal, "Power")), APlayer.CodeDigital.atk);
+            APlayer.Encrypt(int.Parse(Json_Self.GetVal(playerVal, "Power")), APlayer.POWER_ID);
             player.Power = int.Parse(Json_Self.GetVal(playerVal, "Power"));
             player.Ip = Json_Self.GetVal(playerVal, "Ip");
 
@@ -1361,8 +1361,8 @@ public class DBCenterHandler
 
                 if (insects.Active)
                 {
-                    APlayer.Encrypt(int.Parse(Json_Self.GetVal(scInsectStrArr[i], "Level")), APlayer.CodeDigital.lev);
-                    APlayer.Encrypt(long.Parse(Json_Self.GetVal(scInsectStrArr[i], "Experience")), APlayer.CodeDigital.eta);
+                    APlayer.Encrypt(int.Parse(Json_Self.GetVal(scInsectStrArr[i], "Level")), APlayer.LEVEL_ID);
+                    APlayer.Encrypt(long.Parse(Json_Self.GetVal(scInsectStrArr[i], "Experience")), APlayer.EXP_ID);
                 }
                 insects.Level = int.Parse(Json_Self.GetVal(scInsectStrArr[i], "Level"));
                 insects.Type = int.Parse(Json_Self.GetVal(scInsectStrArr[i], "Type"));

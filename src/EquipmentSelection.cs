@@ -166,14 +166,14 @@ public class EquipmentSelection : MonoBehaviour
         bool b = false;
         // Equipping needs the item not in use, fewer than three items worn and a fighter level of
         // at least UseLevel.
-        if (!IsUsing && Assets.InsectsWarGame.GameInfo.localPlayer.ActiveInsect.WarInsectEquipments.Count < 3 && ET.UseLevel<=Assets.InsectsWarGame.GameInfo.localPlayer.ActiveInsect.Level)
+        if (!IsUsing && GameInfo.localPlayer.ActiveInsect.WarInsectEquipments.Count < 3 && ET.UseLevel<=GameInfo.localPlayer.ActiveInsect.Level)
         {
             int number = 0;
             // b records whether a type 1 item is already worn; number counts every other worn item
             // as armour.
-            for (int i = 0; i < Assets.InsectsWarGame.GameInfo.localPlayer.ActiveInsect.WarInsectEquipments.Count; i++)
+            for (int i = 0; i < GameInfo.localPlayer.ActiveInsect.WarInsectEquipments.Count; i++)
              {
-                 if (Assets.InsectsWarGame.GameInfo.localPlayer.ActiveInsect.WarInsectEquipments[i].Type == 1)
+                 if (GameInfo.localPlayer.ActiveInsect.WarInsectEquipments[i].Type == 1)
                  {
                      b = true;
                  }
@@ -205,12 +205,12 @@ public class EquipmentSelection : MonoBehaviour
             GetComponent<EquipmentSelectedController>().DeleteSelect(this.gameObject);
             IsUsingEquipment(false);
         }
-        else if(Assets.InsectsWarGame.GameInfo.localPlayer.ActiveInsect.WarInsectEquipments.Count ==3)
+        else if(GameInfo.localPlayer.ActiveInsect.WarInsectEquipments.Count ==3)
         {
             GameObject.Find("Dialogs").
            transform.Find("DialogsController").GetComponent<DialogsController>().IsFullDialog();
         }
-        else if (ET.UseLevel>Assets.InsectsWarGame.GameInfo.localPlayer.ActiveInsect.Level && Assets.InsectsWarGame.GameInfo.localPlayer.ActiveInsect.WarInsectEquipments.Count < 3)
+        else if (ET.UseLevel>GameInfo.localPlayer.ActiveInsect.Level && GameInfo.localPlayer.ActiveInsect.WarInsectEquipments.Count < 3)
         {
             GameObject.Find("Dialogs").
                 transform.Find("DialogsController").GetComponent<DialogsController>().LevelIsInsufficient();
@@ -232,12 +232,12 @@ public class EquipmentSelection : MonoBehaviour
           GetComponent<EquipmentSelectedController>().AddSelect(icon, this.gameObject, ET);   //添加装备到装备已经穿戴的控制器
         // Binds the owned item record to the fighter shown in the scroll list and flags it as
         // fitted.
-        for (int j = 0; j < Assets.InsectsWarGame.GameInfo.localPlayer.Equipments.Count; j++)
+        for (int j = 0; j < GameInfo.localPlayer.Equipments.Count; j++)
         {
-            if (Assets.InsectsWarGame.GameInfo.localPlayer.Equipments[j].Id == ET.Id)
+            if (GameInfo.localPlayer.Equipments[j].Id == ET.Id)
             {
-                Assets.InsectsWarGame.GameInfo.localPlayer.Equipments[j].WarInsectID = PlayerDataController.UnLockInsect[BeginUIController.ScrollItem].ID;
-                Assets.InsectsWarGame.GameInfo.localPlayer.Equipments[j].Fitted = 1;
+                GameInfo.localPlayer.Equipments[j].WarInsectID = PlayerDataController.UnLockInsect[BeginUIController.ScrollItem].ID;
+                GameInfo.localPlayer.Equipments[j].Fitted = 1;
             }
         }
         // Builds a new entity from ET for the worn list, so later changes to ET do not reach this
@@ -263,7 +263,7 @@ public class EquipmentSelection : MonoBehaviour
         equipment.StrengthenSucceed = ET.StrengthenScucess;
         equipment.IsSuit = ET.IsSuit == true ? 1 : 0;
         equipment.UseLevel = ET.UseLevel;
-        Assets.InsectsWarGame.GameInfo.localPlayer.ActiveInsect.WarInsectEquipments.Add(equipment);
+        GameInfo.localPlayer.ActiveInsect.WarInsectEquipments.Add(equipment);
 
         // Refreshes the role panel so its stats include the new item.
         GameObject.Find("Parent").transform.Find("OtherUI").transform.Find("Culture_UI").transform.Find("Role").GetComponent<RoleInfo>().SetRoleData();

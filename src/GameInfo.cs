@@ -15,7 +15,8 @@ using LitJson;
 //一下代码用于创建GameInfo
 public class GameInfo : MonoBehaviour
 {
-	public const String defaultUrl = "http://203.0.113.10:8082/";
+	// The game server: the setting INSECTSWAR_SERVER, else the fixed address.
+	public static readonly String defaultUrl = Environment.GetEnvironmentVariable("INSECTSWAR_SERVER") ?? "http://203.0.113.10:8082/";
 	public const String ENCRYPTCODE = "ENCRYPT_CODE_PLACEHOLDER";
 	public const bool DeGame = true;
 	public static Assets.InsectsWarGame.Entity.Player localPlayer;

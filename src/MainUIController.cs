@@ -316,7 +316,7 @@ public class MainUIController : MonoBehaviour
             // For any server other than the fixed host, the user is registered remotely through
             // SaveUser and then CreatePlayer. For the fixed host itself, the existing local player
             // is saved directly and the same post-creation steps run here.
-            if (GameInfo.serverUrl != "http://203.0.113.10:8082/")
+            if (GameInfo.serverUrl != GameInfo.defaultUrl)
             {
                 loading.SetActiveRecursively(true);
                 StartCoroutine(SaveUser());
@@ -725,7 +725,7 @@ public class MainUIController : MonoBehaviour
     /// </summary>
     IEnumerator SaveUser()
     {
-        WWW www = new WWW("http://203.0.113.10:8082/SaveUcHandler.ashx?ucId=" + GameInfo.UcID + "&serverName=" + GameInfo.ServerName + "&serverId=" + GameInfo.serverID);
+        WWW www = new WWW(GameInfo.defaultUrl + "SaveUcHandler.ashx?ucId=" + GameInfo.UcID + "&serverName=" + GameInfo.ServerName + "&serverId=" + GameInfo.serverID);
         connectTimes++;
         yield return www;
 

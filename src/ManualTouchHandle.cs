@@ -37,12 +37,6 @@ public class Star
     public bool Added { set; get; }
 }
 
-public class SliceResultVlue
-{
-    public StarType Type { set; get; }
-    public int Count { set; get; }
-}
-
 public class SupperCritHandle : UnityEngine.MonoBehaviour
 {
     private bool isDestroy = false;

@@ -103,9 +103,9 @@ public class SliceResultTip : MonoBehaviour
 				skilltip.SetActiveRecursively (true);
 				skilltip.GetComponent<PackedSprite> ().PlayAnim (_sliceCount - 1);
 			} else {
-				// Above 4, frame 3 is reused when the skill is random or not set (WST.XX).
+				// Above 4, frame 3 is reused when the skill is random or not set (WST.None).
 				// Otherwise the specific skill icon is shown.
-				if (IsRandomWst || Wst == WST.XX) {
+				if (IsRandomWst || Wst == WST.None) {
 					skilltip.SetActiveRecursively (true);
 					skilltip.GetComponent<PackedSprite> ().PlayAnim (3);
 				} else {

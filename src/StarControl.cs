@@ -305,7 +305,7 @@ public class StarControl : MonoBehaviour {
                 switch (StarSliceEngine.CurrentSecretAbility)
                 {
                     case SecretAbility.SecretAbilityType.SAE02:
-                        if(Type != StarType.NormalStar)
+                        if(Type != StarType.BlueStar)
                         {
                             this.gameObject.transform.localScale = halft_current3;
                         }

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Assets.InsectsWarGame.Entity;
 using InsectsWarGame.ObjectScript;
-using SecretAbility;
+using static SecretAbility;
 using UnityEngine;
 
 /// <summary>

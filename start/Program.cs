@@ -1,0 +1,132 @@
+// The start: the Unity player's part and no more. It registers the scene table, loads scene 0 and runs the
+// frame loop, reading the console between frames (one command a line, from standard input or a file).
+using System;
+using System.Globalization;
+using System.IO;
+using System.Text;
+using UnityEngine;
+using UnityEngine.StandIn;
+
+public static class Program
+{
+	const string Help =
+		"wait SECONDS            let the game run\n" +
+		"show [PATH]             the scene, the active objects under PATH with their texts\n" +
+		"press PATH [METHOD]     press the button at PATH, or send METHOD to its scripts\n" +
+		"touch X Y               tap the screen (960x640, origin bottom left)\n" +
+		"swipe X1 Y1 X2 Y2       drag a finger across the screen\n" +
+		"shake                   shake the device\n" +
+		"key escape              the Back key\n" +
+		"type TEXT               give the open keyboard its text\n" +
+		"quit                    quit the game";
+
+	public static int Main(string[] args)
+	{
+		Console.OutputEncoding = Encoding.UTF8;
+		TextReader input = args.Length > 0 ? new StreamReader(args[0]) : Console.In;
+		Scenes.Register();
+		Engine.LoadLevel(0);
+		Engine.Step();
+		Console.WriteLine("Insects War is running; `help` lists the commands.");
+		string line;
+		while (!Engine.HasQuit && (line = input.ReadLine()) != null)
+		{
+			if (line.Trim().Length == 0 || line.TrimStart().StartsWith("#")) continue;
+			Console.WriteLine("> " + line.Trim());
+			Run(line.Trim(), Console.Out);
+		}
+		if (!Engine.HasQuit)
+		{
+			Application.Quit();
+			Engine.Step();
+		}
+		return 0;
+	}
+
+	/// <summary>Runs one console command, stepping the frames it takes.</summary>
+	public static void Run(string line, TextWriter output)
+	{
+		string[] w = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+		string rest = line.Length > w[0].Length ? line.Substring(w[0].Length).Trim() : "";
+		try
+		{
+			switch (w[0])
+			{
+				case "help": output.WriteLine(Help); break;
+				case "wait": Frames((int)Math.Ceiling(Number(w, 1) / Engine.FrameTime)); break;
+				case "show": Show(rest.Length > 0 ? rest : null, output); break;
+				case "press":
+					GameObject target = GameObject.Find(w[1]);
+					if (target == null) output.WriteLine("no active object " + w[1]);
+					else if (!Engine.Press(target, w.Length > 2 ? w[2] : null)) output.WriteLine("nothing to press on " + w[1]);
+					Frames(1);
+					break;
+				case "touch": Touchscreen.Touch(Number(w, 1), Number(w, 2)); Play(); break;
+				case "swipe": Touchscreen.Swipe(Number(w, 1), Number(w, 2), Number(w, 3), Number(w, 4), 8); Play(); break;
+				case "shake": Touchscreen.Shake(); Play(); break;
+				case "key":
+					if (rest != "escape") output.WriteLine("only `key escape` is known");
+					else { Touchscreen.Escape(); Play(); }
+					break;
+				case "type":
+					if (!Touchscreen.Type(rest)) output.WriteLine("no keyboard is open");
+					Frames(1);
+					break;
+				case "quit": Application.Quit(); Frames(1); break;
+				default: output.WriteLine("unknown command; `help` lists them"); break;
+			}
+		}
+		catch (IndexOutOfRangeException)
+		{
+			output.WriteLine("missing an argument; `help` lists them");
+		}
+	}
+
+	static float Number(string[] w, int i)
+	{
+		return float.Parse(w[i], CultureInfo.InvariantCulture);
+	}
+
+	static void Frames(int count)
+	{
+		for (int i = 0; i < count && !Engine.HasQuit; i++) Engine.Step();
+	}
+
+	static void Play()
+	{
+		while (Touchscreen.Busy && !Engine.HasQuit) Engine.Step();
+		Frames(1);
+	}
+
+	/// <summary>Prints the scene level and the active objects (under path) with their scripts and texts.</summary>
+	public static void Show(string path, TextWriter output)
+	{
+		output.WriteLine("scene " + Engine.LoadedLevel);
+		if (path != null)
+		{
+			GameObject g = GameObject.Find(path);
+			if (g == null) output.WriteLine("no active object " + path);
+			else Show(g, 0, output);
+			return;
+		}
+		foreach (GameObject g in Engine.Roots())
+			if (g.active) Show(g, 0, output);
+	}
+
+	static void Show(GameObject g, int depth, TextWriter output)
+	{
+		StringBuilder b = new StringBuilder(new string(' ', depth * 2)).Append(g.name);
+		foreach (Component c in Engine.Components(g))
+		{
+			if (c is SpriteText t) b.Append(" \"").Append(t.Text).Append('"');
+			else if (c is UIProgressBar p) b.Append(" [").Append(p.Value.ToString("0.00", CultureInfo.InvariantCulture)).Append(']');
+			else if (c is MonoBehaviour && c.GetType().Assembly == typeof(Program).Assembly) b.Append(" <").Append(c.GetType().Name).Append('>');
+		}
+		output.WriteLine(b.ToString());
+		for (int i = 0; i < g.transform.GetChildCount(); i++)
+		{
+			GameObject child = g.transform.GetChild(i).gameObject;
+			if (child.active) Show(child, depth + 1, output);
+		}
+	}
+}

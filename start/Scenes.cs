@@ -1,0 +1,52 @@
+// The scene table: for each level, the root objects (the first segments of the names the code passes to
+// GameObject.Find in that scene) and the scripts on them, as the code shows them; and the parts of the
+// missing prefabs that a job needs (a collider to touch). Everything else is made blank on lookup.
+using UnityEngine;
+using UnityEngine.StandIn;
+
+public static class Scenes
+{
+	public static void Register()
+	{
+		Engine.Scenes[0] = Boot;
+		Engine.Scenes[4] = Loading;
+		Engine.Prefabs["Prefabs/UI/NoNetwork"] = g => Button(g, "OkButton", 60, 30);
+	}
+
+	/// <summary>A child of the prefab with a box a touch can hit.</summary>
+	static void Button(GameObject prefab, string name, float width, float height)
+	{
+		prefab.transform.Find(name).gameObject.AddComponent<BoxCollider>().size = new Vector3(width, height, 1);
+	}
+
+	static GameObject Camera(string name)
+	{
+		GameObject camera = new GameObject(name);
+		camera.AddComponent<Camera>();
+		camera.transform.position = new Vector3(0, 0, -10);
+		return camera;
+	}
+
+	/// <summary>0: boot and sign-in.</summary>
+	static void Boot()
+	{
+		Camera("Main Camera");
+		new GameObject("Plane");
+		new GameObject("NullObj");
+		new GameObject("GameInfo").AddComponent<GameInfo>();
+		GameObject login = new GameObject("UcInit");
+		UcInit ucInit = login.AddComponent<UcInit>();
+		login.AddComponent<UcSdkCallback>();
+		UIButton loginButton = login.transform.Find("Login_Btn").gameObject.AddComponent<UIButton>();
+		loginButton.scriptWithMethodToInvoke = ucInit;
+		loginButton.methodToInvoke = "Login";
+	}
+
+	/// <summary>4: the loading screen between scenes.</summary>
+	static void Loading()
+	{
+		Camera("Main Camera");
+		new GameObject("NullObj");
+		new GameObject("Loading").AddComponent<LoadingSceneController>();
+	}
+}
