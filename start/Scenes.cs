@@ -9,6 +9,7 @@ public static class Scenes
 	public static void Register()
 	{
 		Engine.Scenes[0] = Boot;
+		Engine.Scenes[1] = MainMenu;
 		Engine.Scenes[4] = Loading;
 		Engine.Prefabs["Prefabs/UI/NoNetwork"] = g => Button(g, "OkButton", 60, 30);
 	}
@@ -40,6 +41,28 @@ public static class Scenes
 		UIButton loginButton = login.transform.Find("Login_Btn").gameObject.AddComponent<UIButton>();
 		loginButton.scriptWithMethodToInvoke = ucInit;
 		loginButton.methodToInvoke = "Login";
+	}
+
+	/// <summary>The panel manager at path, made under parent.</summary>
+	static UIPanelManager Panels(GameObject parent, string path)
+	{
+		return parent.transform.Find(path).gameObject.AddComponent<UIPanelManager>();
+	}
+
+	/// <summary>1: the main menu. "Parent" holds the menu's controller with its panels, the other screens and the dialogs.</summary>
+	static void MainMenu()
+	{
+		Camera("Main Camera");
+		new GameObject("NullObj");
+		GameObject parent = new GameObject("Parent");
+		GameObject menu = parent.transform.Find("MainUIController").gameObject;
+		MainUIController main = menu.AddComponent<MainUIController>();
+		main.mainUI = Panels(menu, "Main_UI_Panel");
+		main.OtherUI = Panels(parent, "OtherUI");
+		main.Chest = Panels(parent, "Chest");
+		main.SysInfo = Panels(parent, "SysInfo");
+		main.mainUI.transform.Find("Begin_UI/BeginUIController").gameObject.AddComponent<BeginUIController>();
+		parent.transform.Find("Dialogs/DialogsController").gameObject.AddComponent<DialogsController>();
 	}
 
 	/// <summary>4: the loading screen between scenes.</summary>

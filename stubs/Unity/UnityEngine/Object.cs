@@ -386,8 +386,10 @@ namespace UnityEngine
 			return Find(name);
 		}
 
+		/// <summary>A child the scene would have held at that index is made blank, named by its index.</summary>
 		public Transform GetChild(int index)
 		{
+			while (children.Count <= index) Find(children.Count.ToString());
 			return children[index];
 		}
 
