@@ -4,15 +4,26 @@
 using UnityEngine;
 using UnityEngine.StandIn;
 
-public static class Scenes
+public static partial class Scenes
 {
 	public static void Register()
 	{
 		Engine.Scenes[0] = Boot;
-		Engine.Scenes[1] = MainMenu;
 		Engine.Scenes[4] = Loading;
 		Engine.Prefabs["Prefabs/UI/NoNetwork"] = g => Button(g, "OkButton", 60, 30);
+		RegisterMainMenu();
+		RegisterBattle();
+		RegisterBoxBoard();
+		RegisterAdventure();
+		RegisterRole();
 	}
+
+	// Each part of the game registers its levels and prefabs in its own file (Scenes.<Part>.cs).
+	static partial void RegisterMainMenu();
+	static partial void RegisterBattle();
+	static partial void RegisterBoxBoard();
+	static partial void RegisterAdventure();
+	static partial void RegisterRole();
 
 	/// <summary>A child of the prefab with a box a touch can hit.</summary>
 	static void Button(GameObject prefab, string name, float width, float height)
@@ -47,22 +58,6 @@ public static class Scenes
 	static UIPanelManager Panels(GameObject parent, string path)
 	{
 		return parent.transform.Find(path).gameObject.AddComponent<UIPanelManager>();
-	}
-
-	/// <summary>1: the main menu. "Parent" holds the menu's controller with its panels, the other screens and the dialogs.</summary>
-	static void MainMenu()
-	{
-		Camera("Main Camera");
-		new GameObject("NullObj");
-		GameObject parent = new GameObject("Parent");
-		GameObject menu = parent.transform.Find("MainUIController").gameObject;
-		MainUIController main = menu.AddComponent<MainUIController>();
-		main.mainUI = Panels(menu, "Main_UI_Panel");
-		main.OtherUI = Panels(parent, "OtherUI");
-		main.Chest = Panels(parent, "Chest");
-		main.SysInfo = Panels(parent, "SysInfo");
-		main.mainUI.transform.Find("Begin_UI/BeginUIController").gameObject.AddComponent<BeginUIController>();
-		parent.transform.Find("Dialogs/DialogsController").gameObject.AddComponent<DialogsController>();
 	}
 
 	/// <summary>4: the loading screen between scenes.</summary>
