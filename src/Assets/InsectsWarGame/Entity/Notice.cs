@@ -159,17 +159,7 @@ namespace Assets.InsectsWarGame.Entity
 
                     try
                     {
-                        Notice notice = new Notice();
-
-                        Dictionary<string, string> dataDict = GameInfo.Instance.AnalyzeJsonData(noticeDatas[i]);
-
-                        notice.Id = int.Parse(dataDict["Id"]);
-                        notice.PlayerID = int.Parse(dataDict["PlayerID"]);
-                        notice.Message = dataDict["Message"].ToString();
-                        notice.IsReader = int.Parse(dataDict["IsReader"]);
-                        notice.SendDate = DateTime.Parse(dataDict["SendDate"].ToString());
-                        notice.Type = int.Parse(dataDict["Type"]);
-                        notice.UpdateType = int.Parse(dataDict["UpdateType"]);
+                        ANotice notice = JsonMapper.ToObject<ANotice>(noticeDatas[i]);
 
                         NoticesContent.Add(notice);
                     }
