@@ -1,9 +1,54 @@
+extern alias gs;
 using System.Linq;
 using Xunit;
 
 /// <summary>J34-J35: the save and the reload, the notice queue.</summary>
 public class SaveTests
 {
+	[Fact]
+	public void J34_AChangedPlayerIsSavedHereAndOnTheServer_ANewStartLoadsIt()
+	{
+		using (Game.World world = new Game.World())
+		{
+			Game game = world.SignIn();
+			dynamic player = game.Value("GameInfo.localPlayer");
+			// Credited as the game credits coins: the anti-cheat slot first, then the value.
+			game.Call("APlayer.Encrypt", 2345L, 1);
+			player.Coin = 2345;
+			player.Save((int)game.Value("GameInfo.UcID"), (string)game.Value("GameInfo.serverUrl"));
+			long id = player.Id;
+			Assert.True(game.RunUntil(() => world.Server.Store.Find(id).Coin == 2345));
+			game.Run("quit");
+
+			Assert.Equal(2345, (int)world.SignIn().Value("GameInfo.localPlayer.Coin"));
+			// Another device: no local save, the server's copy.
+			System.IO.Directory.Delete(world.Data, true);
+			Assert.Equal(2345, (int)world.SignIn().Value("GameInfo.localPlayer.Coin"));
+		}
+	}
+
+	[Fact]
+	public void Save_ATamperedValueQuitsTheGameAndIsNeverSaved()
+	{
+		using (Game.World world = new Game.World())
+		{
+			// A player with a fighter, as the create-player flow leaves it (100001: the first account's ucid).
+			gs::InsectsWar.Server.InsectRecord fighter = world.Server.Store.CreatePlayer(100001, "127.0.0.1").Insects[0];
+			fighter.Locked = false;
+			fighter.Active = true;
+			Game game = world.SignIn();
+			game.Run("wait 1");
+			object player = game.Value("GameInfo.localPlayer");
+			// A memory editor changes the coins behind the anti-cheat slot.
+			player.GetType().BaseType.GetField("_coin", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(player, 999999);
+			game.Call("GameInfo.CheckData");
+			game.Run("wait 1");
+			Assert.True(game.Value("Engine.HasQuit"));
+			Assert.Equal(2000, world.Server.Store.Find((long)game.Value("GameInfo.localPlayer.Id")).Coin);
+			Assert.Equal(2000, (int)world.SignIn().Value("GameInfo.localPlayer.Coin"));
+		}
+	}
+
 	[Fact]
 	public void J35_ASentNoticeReachesTheServer_AnUnsentOneSurvivesARestart()
 	{
