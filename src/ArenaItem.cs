@@ -37,8 +37,7 @@ public class ArenaItem : MonoBehaviour {
         F_Ranking.Text = "排名： " + PlayerInfo.AthleticsRank.ToString();
         F_Record1.Text = "战绩： " + PlayerInfo.WinCount.ToString() + "胜";
         F_Record2.Text = PlayerInfo.LoseCount.ToString() + "负";
-        // Avatar files are numbered from 1, while UserAvatarID is used here as zero-based.
-        Texture image = Resources.Load("Avatar/Avatar" + (PlayerInfo.UserAvatarID + 1)) as Texture;
+        Texture image = Resources.Load("Avatar/Avatar" + PlayerInfo.UserAvatarID) as Texture;
         Avatar.renderer.material.SetTexture("_MainTex", image);
         SetHasChallenges(IsChallenge);
     }

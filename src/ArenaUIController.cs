@@ -76,7 +76,7 @@ public class ArenaUIController : MonoBehaviour
 		case AwardState.Comfirm:
 			if (DBCenterHandler.Home.JwwwRequests.ContainsKey("Award") && DBCenterHandler.Home.JwwwRequests["Award"].isDone)
 			{
-				bool flag = DBCenterHandler.Home.ComfirmInsertOrUpdateBattleRecord("Award");
+				bool flag = DBCenterHandler.Home.ComfirmUpdateBattleRecordAward("Award");
 				if (flag)
 				{
 					_AwardState = AwardState.End;

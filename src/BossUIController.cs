@@ -149,7 +149,7 @@ public class BossUIController : MonoBehaviour
         if (DBCenterHandler.Home.JwwwRequests.ContainsKey("Boss") && DBCenterHandler.Home.JwwwRequests["Boss"].isDone)
         {
             // A null result leaves the cached boss and the screen unchanged.
-            MacheteMonster mmg = DBCenterHandler.Home.GetMacheteMonsterDataEx("Boss");
+            MacheteMonster mmg = DBCenterHandler.Home.GetMacheteMonsterData("Boss");
             if (mmg != null)
             {
                 //刷新数据

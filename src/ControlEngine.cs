@@ -1563,8 +1563,8 @@ public class ControlEngine : MonoBehaviour {
 							case 170:
 							case 180:
 							case 190:
-								// Reads (left dead within 16 hits) or (right dead).
-								if(_hitCount <= 16 && _lwi.Hp <= 0 || _rwi.Hp <= 0) {
+								// Reads (left alive within 16 hits) or (right dead).
+								if(_hitCount <= 16 && _lwi.Hp > 0 || _rwi.Hp <= 0) {
 									WINHANDLE();
 								}
 								else {

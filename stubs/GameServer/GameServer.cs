@@ -383,6 +383,9 @@ namespace InsectsWar.Server
 					return "Succeed";
 				}
 				case 2:
+					// A boss already cooling down, or beaten, cannot be challenged.
+					if (boss.Cooling == 1 || boss.CurrentLife == 0)
+						return "Fail";
 					boss.Cooling = 1;
 					boss.CoolingTime = now + Store.BossCooling;
 					return "Succeed";
