@@ -1,10 +1,15 @@
 extern alias gs;
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Text;
 using Xunit;
+using Assets.InsectsWarGame;
+using Assets.InsectsWarGame.Entity;
+using Assets.OO.Script_OO.Culture;
+using UnityEngine;
 using gs::InsectsWar.Server;
 
 /// <summary>
@@ -122,6 +127,29 @@ public class AdventureTests
 		}
 	}
 
+	[Theory]
+	[InlineData(20)]
+	[InlineData(19)]
+	public void Upgrade_TwentySoulShardsMakeTheFighterItsSoulVersionWithItsSkill(int shards)
+	{
+		using (Game.World w = new Game.World())
+		{
+			Game g = SignIn(w, 10, r => r.Insects[0].SoulShard = shards);
+			// The adventure menu's way in keeps the fighter chosen on the main menu.
+			Set(g, "SceneInfo", "CurrentInsect", Activator.CreateInstance(g.Value("GameInfo.Instance").GetType().Assembly.GetType("Assets.OO.Script_OO.Culture.InsectData")));
+			Return(g, 10);
+			bool enough = shards >= 20;
+			Assert.Equal(enough ? 1f : 0f, Scale(g, Trials + "/B_Upgrade"));
+			Assert.Equal(enough ? 0f : 1f, Scale(g, Trials + "/B_SoulShardRC"));
+			if (!enough) return;
+			Press(g, Trials, "Upgrade");
+			Assert.Equal(0, (int)g.Value("GameInfo.localPlayer.ActiveInsect.SoulShard"));
+			Assert.Equal(1, (int)g.Value("GameInfo.localPlayer.ActiveInsect.UpgradedVersion"));
+			// A mantis (type 0) gets XuanFengZhan.
+			Assert.Contains(((IEnumerable)g.Value("GameInfo.localPlayer.Skills")).Cast<dynamic>(), k => k.Name == "XuanFengZhan");
+		}
+	}
+
 	// ---- J25 boss ----
 
 	const string Boss = "BossUI/BossUIController";
@@ -230,7 +258,9 @@ public class AdventureTests
 			Assert.Equal(1, w.Server.Store.TodayRecord(p.Id, false).Awarded);
 
 			string opponent = "ArenaUI/Opponents/ArenaItem3";
-			long target = long.Parse(((string)Script(g, opponent, "ArenaItem").F_ID.Text).Substring(3));
+			dynamic item = Script(g, opponent, "ArenaItem");
+			long target = long.Parse(((string)item.F_ID.Text).Substring(3));
+			Assert.Equal("Avatar" + w.Server.Store.Find(target).UserAvatarID, (string)item.Avatar.renderer.material.mainTexture.name);
 			Press(g, opponent, "ArenaSelect");
 			Assert.True(LoadsTheFight(g));
 			Assert.Equal("Athletics", Mode(g));
@@ -318,5 +348,154 @@ public class AdventureTests
 			Assert.Equal(65, (int)g.Value("InsectsWarDataInterface.Instance.TargetPlayerInfo.ActiveInsect.Level"));
 			Assert.Equal(10 - 5, (int)g.Value("GameInfo.localPlayer.Power"));
 		}
+	}
+
+	// ---- the rules, on the game's classes (default context) ----
+
+	static void Field(object target, string name, object value)
+	{
+		FieldInfo f = target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance);
+		f.SetValue(target, f.FieldType.IsEnum ? Enum.Parse(f.FieldType, (string)value) : value);
+	}
+
+	static Player LocalPlayer(int level)
+	{
+		Player player = new Player();
+		player.PlayerAchievement = new Achievement();
+		player.PlayerDesignations = DesignationsHandler.DefaultDesignations();
+		WarInsect insect = new WarInsect { Active = true, Level = level };
+		insect.InsectsTrialsModeMark = DBCenterHandler.DefaultPlayerTrialsModeMark();
+		player.PlayerWarInsects.Add(insect);
+		for (int i = 0; i < 8; i++)
+			player.SecrectSkills.Add(new SecrectSkills());
+		return GameInfo.localPlayer = player;
+	}
+
+	/// <summary>ControlEngine settling a fight (WarCheck, both insects idle): the player's insect with hp of 100 left,
+	/// the opponent's with rightHp, after the hits, the trial's round limit reached or not. The player's
+	/// insect is at level 100, where a trial win pays no senior-rewards card.</summary>
+	static ControlEngine Settle(InsectsWarMode mode, int trial, int hp, int rightHp, int hits, bool limit)
+	{
+		ControlEngine.Mode = mode;
+		ControlEngine.TrialsMode = trial;
+		ControlEngine engine = new GameObject("Camera").AddComponent<ControlEngine>();
+		Field(engine, "_isStarted", true);
+		Field(engine, "_lwi", new WarInsect { Hp = hp, MaxHp = 100 });
+		Field(engine, "_rwi", new WarInsect { Hp = rightHp, MaxHp = 100 });
+		Field(engine, "_hitCount", hits);
+		Field(engine, trial <= 20 ? "round_04" : "round_10", limit);
+		Field(engine, "_win", new GameObject("win"));
+		foreach (string side in new[] { "_leftWarInsectControl", "_rightWarInsectControl" })
+		{
+			WarInsectControl control = new GameObject(side).AddComponent<WarInsectControl>();
+			control.BossState = WarInsectControl.FireBossState.WaitHit;
+			Field(engine, side, control);
+		}
+		typeof(ControlEngine).GetMethod("WarCheck", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(engine, null);
+		Assert.Equal(ControlEngine.WarState.ShowResult, engine.State);
+		return engine;
+	}
+
+	static bool Won(ControlEngine engine)
+	{
+		return (bool)typeof(ControlEngine).GetField("_iswin", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(engine);
+	}
+
+	[Theory]
+	// 1-9: won alive; stars by the HP kept (up to 30%, 70%, more).
+	[InlineData(1, 80, 0, 6, false, true, 3)]
+	[InlineData(5, 0, 40, 6, false, false, 0)]
+	// 10-20: last 4 rounds alive; 30-70: last 10 rounds.
+	[InlineData(10, 50, 30, 8, true, true, 2)]
+	[InlineData(20, 0, 30, 7, true, false, 0)]
+	[InlineData(30, 20, 60, 20, true, true, 1)]
+	// 80-150: won alive; a star needs 30% HP kept.
+	[InlineData(80, 40, 0, 9, false, true, 1)]
+	[InlineData(120, 20, 0, 9, false, true, 0)]
+	// 160-200: last 16 hits alive or beat him; stars by the hits (16, 12, 8); dying within them loses.
+	[InlineData(160, 30, 0, 8, false, true, 3)]
+	[InlineData(180, 30, 20, 16, true, true, 1)]
+	[InlineData(200, 0, 20, 10, false, false, 0)]
+	// The other trials: won alive; stars by the hits (more than 8, 8, 4).
+	[InlineData(11, 10, 0, 4, false, true, 3)]
+	[InlineData(12, 10, 0, 9, false, true, 1)]
+	public void Trials_EachModesWinTestAndStarMarks(int trial, int hp, int rightHp, int hits, bool limit, bool win, int stars)
+	{
+		Player player = LocalPlayer(100);
+		Assert.Equal(win, Won(Settle(InsectsWarMode.TrialsMode, trial, hp, rightHp, hits, limit)));
+		player.ActiveInsect.InsectsTrialsModeMark.TryGetValue(trial, out int mark);
+		Assert.Equal(stars, mark);
+	}
+
+	[Theory]
+	[InlineData(10, 2)]
+	[InlineData(160, 7)]
+	[InlineData(190, 0)]
+	public void Trials_ATenthTrialWonPaysOneToFourSecretChipsOfItsBand_OrASoulShard(int trial, int skill)
+	{
+		bool chips = false, shard = false;
+		for (int run = 0; run < 200 && !(chips && shard); run++)
+		{
+			Player player = LocalPlayer(100);
+			Settle(InsectsWarMode.TrialsMode, trial, 80, 0, 4, false);
+			int got = player.SecrectChip;
+			Assert.Equal(got, player.SecrectSkills[skill].StarCount);
+			Assert.Equal(got, player.SecrectSkills.Sum(k => k.StarCount));
+			if (got > 0) Assert.InRange(got, 1, 4);
+			Assert.Equal(got > 0 ? 0 : 1, player.ActiveInsect.SoulShard);
+			chips |= got > 0;
+			shard |= got == 0;
+		}
+		Assert.True(chips && shard);
+	}
+
+	[Theory]
+	[InlineData(30, true)]
+	[InlineData(0, false)]
+	public void Titles_AChallengeWonMarksTheDesignation(int hp, bool won)
+	{
+		Player player = LocalPlayer(65);
+		ControlEngine.TargetChallengeDesignationsType = DesignationsType.DT006;
+		Settle(InsectsWarMode.Challenge, 201, hp, won ? 0 : 10, 5, false);
+		Assert.Equal(won, player.PlayerDesignations[DesignationsType.DT006]);
+		Assert.Equal(won, player.DesignationsType == DesignationsType.DT006);
+	}
+
+	[Theory]
+	[InlineData(52, false)]
+	[InlineData(53, true)]
+	public void Titles_TheNextTitleOpensForChallengeAtItsLevel_AChallengeNeedsFivePower(int level, bool open)
+	{
+		Player player = LocalPlayer(level);
+		player.PlayerDesignations[DesignationsType.DT001] = true;
+		TitleUIController titles = new GameObject("TitleUIController").AddComponent<TitleUIController>();
+		titles.GetTittle();
+		TitleItem second = titles.Title2.transform.Find("TitleItem").GetComponent<TitleItem>();
+		Assert.Equal(open ? 1 : 0, second.TitleBP_Challenge.transform.localScale.x);
+		Assert.Equal(open ? 0 : 1, second.TitleBP_Lock.transform.localScale.x);
+		Assert.Equal(open ? 53 : 0, second.level);
+
+		player.Power = 4;
+		typeof(TitleUIController).GetMethod("B_Yes", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(titles, null);
+		Assert.Equal(1, titles.LackOfPowerDialog.transform.localScale.x);
+		Assert.Equal(4, player.Power);
+	}
+
+	[Theory]
+	[InlineData(2, 0)]
+	[InlineData(6, 3)]
+	[InlineData(9, 7)]
+	[InlineData(10, 10)]
+	public void Arena_TodaysWinsPayThreeSevenOrTenTimesTheFightingBenefit(int wins, int times)
+	{
+		Player player = LocalPlayer(40);
+		BattleRecord today = new BattleRecord { WinCount = wins };
+		SceneInfo.TodayBattleRecord = new List<BattleRecord> { today };
+		ArenaUIController arena = new GameObject("ArenaUIController").AddComponent<ArenaUIController>();
+		Field(arena, "Award", 215);
+		Field(arena, "_AwardState", "End");
+		typeof(ArenaUIController).GetMethod("Update", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(arena, null);
+		Assert.Equal(215 * times, player.Coin);
+		Assert.Equal(1, today.Awarded);
 	}
 }
