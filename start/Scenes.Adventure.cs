@@ -6,19 +6,19 @@ public static partial class Scenes
 {
 	static partial void RegisterAdventure()
 	{
-		Engine.Scenes[5] = Adventure;
+		Engine.Scenes[5] = AdventureScreens;
 	}
 
 	/// <summary>5: "Parent/UIPanelManager" holds the five panels, each dismissed until TargetUIController brings in
 	/// the one SceneInfo.TargetUI names; "Parent/OtherUIManager" holds the trials' dialogs.</summary>
-	static void Adventure()
+	static void AdventureScreens()
 	{
 		Camera("Main Camera");
 		new GameObject("NullObj");
 		GameObject parent = new GameObject("Parent");
 		UIPanelManager main = Panels(parent, "UIPanelManager");
 		UIPanelManager other = Panels(parent, "OtherUIManager");
-		Trials(Panel(main, "TrialsUI"), main, other);
+		Trials(Panel(main, "TrialsUI"), other);
 		Boss(Panel(main, "BossUI"));
 		Treasures(Panel(main, "TreasuresUI"));
 		Arena(Panel(main, "ArenaUI"));
@@ -37,10 +37,9 @@ public static partial class Scenes
 
 	/// <summary>Trials: twenty floors (Back/Button/Up_Btn_n, its label n) sharing the next-floor popup
 	/// Front/NextS/Btn_blue with ten stages (Down_Btn_k, whose first grandchild is named k).</summary>
-	static void Trials(GameObject panel, UIPanelManager main, UIPanelManager other)
+	static void Trials(GameObject panel, UIPanelManager other)
 	{
 		TrialsUIController trials = panel.transform.Find("TrialsUIController").gameObject.AddComponent<TrialsUIController>();
-		trials.mainUI = main;
 		trials.OtherUIManager = other;
 		trials.FlashGroup = panel.transform.Find("Front/FlashGroup").gameObject;
 		Transform stages = panel.transform.Find("Front/NextS/Btn_blue");

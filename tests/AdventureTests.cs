@@ -252,10 +252,12 @@ public class AdventureTests
 				w.Server.Store.TodayRecord(r.Id, true).WinCount = r.WinCount = 3;
 			});
 			Assert.Equal(1f, Scale(g, Arena + "/B_ReceiveAwards"));
+			Assert.Equal(0f, Scale(g, Arena + "/Received"));
 			Press(g, Arena, "ReceiveAwards");
 			// Level 40's FightingBenefit (Income.xml) is 215.
 			Assert.True(g.RunUntil(() => (int)g.Value("GameInfo.localPlayer.Coin") == 2000 + 3 * 215));
 			Assert.Equal(1, w.Server.Store.TodayRecord(p.Id, false).Awarded);
+			Assert.Equal(1f, Scale(g, Arena + "/Received"));
 
 			string opponent = "ArenaUI/Opponents/ArenaItem3";
 			dynamic item = Script(g, opponent, "ArenaItem");
@@ -447,6 +449,20 @@ public class AdventureTests
 			shard |= got == 0;
 		}
 		Assert.True(chips && shard);
+	}
+
+	[Theory]
+	[InlineData(3, 4)]
+	[InlineData(10, 10)]
+	public void Treasures_ASuitChipFightWonAddsAChipToASlotBelowTen(int third, int after)
+	{
+		for (int run = 0; run < 10; run++)
+		{
+			Player player = LocalPlayer(30);
+			player.ActiveInsect.WarInsectSuitChips = new[] { 10, 10, third };
+			Settle(InsectsWarMode.Swordfight, 201, 50, 0, 5, false);
+			Assert.Equal(new[] { 10, 10, after }, player.ActiveInsect.WarInsectSuitChips);
+		}
 	}
 
 	[Theory]
