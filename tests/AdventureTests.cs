@@ -207,6 +207,30 @@ public class AdventureTests
 	}
 
 	[Fact]
+	public void Boss_WhenTheCoolDownRunsOutTheBossIsFetchedAgainAndCanBeChallenged()
+	{
+		using (Game.World w = new Game.World())
+		{
+			PlayerRecord p = null;
+			Game g = Enter(w, 20, 20, r =>
+			{
+				(p = r).Boss.Cooling = 1;
+				r.Boss.CoolingTime = DateTime.Now.AddSeconds(3);
+			});
+			Assert.Matches("F_CT_Seconds \"0[1-3]\"", g.Run("show " + Panels + Boss));
+			// The countdown runs on the device's clock.
+			DateTime end = DateTime.Now.AddSeconds(10);
+			while (DateTime.Now < end && (int)g.Value("GameInfo.localPlayer.MacheteMonster.Cooling") == 1)
+				g.Run("wait 0.1");
+			Assert.Equal(0, p.Boss.Cooling);
+			Assert.Equal(0, (int)g.Value("GameInfo.localPlayer.MacheteMonster.Cooling"));
+			Assert.Contains("F_Coin \"金币：" + p.Boss.Gold + "\"", g.Run("show " + Panels + Boss));
+			Press(g, Boss, "Challenge");
+			Assert.True(LoadsTheFight(g));
+		}
+	}
+
+	[Fact]
 	public void J25_ABeatenBossPaysGoldPowerAndExperience_AGiftPackSendsTheHelpersAFifthOfAReward()
 	{
 		using (Game.World w = new Game.World())
