@@ -53,8 +53,6 @@ public class InformationConvert
         provinceCodeDict.Add("SH", "5LiK5rW3");
         provinceCodeDict.Add("TJ", "5aSp5rSl");
         provinceCodeDict.Add("CQ", "6YeN5bqG");
-        // HE and HB share one encoded value, as do HA and HN; the two maps are separate so keys
-        // stay unique.
         provinceCodeDict.Add("HE", "5rKz5YyX");
         provinceCodeDict.Add("SX", "5bGx6KW/");
         provinceCodeDict.Add("NM", "5YaF6JKZ5Y+k");
@@ -67,8 +65,8 @@ public class InformationConvert
         provinceCodeDict.Add("JX", "5rGf6KW/");
         provinceCodeDict.Add("SD", "5bGx5Lic");
         provinceCodeDict.Add("HA", "5rKz5Y2X");
-        provinceCodeDict.Add("HB", "5rKz5YyX");
-        provinceCodeDict.Add("HN", "5rKz5Y2X");
+        provinceCodeDict.Add("HB", "5rmW5YyX");
+        provinceCodeDict.Add("HN", "5rmW5Y2X");
         provinceCodeDict.Add("GD", "5bm/5Lic");
         provinceCodeDict.Add("GX", "5bm/6KW/");
         provinceCodeDict.Add("HI", "5rW35Y2X");

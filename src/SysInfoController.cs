@@ -105,7 +105,7 @@ public class SysInfoController : MonoBehaviour {
                         case "2":
                             type_A = "体力";
                             GameInfo.localPlayer.Power = GameInfo.localPlayer.Power;
-                            APlayer.Encrypt(GameInfo.localPlayer.Power + Convert.ToInt32(nt2.Result),1);  
+                            APlayer.Encrypt(GameInfo.localPlayer.Power + Convert.ToInt32(nt2.Result),0);  
                             GameInfo.localPlayer.Power += Convert.ToInt32(nt2.Result);
                             break;
                     }

@@ -116,6 +116,7 @@ public static class Program
 	static void Show(GameObject g, int depth, TextWriter output)
 	{
 		StringBuilder b = new StringBuilder(new string(' ', depth * 2)).Append(g.name);
+		if (g.transform.localScale.x == 0 || g.transform.localScale.y == 0) b.Append(" (scale 0)");
 		foreach (Component c in Engine.Components(g))
 		{
 			if (c is SpriteText t) b.Append(" \"").Append(t.Text).Append('"');

@@ -7,21 +7,103 @@ public static partial class Scenes
 	static partial void RegisterMainMenu()
 	{
 		Engine.Scenes[1] = MainMenu;
+		// The server list's item: one numbered button per server (serverItemControl reads its number).
+		Engine.Prefabs["Prefabs/UI/ServerItem"] = g =>
+		{
+			g.AddComponent<UIListItemContainer>();
+			for (int i = 1; i <= 2; i++) g.transform.Find(i.ToString()).gameObject.AddComponent<serverItemControl>();
+		};
 	}
 
-	/// <summary>1: the main menu. "Parent" holds the menu's controller with its panels, the other screens and the dialogs.</summary>
+	/// <summary>1: the main menu. "Parent" holds the menu's controller with its panels, the other screens, the chest,
+	/// the inbox and the dialogs; a panel shows once brought in (Character_UI first). "UcInit" takes the SDK's answers.</summary>
 	static void MainMenu()
 	{
 		Camera("Main Camera");
 		new GameObject("NullObj");
+		new GameObject("UcInit").AddComponent<UcSdkCallback>();
 		GameObject parent = new GameObject("Parent");
 		GameObject menu = parent.transform.Find("MainUIController").gameObject;
+		UIPanelManager mainUI = Panels(menu, "Main_UI_Panel"), other = Panels(parent, "OtherUI");
+		UIPanelManager chest = Panels(parent, "Chest"), sysInfo = Panels(parent, "SysInfo"), dialogs = Panels(parent, "Dialogs/DialogsUI");
+		Hide(mainUI, "Begin_UI", "AdventureUI", "RoleRankUI");
+		Hide(other, "ServerSelect_UI", "AchievementUI", "PersonalSettingsUI", "Chest_UI");
+		Hide(chest, "DailyAward_UI");
+		Hide(sysInfo, "SysInfo_UI");
+		mainUI.BringIn("Character_UI");
+
 		MainUIController main = menu.AddComponent<MainUIController>();
-		main.mainUI = Panels(menu, "Main_UI_Panel");
-		main.OtherUI = Panels(parent, "OtherUI");
-		main.Chest = Panels(parent, "Chest");
-		main.SysInfo = Panels(parent, "SysInfo");
-		main.mainUI.transform.Find("Begin_UI/BeginUIController").gameObject.AddComponent<BeginUIController>();
-		parent.transform.Find("Dialogs/DialogsController").gameObject.AddComponent<DialogsController>();
+		main.mainUI = mainUI;
+		main.OtherUI = other;
+		main.Chest = chest;
+		main.SysInfo = sysInfo;
+		main.AchievementUI = other.transform.Find("AchievementUI").gameObject;
+		main.AchievementUI.transform.localPosition = new Vector3(0, 202, 0);
+		ReturnController back = menu.transform.Find("ReturnController").gameObject.AddComponent<ReturnController>();
+		back.mainUI = mainUI;
+		back.OtherUI = other;
+		back.Chest = chest;
+		mainUI.transform.Find("Character_UI/CharacterController").gameObject.AddComponent<CharacterController>();
+		mainUI.transform.Find("Begin_UI/BeginUIController").gameObject.AddComponent<BeginUIController>();
+		mainUI.transform.Find("RoleRankUI/RoleRank").gameObject.AddComponent<RoleRank>();
+		Adventure(mainUI.transform.Find("AdventureUI"), dialogs);
+
+		other.transform.Find("ServerSelect_UI/SelectServerUI").gameObject.AddComponent<ServerUIControl>().serverItem =
+			((GameObject)Resources.Load("Prefabs/UI/ServerItem", typeof(GameObject))).GetComponent<UIListItemContainer>();
+		other.transform.Find("AchievementUI/AchievementUIController").gameObject.AddComponent<AchievementUIController>();
+		PersonalSettingsUIController settings = other.transform.Find("PersonalSettingsUI/PersonalSettingsUIController").gameObject.AddComponent<PersonalSettingsUIController>();
+		settings.mainUI = mainUI;
+		settings.OtherUI = other;
+		for (int id = 1; id <= 6; id++)
+		{
+			AvatarID cell = settings.transform.parent.Find("Avatars/Avatar" + id).gameObject.AddComponent<AvatarID>();
+			cell.AvatarId = id;
+			cell.PersonalSettingsUIController = settings.gameObject;
+		}
+		other.transform.Find("Pay_UI/PayUIController").gameObject.AddComponent<PayUIController>();
+		DailyAward(chest.transform.Find("DailyAward_UI/DailyAwardController").gameObject);
+		TaskRewardController tasks = chest.transform.Find("TaskReward_UI/TaskRewardController").gameObject.AddComponent<TaskRewardController>();
+		tasks.APP = Item<TaskRewardItem>(tasks.gameObject, "APP");
+		tasks.Free = Item<TaskRewardItem>(tasks.gameObject, "Free");
+		tasks.Invite = Item<TaskRewardItem>(tasks.gameObject, "Invite");
+		sysInfo.transform.Find("SysInfo_UI/SysInfoController").gameObject.AddComponent<SysInfoController>();
+		parent.transform.Find("Dialogs/DialogsController").gameObject.AddComponent<DialogsController>().DialogsUI = dialogs;
+	}
+
+	/// <summary>The adventure menu: its controller, and the stamina bottle that calls it back when the refill is shown.</summary>
+	static void Adventure(Transform panel, UIPanelManager dialogs)
+	{
+		GameObject controller = panel.Find("AdventureUIController").gameObject;
+		AdventureUIController adventure = controller.AddComponent<AdventureUIController>();
+		adventure.DialogsUI = dialogs;
+		adventure.Devil = panel.Find("Devil").gameObject.AddComponent<PackedSprite>();
+		FlashGroup bottle = panel.Find("FlashGroup").gameObject.AddComponent<FlashGroup>();
+		bottle.AdventureUIController = controller;
+		bottle.Flash = adventure.Flash = panel.Find("Flash").gameObject;
+		adventure.FlashGroup = bottle.gameObject;
+	}
+
+	/// <summary>The four login-streak rewards, named as DailyAwardItem reads its share of the income by name.</summary>
+	static void DailyAward(GameObject controller)
+	{
+		DailyAwardController award = controller.AddComponent<DailyAwardController>();
+		award.CL1 = Item<DailyAwardItem>(controller, "ContinuousLanding_1");
+		award.CL2 = Item<DailyAwardItem>(controller, "ContinuousLanding_2");
+		award.CL7 = Item<DailyAwardItem>(controller, "ContinuousLanding_3");
+		award.CL30 = Item<DailyAwardItem>(controller, "ContinuousLanding_7");
+	}
+
+	/// <summary>A child holding its script from the scene's load.</summary>
+	static GameObject Item<T>(GameObject parent, string name) where T : Component
+	{
+		GameObject item = parent.transform.Find(name).gameObject;
+		item.AddComponent<T>();
+		return item;
+	}
+
+	/// <summary>Panels a manager shows only once brought in.</summary>
+	static void Hide(UIPanelManager manager, params string[] panels)
+	{
+		foreach (string panel in panels) manager.transform.Find(panel).gameObject.SetActiveRecursively(false);
 	}
 }

@@ -28,6 +28,11 @@ namespace InsectsWar.Server
 			Port = port > 0 ? port : FreePort();
 			Url = "http://127.0.0.1:" + Port + "/";
 			Store = new Store(Url);
+			// A second game server in the list: this one under its host name, apart from the central host the
+			// game's own address names (where the client registers a player's server, SaveUcHandler).
+			string alias = "http://localhost:" + Port + "/";
+			Store.Servers.Add(new ServerEntry { ServerID = 2, ServerName = "第2大陆", ServerUrl = alias });
+			_listener.Prefixes.Add(alias);
 			BbsUrl = Url + "bbs";
 			UpdateUrl = Url + "download";
 			_listener.Prefixes.Add(Url);
