@@ -16,7 +16,8 @@ public static partial class Scenes
 	}
 
 	/// <summary>1: the main menu. "Parent" holds the menu's controller with its panels, the other screens, the chest,
-	/// the inbox and the dialogs; a panel shows once brought in (Character_UI first). "UcInit" takes the SDK's answers.</summary>
+	/// the inbox and the dialogs; a panel shows once brought in (Character_UI first), but Pay_UI and TaskReward_UI, which
+	/// no code brings in (the scene's own buttons did), stay up. "UcInit" takes the SDK's answers (pay).</summary>
 	static void MainMenu()
 	{
 		Camera("Main Camera");
@@ -26,10 +27,10 @@ public static partial class Scenes
 		GameObject menu = parent.transform.Find("MainUIController").gameObject;
 		UIPanelManager mainUI = Panels(menu, "Main_UI_Panel"), other = Panels(parent, "OtherUI");
 		UIPanelManager chest = Panels(parent, "Chest"), sysInfo = Panels(parent, "SysInfo"), dialogs = Panels(parent, "Dialogs/DialogsUI");
-		Hide(mainUI, "Begin_UI", "AdventureUI", "RoleRankUI");
-		Hide(other, "ServerSelect_UI", "AchievementUI", "PersonalSettingsUI", "Chest_UI");
-		Hide(chest, "DailyAward_UI");
-		Hide(sysInfo, "SysInfo_UI");
+		HidePanels(mainUI, "Begin_UI", "AdventureUI", "RoleRankUI");
+		HidePanels(other, "ServerSelect_UI", "AchievementUI", "PersonalSettingsUI", "Chest_UI");
+		HidePanels(chest, "DailyAward_UI");
+		HidePanels(sysInfo, "SysInfo_UI");
 		mainUI.BringIn("Character_UI");
 
 		MainUIController main = menu.AddComponent<MainUIController>();
@@ -46,7 +47,7 @@ public static partial class Scenes
 		mainUI.transform.Find("Character_UI/CharacterController").gameObject.AddComponent<CharacterController>();
 		mainUI.transform.Find("Begin_UI/BeginUIController").gameObject.AddComponent<BeginUIController>();
 		mainUI.transform.Find("RoleRankUI/RoleRank").gameObject.AddComponent<RoleRank>();
-		Adventure(mainUI.transform.Find("AdventureUI"), dialogs);
+		AdventureMenu(mainUI.transform.Find("AdventureUI"), dialogs);
 
 		other.transform.Find("ServerSelect_UI/SelectServerUI").gameObject.AddComponent<ServerUIControl>().serverItem =
 			((GameObject)Resources.Load("Prefabs/UI/ServerItem", typeof(GameObject))).GetComponent<UIListItemContainer>();
@@ -61,17 +62,17 @@ public static partial class Scenes
 			cell.PersonalSettingsUIController = settings.gameObject;
 		}
 		other.transform.Find("Pay_UI/PayUIController").gameObject.AddComponent<PayUIController>();
-		DailyAward(chest.transform.Find("DailyAward_UI/DailyAwardController").gameObject);
+		DailyAwards(chest.transform.Find("DailyAward_UI/DailyAwardController").gameObject);
 		TaskRewardController tasks = chest.transform.Find("TaskReward_UI/TaskRewardController").gameObject.AddComponent<TaskRewardController>();
-		tasks.APP = Item<TaskRewardItem>(tasks.gameObject, "APP");
-		tasks.Free = Item<TaskRewardItem>(tasks.gameObject, "Free");
-		tasks.Invite = Item<TaskRewardItem>(tasks.gameObject, "Invite");
+		tasks.APP = Held<TaskRewardItem>(tasks.gameObject, "APP");
+		tasks.Free = Held<TaskRewardItem>(tasks.gameObject, "Free");
+		tasks.Invite = Held<TaskRewardItem>(tasks.gameObject, "Invite");
 		sysInfo.transform.Find("SysInfo_UI/SysInfoController").gameObject.AddComponent<SysInfoController>();
 		parent.transform.Find("Dialogs/DialogsController").gameObject.AddComponent<DialogsController>().DialogsUI = dialogs;
 	}
 
 	/// <summary>The adventure menu: its controller, and the stamina bottle that calls it back when the refill is shown.</summary>
-	static void Adventure(Transform panel, UIPanelManager dialogs)
+	static void AdventureMenu(Transform panel, UIPanelManager dialogs)
 	{
 		GameObject controller = panel.Find("AdventureUIController").gameObject;
 		AdventureUIController adventure = controller.AddComponent<AdventureUIController>();
@@ -84,17 +85,17 @@ public static partial class Scenes
 	}
 
 	/// <summary>The four login-streak rewards, named as DailyAwardItem reads its share of the income by name.</summary>
-	static void DailyAward(GameObject controller)
+	static void DailyAwards(GameObject controller)
 	{
 		DailyAwardController award = controller.AddComponent<DailyAwardController>();
-		award.CL1 = Item<DailyAwardItem>(controller, "ContinuousLanding_1");
-		award.CL2 = Item<DailyAwardItem>(controller, "ContinuousLanding_2");
-		award.CL7 = Item<DailyAwardItem>(controller, "ContinuousLanding_3");
-		award.CL30 = Item<DailyAwardItem>(controller, "ContinuousLanding_7");
+		award.CL1 = Held<DailyAwardItem>(controller, "ContinuousLanding_1");
+		award.CL2 = Held<DailyAwardItem>(controller, "ContinuousLanding_2");
+		award.CL7 = Held<DailyAwardItem>(controller, "ContinuousLanding_3");
+		award.CL30 = Held<DailyAwardItem>(controller, "ContinuousLanding_7");
 	}
 
 	/// <summary>A child holding its script from the scene's load.</summary>
-	static GameObject Item<T>(GameObject parent, string name) where T : Component
+	static GameObject Held<T>(GameObject parent, string name) where T : Component
 	{
 		GameObject item = parent.transform.Find(name).gameObject;
 		item.AddComponent<T>();
@@ -102,7 +103,7 @@ public static partial class Scenes
 	}
 
 	/// <summary>Panels a manager shows only once brought in.</summary>
-	static void Hide(UIPanelManager manager, params string[] panels)
+	static void HidePanels(UIPanelManager manager, params string[] panels)
 	{
 		foreach (string panel in panels) manager.transform.Find(panel).gameObject.SetActiveRecursively(false);
 	}

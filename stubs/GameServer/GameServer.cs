@@ -1,5 +1,5 @@
-// The stand-in for the game's HTTP server: an HttpListener on http://127.0.0.1:PORT/ that answers every .ashx
-// handler of shared/protocol.md from the Store, in the reply formats the client's parsers read. DES replies use the
+// The stand-in for the game's HTTP server: an HttpListener on http://127.0.0.1:PORT/ (and http://localhost:PORT/, the
+// server list's second server) that answers every .ashx handler of shared/protocol.md from the Store, in the reply formats the client's parsers read. DES replies use the
 // game's own MySecurity.KeyPwd.
 using System;
 using System.Collections.Generic;
@@ -22,7 +22,7 @@ namespace InsectsWar.Server
 
 		readonly HttpListener _listener = new HttpListener();
 
-		/// <summary>Listens on http://127.0.0.1:port/; port 0 picks a free port.</summary>
+		/// <summary>Listens on http://127.0.0.1:port/ and http://localhost:port/; port 0 picks a free port.</summary>
 		public GameServer(int port)
 		{
 			Port = port > 0 ? port : FreePort();
