@@ -1,6 +1,6 @@
 // The stand-in for the game's HTTP server: an HttpListener on http://127.0.0.1:PORT/ (and http://localhost:PORT/, the
-// server list's second server) that answers every .ashx handler of shared/protocol.md from the Store, in the reply formats the client's parsers read. DES replies use the
-// game's own MySecurity.KeyPwd.
+// server list's second server) that answers every .ashx handler of shared/protocol.md from the Store, in the reply
+// formats the client's parsers read. DES replies use the game's own MySecurity.KeyPwd.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
