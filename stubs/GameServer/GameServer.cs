@@ -1,6 +1,6 @@
-// The stand-in for the game's HTTP server: an HttpListener on http://127.0.0.1:PORT/ that answers every .ashx
-// handler of shared/protocol.md from the Store, in the reply formats the client's parsers read. DES replies use the
-// game's own MySecurity.KeyPwd.
+// The stand-in for the game's HTTP server: an HttpListener on http://127.0.0.1:PORT/ (and http://localhost:PORT/, the
+// server list's second server) that answers every .ashx handler of shared/protocol.md from the Store, in the reply
+// formats the client's parsers read. DES replies use the game's own MySecurity.KeyPwd.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -22,12 +22,17 @@ namespace InsectsWar.Server
 
 		readonly HttpListener _listener = new HttpListener();
 
-		/// <summary>Listens on http://127.0.0.1:port/; port 0 picks a free port.</summary>
+		/// <summary>Listens on http://127.0.0.1:port/ and http://localhost:port/; port 0 picks a free port.</summary>
 		public GameServer(int port)
 		{
 			Port = port > 0 ? port : FreePort();
 			Url = "http://127.0.0.1:" + Port + "/";
 			Store = new Store(Url);
+			// A second game server in the list: this one under its host name, apart from the central host the
+			// game's own address names (where the client registers a player's server, SaveUcHandler).
+			string alias = "http://localhost:" + Port + "/";
+			Store.Servers.Add(new ServerEntry { ServerID = 2, ServerName = "第2大陆", ServerUrl = alias });
+			_listener.Prefixes.Add(alias);
 			BbsUrl = Url + "bbs";
 			UpdateUrl = Url + "download";
 			_listener.Prefixes.Add(Url);
