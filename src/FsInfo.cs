@@ -63,7 +63,7 @@ public class FsInfo : MonoBehaviour
     public void SetFsInfo(UserInfo user)
     {
         User = user;
-        InsectID = user.UserID;
+        InsectID = user.FirendID;
         UserInfo = user;
         Avatar.renderer.material.SetTexture("_MainTex", (Texture)Resources.Load("Avatar/Avatar"+User.UserAvatarID.ToString()));
 

@@ -31,9 +31,8 @@ public class RequestInfo : MonoBehaviour
     {
         user = User;
         InsectID = User.UserID;
-        // This avatar index is shifted by one compared with FsInfo and the search panel, which
-        // both use UserAvatarID as it is.
-        Texture texture = (Texture)Resources.Load("Avatar/Avatar" + (User.UserAvatarID+1).ToString());
+        // The avatar is named by UserAvatarID as it is, as in FsInfo and the search panel.
+        Texture texture = (Texture)Resources.Load("Avatar/Avatar" + User.UserAvatarID.ToString());
         Avatar.transform.renderer.material.mainTexture = texture;
         string sex;
         if (User.Sex == 0)

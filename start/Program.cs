@@ -13,6 +13,7 @@ public static class Program
 		"wait SECONDS            let the game run\n" +
 		"show [PATH]             the scene, the active objects under PATH with their texts\n" +
 		"press PATH [METHOD]     press the button at PATH, or send METHOD to its scripts\n" +
+		"                        (NAME#N in PATH: the N-th child named NAME, e.g. a list's row)\n" +
 		"touch X Y               tap the screen (960x640, origin bottom left)\n" +
 		"swipe X1 Y1 X2 Y2       drag a finger across the screen\n" +
 		"shake                   shake the device\n" +
@@ -56,7 +57,7 @@ public static class Program
 				case "wait": Frames((int)Math.Ceiling(Number(w, 1) / Engine.FrameTime)); break;
 				case "show": Show(rest.Length > 0 ? rest : null, output); break;
 				case "press":
-					GameObject target = GameObject.Find(w[1]);
+					GameObject target = Find(w[1]);
 					if (target == null) output.WriteLine("no active object " + w[1]);
 					else if (!Engine.Press(target, w.Length > 2 ? w[2] : null)) output.WriteLine("nothing to press on " + w[1]);
 					Frames(1);
@@ -82,6 +83,26 @@ public static class Program
 		}
 	}
 
+	/// <summary>GameObject.Find, where a path segment NAME#N picks the N-th child of that name (a list's rows share one name).</summary>
+	static GameObject Find(string path)
+	{
+		string[] parts = path.Split('/');
+		if (path.IndexOf('#') < 0) return GameObject.Find(path);
+		GameObject g = GameObject.Find(parts[0]);
+		for (int i = 1; i < parts.Length && g != null; i++)
+		{
+			int hash = parts[i].LastIndexOf('#'), n;
+			if (hash < 0 || !int.TryParse(parts[i].Substring(hash + 1), out n)) { g = g.transform.Find(parts[i]).gameObject; continue; }
+			Transform t = g.transform;
+			g = null;
+			for (int c = 0; c < t.GetChildCount() && g == null; c++)
+				if (t.GetChild(c).name == parts[i].Substring(0, hash) && --n == 0) g = t.GetChild(c).gameObject;
+		}
+		for (Transform t = g == null ? null : g.transform; t != null; t = t.parent)
+			if (!t.gameObject.active) return null;
+		return g;
+	}
+
 	static float Number(string[] w, int i)
 	{
 		return float.Parse(w[i], CultureInfo.InvariantCulture);
@@ -98,13 +119,14 @@ public static class Program
 		Frames(1);
 	}
 
-	/// <summary>Prints the scene level and the active objects (under path) with their scripts and texts.</summary>
+	/// <summary>Prints the scene level and the active objects (under path) with their scripts and texts; an object
+	/// scaled to nothing is hidden, as on the screen.</summary>
 	public static void Show(string path, TextWriter output)
 	{
 		output.WriteLine("scene " + Engine.LoadedLevel);
 		if (path != null)
 		{
-			GameObject g = GameObject.Find(path);
+			GameObject g = Find(path);
 			if (g == null) output.WriteLine("no active object " + path);
 			else Show(g, 0, output);
 			return;
@@ -126,7 +148,7 @@ public static class Program
 		for (int i = 0; i < g.transform.GetChildCount(); i++)
 		{
 			GameObject child = g.transform.GetChild(i).gameObject;
-			if (child.active) Show(child, depth + 1, output);
+			if (child.active && child.transform.localScale.x != 0) Show(child, depth + 1, output);
 		}
 	}
 }

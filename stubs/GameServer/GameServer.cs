@@ -475,7 +475,7 @@ namespace InsectsWar.Server
 				case 7:
 				{
 					List<string> rows = Store.FriendRequests.Where(r => r.ToId == id).Select(r => Store.Find(r.FromId))
-						.Where(p => p != null).Select(p => UserInfoRow(p, 0, 0)).ToList();
+						.Where(p => p != null).Select(p => UserInfoRow(id, p, 0, 0)).ToList();
 					return rows.Count == 0 ? "NULL" : Des(string.Join("|", rows));
 				}
 				case 8:
@@ -502,16 +502,16 @@ namespace InsectsWar.Server
 					return null;
 				FriendLink back = Store.Link(friend.Id, link.OwnerId);
 				int asks = back != null && back.Help == 1 && friend.Boss.CurrentLife > 0 ? 1 : 0;
-				return UserInfoRow(friend, link.Fate, asks);
+				return UserInfoRow(link.OwnerId, friend, link.Fate, asks);
 			}).Where(r => r != null).ToList();
 			return rows.Count == 0 ? "NULL" : Des(string.Join("|", rows));
 		}
 
-		/// <summary>A UserInfo row for GameInfo.AnalyzeJsonData: UserID and FirendID are both the other player's id
-		/// (the client uses UserID as the row's key and to delete, FirendID to mail and help).</summary>
-		string UserInfoRow(PlayerRecord other, int fate, int helpOrAssistance)
+		/// <summary>A UserInfo row for GameInfo.AnalyzeJsonData: UserID the list's owner, FirendID the other player
+		/// (the friend, or the player asking to be one), whose name and figures the row shows.</summary>
+		string UserInfoRow(long ownerId, PlayerRecord other, int fate, int helpOrAssistance)
 		{
-			return new Json().Num("UserID", other.Id).Num("FirendID", other.Id).Str("NickName", B64(other.Name))
+			return new Json().Num("UserID", ownerId).Num("FirendID", other.Id).Str("NickName", B64(other.Name))
 				.Str("Province", Flat(other.Province)).Num("Sex", other.Sex).Str("Summary", B64(other.Summary))
 				.Num("UserAvatarID", other.UserAvatarID).Num("Fate", fate).Num("Ranking", Store.AthleticsRank(other))
 				.Num("HelpOrAssistance", helpOrAssistance).ToString();

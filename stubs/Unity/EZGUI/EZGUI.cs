@@ -200,6 +200,9 @@ public class UIRadioBtn : AutoSpriteControlBase
 
 public class UIPanelTab : UIRadioBtn
 {
+	/// <summary>The page a press of the tab brings in, before its method is invoked.</summary>
+	public UIPanelManager panelManager;
+	public UIPanelBase panel;
 }
 
 public class UIProgressBar : AutoSpriteControlBase

@@ -519,12 +519,14 @@ namespace UnityEngine.StandIn
 			return true;
 		}
 
-		/// <summary>A button press, as the scene's button would: the UIButton's script and method, or the method sent to the scripts on the object.</summary>
+		/// <summary>A button press, as the scene's button would: the UIButton's script and method (a tab first brings in its page), or the method sent to the scripts on the object.</summary>
 		public static bool Press(GameObject g, string method)
 		{
 			if (method == null)
 			{
 				AutoSpriteControlBase button = (AutoSpriteControlBase)g.FindComponent(typeof(AutoSpriteControlBase));
+				UIPanelTab tab = button as UIPanelTab;
+				if (tab != null && tab.panelManager != null && tab.panel != null) tab.panelManager.BringIn(tab.panel.name);
 				if (button == null || button.scriptWithMethodToInvoke == null || string.IsNullOrEmpty(button.methodToInvoke)) return false;
 				return Send(button.scriptWithMethodToInvoke, button.methodToInvoke);
 			}
