@@ -30,6 +30,7 @@ public class RoleTests
 	{
 		if (w.Server.Store.FindByUcid(100001) == null) Me(w);
 		Game g = w.SignIn();
+		g.Run("wait 0.5");
 		foreach (string item in items)
 		{
 			g.Call("PlayerDataController." + item.Split(':')[0], item.Split(':')[1]);
@@ -43,6 +44,17 @@ public class RoleTests
 	}
 
 	static dynamic Player(Game g) { return g.Value("GameInfo.localPlayer"); }
+
+	/// <summary>The fighter's figures as the culture screen shows them.</summary>
+	static string Figures(Game g) { return g.Run("show Parent/OtherUI/Culture_UI/Role"); }
+
+	/// <summary>The open dialog's name, or "".</summary>
+	static string Dialog(Game g)
+	{
+		string shown = g.Run("show Parent/Dialogs/DialogsController/DialogsUI");
+		g.Run("press Parent/Dialogs/DialogsController CloseDialog");
+		return shown.Split('\n').Length > 3 ? shown.Split('\n')[2].Trim() : "";
+	}
 
 	[Fact]
 	public void J29_AFriendFoundByIdIsAsked_ARequestAccepted_AFriendDeletedMailedAndHelped()
@@ -95,5 +107,72 @@ public class RoleTests
 			Assert.Equal(2, (int)g.Value("GameInfo.LoadLevel"));
 			Assert.Equal(asking.Id, (long)g.Value("InsectsWarDataInterface.Instance.TargetPlayerInfo.Id"));
 		}
+	}
+
+	[Fact]
+	public void J30_AWeaponTwoArmoursAPropAndASkillAreFittedAndTheFiguresFollow()
+	{
+		using (Game.World w = new Game.World())
+		{
+			Game g = Role(w, "GoToCultureUI", "SetLowEquipmentInfo:MuCi", "SetLowEquipmentInfo:MuJia", "SetLowEquipmentInfo:MuKui",
+				"SetPropsInfo:EMoGuoShi1", "SetSkillInfo:FangHuZhao");
+			string bare = Figures(g);
+			for (int row = 1; row <= 3; row++)
+				g.Run("press " + EqList + "EquipmentSelection(Clone)#" + row + "/Item AddEquipment");
+			Assert.Equal(3, (int)Player(g).ActiveInsect.WarInsectEquipments.Count);
+			string fitted = Figures(g);
+			Assert.NotEqual(bare, fitted);
+			Assert.Contains("Delete_Min", g.Run("show Culture/Equipment_UI/Equipment_Selected_Controller/1"));
+
+			g.Run("press Parent/OtherUI/Culture_UI/DaoJu");
+			g.Run("wait 0.1");
+			g.Run("press Culture/Props_UI/Props_Selection_Controller/ScrollList/PropsSelection(Clone)/Item AddProps");
+			Assert.Equal("EMoGuoShi1", (string)Player(g).ActiveInsect.WarInsectProps[0].Name);
+			g.Run("press Parent/OtherUI/Culture_UI/JiNeng"); // the given skill, then YuHe which the first visit fits
+			g.Run("wait 0.1");
+			g.Run("press Culture/Skill_UI/Skill_Selection_Controller/ScrollList/SkillSelection(Clone)#1/Item AddSkill");
+			Assert.Equal(new[] { "YuHe", "FangHuZhao" }, Names(g, "GameInfo.localPlayer.ActiveInsect.WarInsectSkills"));
+
+			// The weapon's slot gives it back: the list entry is free again and the figures lose it.
+			g.Run("press Parent/OtherUI/Culture_UI/ZhuangBei");
+			g.Run("wait 0.1");
+			g.Run("press Culture/Equipment_UI/Equipment_Selected_Controller/1 ClickDelete_Min");
+			Assert.Equal(2, (int)Player(g).ActiveInsect.WarInsectEquipments.Count);
+			Assert.Equal(-1L, (long)Player(g).Equipments[0].WarInsectID);
+			Assert.NotEqual(fitted, Figures(g));
+		}
+	}
+
+	[Fact]
+	public void Fitting_OneWeaponAndTwoArmoursAtMost_ThreePropsAtMost_NothingAboveTheFightersLevel()
+	{
+		using (Game.World w = new Game.World())
+		{
+			Game g = Role(w, "GoToCultureUI", "SetLowEquipmentInfo:MuCi", "SetMidEquipmentInfo:YinCi", "SetLowEquipmentInfo:MuJia",
+				"SetLowEquipmentInfo:MuKui", "SetMidEquipmentInfo:YinJia", "SetLowEquipmentInfo:ShiJia", "SetPropsInfo:EMoGuoShi2",
+				"SetPropsInfo:EMoGuoShi1", "SetPropsInfo:FuYin1", "SetPropsInfo:JinGangZhou1", "SetPropsInfo:WeiLiYaoJi1");
+			Func<int, string> fit = row => { g.Run("press " + EqList + "EquipmentSelection(Clone)#" + row + "/Item AddEquipment"); return Dialog(g); };
+			Assert.Equal("LevelIsInsufficient", fit(6)); // use level 20 at level 1
+			Assert.Equal("", fit(1));
+			Assert.Equal("DoesNotMatchDialog", fit(2)); // a second weapon
+			Assert.Equal("", fit(3));
+			Assert.Equal("", fit(4));
+			Assert.Equal("IsFullDialog", fit(5)); // a third armour
+			Assert.Equal(new[] { "MuCi", "MuJia", "MuKui" }, Names(g, "GameInfo.localPlayer.ActiveInsect.WarInsectEquipments"));
+
+			g.Run("press Parent/OtherUI/Culture_UI/DaoJu");
+			g.Run("wait 0.1");
+			Func<int, string> use = row => { g.Run("press Culture/Props_UI/Props_Selection_Controller/ScrollList/PropsSelection(Clone)#" + row + "/Item AddProps"); return Dialog(g); };
+			Assert.Equal("LevelIsInsufficient", use(1)); // a level-5 prop
+			Assert.Equal("", use(2) + use(3) + use(4));
+			Assert.Equal("IsFullDialog", use(5));
+			Assert.Equal(new[] { "EMoGuoShi1", "FuYin1", "JinGangZhou1" }, Names(g, "GameInfo.localPlayer.ActiveInsect.WarInsectProps"));
+		}
+	}
+
+	/// <summary>The names of the items in a list of the game, e.g. "GameInfo.localPlayer.Equipments".</summary>
+	static string[] Names(Game g, string list)
+	{
+		return ((System.Collections.IEnumerable)g.Value(list)).Cast<dynamic>().Select(x => (string)x.Name).ToArray();
 	}
 }
