@@ -170,6 +170,86 @@ public class RoleTests
 		}
 	}
 
+	const string PrStore = "Parent/OtherUI/PropsStore_UI/", SkStore = "Parent/OtherUI/SkillStore_UI/";
+
+	/// <summary>From the culture screen, a page's tab then the store button: that page's store.</summary>
+	static void Store(Game g, string tab)
+	{
+		g.Run("press Parent/OtherUI/Culture_UI/" + tab);
+		g.Run("press Parent/OtherUI/Culture_UI/CultureController/Pr_Store");
+		g.Run("wait 0.1");
+	}
+
+	/// <summary>Buys the first unsold offer (Goods/1..8) paid in gold, or in diamonds, of a store (its saved box
+	/// and controller), rolling the offers anew until there is one; gives the offer as the box keeps it.</summary>
+	static dynamic Buy(Game g, string store, string box, string controller, bool gold)
+	{
+		for (int tries = 0; tries < 30; tries++, g.Run("press " + store + controller + " Refresh"))
+			for (int i = 0; i < 8; i++)
+			{
+				dynamic offer = g.Value("GameInfo.localPlayer." + box)[i];
+				if (offer.IsGold != gold || offer.IsUse) continue;
+				g.Run("press " + store + "Goods/" + (i + 1) + " ClickSelection");
+				g.Run("press " + store + controller + " SendToBuy");
+				return offer;
+			}
+		throw new InvalidOperationException("no offer");
+	}
+
+	[Fact]
+	public void J31_TheEquipmentStoreSellsOneOfEightOffers_ARefreshCostsADiamond_TheCountdownRestocks()
+	{
+		using (Game.World w = new Game.World())
+		{
+			Game g = Role(w, "GoToShop");
+			Assert.Equal(8, (int)Player(g).EquipmentStoreBox.Count);
+			int coin = Player(g).Coin;
+			dynamic offer = Buy(g, EqStore, "EquipmentStoreBox", "EquipmentStoreUIController", true);
+			Assert.Equal(coin - (int)offer.Price, (int)Player(g).Coin);
+			Assert.Equal(offer.Name.Substring(1), (string)Player(g).Equipments[0].Name);
+			Assert.Contains("Gold_Num \"" + Player(g).Coin + "\"", g.Run("show " + EqStore));
+			Assert.Single(g.Run("show " + EqStore + "Goods").Split('\n'), l => l.Contains("CanNotBugBP")); // sold
+
+			int diamond = Player(g).Diamond;
+			g.Run("press " + EqStore + "EquipmentStoreUIController ClickRefresh");
+			g.Run("wait 2");
+			Assert.Equal(diamond - 1, (int)Player(g).Diamond);
+			Assert.DoesNotContain(true, Player(g).EquipmentStoreBox.ConvertAll(new Converter<dynamic, bool>(o => o.IsUse)));
+
+			// mm:ss counts down from an hour; when the hour is out the store restocks by itself, for nothing.
+			Assert.Matches("Minute_Num \"(59|60)\"", g.Run("show " + EqStore));
+			g.Value("CountdownController.EqStore").IsRefreshTime = false;
+			Player(g).EquipmentStoreBox[0].IsUse = true;
+			g.Run("wait 0.1");
+			Assert.True(g.Value("CountdownController.EqStore.IsRefreshTime"));
+			Assert.False(Player(g).EquipmentStoreBox[0].IsUse);
+			Assert.Equal(diamond - 1, (int)Player(g).Diamond);
+		}
+	}
+
+	[Fact]
+	public void J32_ThePropsAndSkillStoresSell_TheBoughtItemsJoinTheirPages_ARefreshCostsADiamond()
+	{
+		using (Game.World w = new Game.World())
+		{
+			Game g = Role(w, "GoToCultureUI");
+			Store(g, "DaoJu");
+			dynamic prop = Buy(g, PrStore, "PropsStoreBox", "PropsStoreController", true);
+			g.Run("press Parent/MainUIController/ReturnController StoreReturn");
+			Store(g, "JiNeng");
+			dynamic skill = Buy(g, SkStore, "SkillStoreBox", "SkillStoreUIController", true);
+			Assert.Equal(2000 - (int)prop.Price - (int)skill.Price, (int)Player(g).Coin);
+			Assert.Equal(new[] { (string)prop.Name }, Names(g, "GameInfo.localPlayer.Props"));
+			Assert.Equal(new[] { "YuHe", (string)skill.Name }, Names(g, "GameInfo.localPlayer.Skills"));
+			g.Run("press " + SkStore + "SkillStoreUIController ClickRefresh");
+			g.Run("wait 2");
+			Assert.Equal(49, (int)Player(g).Diamond);
+
+			g.Run("press Parent/MainUIController/ReturnController StoreReturn");
+			Assert.Equal(2, g.Run("show Culture/Skill_UI").Split("SkillSelection(Clone)").Length - 1);
+		}
+	}
+
 	/// <summary>The names of the items in a list of the game, e.g. "GameInfo.localPlayer.Equipments".</summary>
 	static string[] Names(Game g, string list)
 	{
