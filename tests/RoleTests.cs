@@ -241,12 +241,141 @@ public class RoleTests
 			Assert.Equal(2000 - (int)prop.Price - (int)skill.Price, (int)Player(g).Coin);
 			Assert.Equal(new[] { (string)prop.Name }, Names(g, "GameInfo.localPlayer.Props"));
 			Assert.Equal(new[] { "YuHe", (string)skill.Name }, Names(g, "GameInfo.localPlayer.Skills"));
+			int diamond = Player(g).Diamond;
 			g.Run("press " + SkStore + "SkillStoreUIController ClickRefresh");
 			g.Run("wait 2");
-			Assert.Equal(49, (int)Player(g).Diamond);
+			Assert.Equal(diamond - 1, (int)Player(g).Diamond);
 
 			g.Run("press Parent/MainUIController/ReturnController StoreReturn");
 			Assert.Equal(2, g.Run("show Culture/Skill_UI").Split("SkillSelection(Clone)").Length - 1);
+		}
+	}
+
+	[Fact]
+	public void Stores_GoldOffersAtTheTablePrice_DiamondOnesAtAFiftieth_VipPaysLess_TooLittleGoldBuysNothing()
+	{
+		using (Game.World w = new Game.World())
+		{
+			Game g = Role(w, "GoToShop");
+			// Eight different items within 20 levels of the fighter's (1), each priced by its table and currency.
+			dynamic box = Player(g).EquipmentStoreBox;
+			Assert.Equal(8, ((System.Collections.IEnumerable)box).Cast<dynamic>().Select(o => (string)o.Name).Distinct().Count());
+			foreach (dynamic offer in box)
+			{
+				string tier = offer.Name.Substring(0, 1) == "L" ? "Low" : offer.Name.Substring(0, 1) == "M" ? "Mid" : "High";
+				dynamic et = g.Call("EquipmentTable.Get" + tier + "EquipmentInfo", offer.Name.Substring(1));
+				Assert.InRange((int)et.RandomSeed, 1, 21);
+				Assert.Equal(offer.IsGold ? (int)et.Price : Math.Max(1, (int)et.Price / 50), (int)offer.Price);
+			}
+
+			// VIP1 pays 80% of a price (rounded down).
+			Player(g).OOVIP1 = true;
+			int diamond = Player(g).Diamond;
+			dynamic bought = Buy(g, EqStore, "EquipmentStoreBox", "EquipmentStoreUIController", false);
+			Assert.Equal(diamond - (int)(bought.Price * 0.8), (int)Player(g).Diamond);
+			Assert.Contains("VIP1", g.Run("show " + EqStore + "EquipmentStoreUIController"));
+
+			// Too little gold: the failure shows, nothing is bought or paid.
+			Player(g).Coin = 0;
+			g.Call("APlayer.Encrypt", 0L, 1);
+			g.Run("wait 2");
+			Buy(g, EqStore, "EquipmentStoreBox", "EquipmentStoreUIController", true);
+			g.Run("wait 0.6");
+			Assert.Contains("PurchaseFailed", g.Run("show " + EqStore + "EquipmentStoreUIController/StoreDialog"));
+			Assert.Equal(0, (int)Player(g).Coin);
+			Assert.Equal(1, (int)Player(g).Equipments.Count);
+		}
+	}
+
+	const string Qh = "Culture/Strengthening_UI/Strengthening_Controller";
+
+	/// <summary>Opens an equipment entry's page, then strengthening with that entry.</summary>
+	static void Strengthen(Game g, int row)
+	{
+		g.Run("press " + EqList + "EquipmentSelection(Clone)#" + row + "/Item ClickEnter");
+		g.Run("press ItemIfo/ItemInfo_UI/Strengthen_Btn");
+		g.Run("wait 0.1");
+	}
+
+	/// <summary>One try at a tier (Low, Mid or High): true when it succeeded.</summary>
+	static bool Try(Game g, string tier)
+	{
+		g.Run("press " + Qh + " Click" + tier);
+		g.Run("press " + Qh + " ClickDone");
+		return g.Run("show Culture/Strengthening_UI/Guess/GuessController").Contains("Success");
+	}
+
+	[Fact]
+	public void J33_AnEquipmentIsStrengthenedForItsCost_AndFittedWithItsFigures()
+	{
+		using (Game.World w = new Game.World())
+		{
+			Game g = Role(w, "GoToCultureUI", "SetLowEquipmentInfo:MuCi");
+			Strengthen(g, 1);
+			Assert.Contains("可强化次数: 5", g.Run("show ItemIfo"));
+			bool won = Try(g, "Mid");
+			Assert.Equal(2000 - 80, (int)Player(g).Coin); // twice the price of the level above the seed (1)
+			Assert.Contains("F_Gold \"1920\"", g.Run("show Culture/Strengthening_UI"));
+			g.Run("press " + Qh + " Strengthen2ZB");
+			dynamic item = Player(g).Equipments[0];
+			Assert.Equal(1, (int)item.StrengthenCounts);
+			Assert.Equal(won ? 1 : 0, (int)item.StrengthenSucceed);
+			// Seed 1: attack 4 -> 8, burst 8 -> 9 or combo 12 -> 14 on a success.
+			int figure = item.AttackForce + item.ExplosionKilledForce + item.BatterForce;
+			Assert.Contains(figure, won ? new[] { 8, 9, 14 } : new[] { 4, 8, 12 });
+			g.Run("press " + EqList + "EquipmentSelection(Clone)/Item AddEquipment");
+			dynamic fitted = Player(g).ActiveInsect.WarInsectEquipments[0];
+			Assert.Equal(figure, (int)(fitted.AttackForce + fitted.ExplosionKilledForce + fitted.BatterForce));
+		}
+	}
+
+	[Fact]
+	public void Strengthening_CostsByTier_SucceedsByItsOdds_RaisesByTheSeed_NeedsTheMoneyAndATryLeft()
+	{
+		using (Game.World w = new Game.World())
+		{
+			Game g = Role(w, "GoToCultureUI", "SetLowEquipmentInfo:MuJia");
+			Player(g).Coin = 100000;
+			g.Call("APlayer.Encrypt", 100000L, 1);
+			Strengthen(g, 1);
+			bool won = Try(g, "Low");
+			Assert.Equal(100000 - 40, (int)Player(g).Coin);
+			// Armour of seed 1: defence 2 -> 4 or life 4 -> 8 on a success.
+			Assert.Matches(won ? "(防御力： 4|生命值： 8)" : "(防御力： 2|生命值： 4)", g.Run("show Culture/Strengthening_UI/Guess"));
+			Try(g, "High");
+			Assert.Equal(48, (int)Player(g).Diamond); // 5% of the price, in diamonds
+			Try(g, "Mid");
+			Assert.Equal(100000 - 40 - 80, (int)Player(g).Coin);
+
+			// Low wins half the tries, High nine in ten (each time on the item as it was bought).
+			int low = 0, high = 0;
+			for (int i = 0; i < 80; i++)
+			{
+				Player(g).Equipments[0].StrengthenCounts = 0;
+				g.Run("press Parent/OtherUI/Culture_UI/ZhuangBei");
+				Strengthen(g, 1);
+				if (Try(g, i < 60 ? "Low" : "High")) { if (i < 60) low++; else high++; }
+			}
+			Assert.InRange(low, 15, 45);
+			Assert.InRange(high, 14, 20);
+
+			// A low item takes five tries; the sixth is refused. Without the coins a try is refused too.
+			Player(g).Equipments[0].StrengthenCounts = 0;
+			g.Run("press Parent/OtherUI/Culture_UI/ZhuangBei");
+			Strengthen(g, 1);
+			for (int i = 0; i < 5; i++) Try(g, "Low");
+			int coin = Player(g).Coin;
+			Assert.Equal("", Dialog(g));
+			Try(g, "Low");
+			Assert.Equal("NotBeStrengthened", Dialog(g));
+			Assert.Equal(coin, (int)Player(g).Coin);
+			Player(g).Coin = 10;
+			g.Call("APlayer.Encrypt", 10L, 1);
+			Strengthen(g, 1);
+			Try(g, "Low");
+			g.Run("wait 0.6");
+			Assert.Contains("PurchaseFailed", g.Run("show " + Qh + "/StoreDialog"));
+			Assert.Equal(10, (int)Player(g).Coin);
 		}
 	}
 
