@@ -2,6 +2,7 @@ extern alias gs;
 using System;
 using System.Linq;
 using System.Threading;
+using Assets.OO.Script_OO.Culture;
 using gs::InsectsWar.Server;
 using Xunit;
 
@@ -234,9 +235,11 @@ public class RoleTests
 		{
 			Game g = Role(w, "GoToCultureUI");
 			Store(g, "DaoJu");
+			foreach (dynamic offer in Player(g).PropsStoreBox) Priced(offer, ((dynamic)g.Call("PropsTable.GetPropsInfo", (string)offer.Name)).Price);
 			dynamic prop = Buy(g, PrStore, "PropsStoreBox", "PropsStoreController", true);
 			g.Run("press Parent/MainUIController/ReturnController StoreReturn");
 			Store(g, "JiNeng");
+			foreach (dynamic offer in Player(g).SkillStoreBox) Priced(offer, ((dynamic)g.Call("SkillTable.GetSkillInfo", (string)offer.Name)).Price);
 			dynamic skill = Buy(g, SkStore, "SkillStoreBox", "SkillStoreUIController", true);
 			Assert.Equal(2000 - (int)prop.Price - (int)skill.Price, (int)Player(g).Coin);
 			Assert.Equal(new[] { (string)prop.Name }, Names(g, "GameInfo.localPlayer.Props"));
@@ -265,7 +268,7 @@ public class RoleTests
 				string tier = offer.Name.Substring(0, 1) == "L" ? "Low" : offer.Name.Substring(0, 1) == "M" ? "Mid" : "High";
 				dynamic et = g.Call("EquipmentTable.Get" + tier + "EquipmentInfo", offer.Name.Substring(1));
 				Assert.InRange((int)et.RandomSeed, 1, 21);
-				Assert.Equal(offer.IsGold ? (int)et.Price : Math.Max(1, (int)et.Price / 50), (int)offer.Price);
+				Priced(offer, et.Price);
 			}
 
 			// VIP1 pays 80% of a price (rounded down).
@@ -285,6 +288,12 @@ public class RoleTests
 			Assert.Equal(0, (int)Player(g).Coin);
 			Assert.Equal(1, (int)Player(g).Equipments.Count);
 		}
+	}
+
+	/// <summary>An offer in gold costs its table price, one in diamonds a fiftieth of it (at least one).</summary>
+	static void Priced(dynamic offer, decimal table)
+	{
+		Assert.Equal(offer.IsGold ? (int)table : Math.Max(1, (int)table / 50), (int)offer.Price);
 	}
 
 	const string Qh = "Culture/Strengthening_UI/Strengthening_Controller";
@@ -377,6 +386,39 @@ public class RoleTests
 			Assert.Contains("PurchaseFailed", g.Run("show " + Qh + "/StoreDialog"));
 			Assert.Equal(10, (int)Player(g).Coin);
 		}
+	}
+
+	[Fact]
+	public void EquipmentTable_EachTierItsTriesPriceAndFiguresFromTheSeed_AnUnknownNameIsEmpty()
+	{
+		// Seed 20: prices from Income level 20; attack 4 x seed, burst (4.3 x seed + 20) / 3, combo the same / 2;
+		// defence 2 x seed, life 4 x seed; a rate of 5 to 5 + seed / 5.
+		int[] forces = { 80, 35, 53 };
+		for (int i = 0; i < 30; i++)
+		{
+			EquipmentTable low = EquipmentTable.GetLowEquipmentInfo("ShiCi"), lowArmour = EquipmentTable.GetLowEquipmentInfo("ShiJia");
+			EquipmentTable mid = EquipmentTable.GetMidEquipmentInfo("JinCi"), high = EquipmentTable.GetHighEquipmentInfo("FengCi");
+			EquipmentTable highArmour = EquipmentTable.GetHighEquipmentInfo("FengJia");
+			Assert.Equal(new[] { 5, 5, 7, 12 }, new[] { low.StrengthenTime, lowArmour.StrengthenTime, mid.StrengthenTime, high.StrengthenTime });
+			Assert.Equal(new[] { 220m, 176m, 550m, 1100m }, new[] { low.Price, lowArmour.Price, mid.Price, high.Price });
+			Assert.Equal(20, low.UseLevel);
+			int[] weapon = { low.Attack, low.BurstingForce, low.BatterForce };
+			Assert.Single(weapon, f => f != 0);
+			Assert.Contains(weapon.Sum(), forces);
+			Assert.Equal(0, low.BurstingProbability + low.BattergProbability + low.SkillsProbability);
+			Assert.True(lowArmour.Defense == 40 ^ lowArmour.Life == 80);
+			Assert.InRange(lowArmour.BurstingProbability + lowArmour.BattergProbability + lowArmour.SkillsProbability, 5, 9);
+			Assert.InRange(mid.BurstingProbability + mid.BattergProbability + mid.SkillsProbability, 5, 9);
+			// A high weapon adds a second force at 30%; high armour has both defence and life.
+			int[] second = { high.Attack, high.BurstingForce, high.BatterForce };
+			Assert.Equal(2, second.Count(f => f != 0));
+			Assert.Equal(1, Enumerable.Range(0, 3).Count(k => second[k] == forces[k]));
+			Assert.Equal(1, Enumerable.Range(0, 3).Count(k => second[k] == new[] { 24, 10, 15 }[k]));
+			Assert.Equal(new[] { 40, 80 }, new[] { highArmour.Defense, highArmour.Life });
+		}
+		EquipmentTable none = EquipmentTable.GetLowEquipmentInfo("NoSuchThing");
+		Assert.Null(none.Name);
+		Assert.Equal(0m, none.Price);
 	}
 
 	/// <summary>The names of the items in a list of the game, e.g. "GameInfo.localPlayer.Equipments".</summary>
