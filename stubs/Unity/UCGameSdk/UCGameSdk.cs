@@ -1,8 +1,8 @@
 // Stand-in for the UC game SDK (sign-in and billing) and its settings holder UCConfig. initSDK reports
-// ready, login signs in this machine's local account and hands its sid, pay always answers unpaid (only a
-// test's own call may make it answer paid); each answer goes, as the SDK's do, as a message to the game's
-// callback receiver on the object "UcInit". The float button, feedback, log events and exit print what they
-// were asked.
+// ready, login signs in this device's local account (one per data folder) and hands its sid, pay always
+// answers unpaid (only a test's own call may make it answer paid); each answer goes, as the SDK's do, as a
+// message to the game's callback receiver on the object "UcInit". The float button, feedback, log events
+// and exit print what they were asked.
 using System;
 using UnityEngine;
 using UnityEngine.StandIn;
@@ -50,10 +50,12 @@ public static class UCGameSdk
 		Answer("init", 0, "");
 	}
 
-	/// <summary>Signs in this machine's local account: the same user always gets the same sid.</summary>
+	/// <summary>Signs in this device's local account: the same user with the same data folder (INSECTSWAR_DATA, the
+	/// device's storage) always gets the same sid, another data folder another account.</summary>
 	public static void login(bool enableGameAccount, string gameAccountTitle)
 	{
-		Answer("login", 0, "local-" + Environment.UserName);
+		string data = Environment.GetEnvironmentVariable("INSECTSWAR_DATA");
+		Answer("login", 0, "local-" + Environment.UserName + (string.IsNullOrEmpty(data) ? "" : "@" + System.IO.Path.GetFullPath(data)));
 	}
 
 	public static void pay(bool allowContinuousPay, float amount, int serverId, string roleId, string roleName, string grade, string customInfo)
