@@ -111,7 +111,7 @@ public class RoleTests
 	}
 
 	[Fact]
-	public void J30_AWeaponTwoArmoursAPropAndASkillAreFittedAndTheFiguresFollow()
+	public void J30_AWeaponTwoArmoursAPropASkillAndAScrollAreFittedAndTheFiguresFollow()
 	{
 		using (Game.World w = new Game.World())
 		{
@@ -133,6 +133,15 @@ public class RoleTests
 			g.Run("wait 0.1");
 			g.Run("press Culture/Skill_UI/Skill_Selection_Controller/ScrollList/SkillSelection(Clone)#1/Item AddSkill");
 			Assert.Equal(new[] { "YuHe", "FangHuZhao" }, Names(g, "GameInfo.localPlayer.ActiveInsect.WarInsectSkills"));
+
+			// A scroll needs its twenty stars (soul shards from the trials).
+			Player(g).SecrectSkills[1].StarCount = 20;
+			g.Run("press Parent/OtherUI/Culture_UI/MiJuan");
+			g.Run("wait 0.1");
+			g.Run("press Culture/PeruCan_UI/PeruCan_Selection_Controller/ScrollList/PeruCanSelection(Clone)#1/Item AddPeruCan");
+			Assert.Equal("SoulShardUncollectedFullDialog", Dialog(g));
+			g.Run("press Culture/PeruCan_UI/PeruCan_Selection_Controller/ScrollList/PeruCanSelection(Clone)#2/Item AddPeruCan");
+			Assert.Equal((string)Player(g).SecrectSkills[1].Name, (string)Player(g).ActiveInsect.WarInsectSecrectSkills[0].Name);
 
 			// The weapon's slot gives it back: the list entry is free again and the figures lose it.
 			g.Run("press Parent/OtherUI/Culture_UI/ZhuangBei");
