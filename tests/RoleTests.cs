@@ -14,14 +14,13 @@ public class RoleTests
 	const string EqStore = "Parent/OtherUI/EquipmentStore_UI/";
 	const string EqList = "Culture/Equipment_UI/Equipment_Selection_Controller/ScrollList/";
 
-	/// <summary>The account the next sign-in finds, its first fighter unlocked and active at the given level (as the
-	/// create-player flow leaves it).</summary>
-	static PlayerRecord Me(Game.World w, int level = 1)
+	/// <summary>The account the next sign-in finds, its first (level-1) fighter unlocked and active, as the
+	/// create-player flow leaves it.</summary>
+	static PlayerRecord Me(Game.World w)
 	{
 		PlayerRecord me = w.Server.Store.CreatePlayer(100001, null);
 		me.Insects[0].Locked = false;
 		me.Insects[0].Active = true;
-		me.Insects[0].Level = level;
 		return me;
 	}
 
@@ -63,9 +62,11 @@ public class RoleTests
 		using (Game.World w = new Game.World())
 		{
 			long me = Me(w).Id;
-			PlayerRecord found = w.Server.Store.CreatePlayer(1, null), asking = w.Server.Store.CreatePlayer(2, null), old = w.Server.Store.CreatePlayer(3, null);
+			PlayerRecord found = w.Server.Store.CreatePlayer(1, null), asking = w.Server.Store.CreatePlayer(2, null);
+			PlayerRecord refused = w.Server.Store.CreatePlayer(3, null), old = w.Server.Store.CreatePlayer(4, null);
 			w.Server.Store.MakeFriends(me, old.Id);
 			w.Server.Store.FriendRequests.Add(new FriendRequest { FromId = asking.Id, ToId = me });
+			w.Server.Store.FriendRequests.Add(new FriendRequest { FromId = refused.Id, ToId = me });
 			Game g = Role(w, "GoToDating");
 
 			// Find a player by a typed id and ask them.
@@ -78,10 +79,13 @@ public class RoleTests
 			g.Run("press " + Dating + " AddFsDetermine");
 			Assert.True(g.RunUntil(() => w.Server.Store.FriendRequests.Any(r => r.FromId == me && r.ToId == found.Id)));
 
-			// Accept the waiting request: both lists are built again, the old friend first.
+			// Accept one waiting request, decline the other: both lists are built again, the old friend first.
 			g.Run("press " + Dating + " RequestFs");
-			g.Run("press " + Dating + "/Request_ScrollList/Request(Clone)/RequestInfo Determine");
+			g.Run("press " + Dating + "/Request_ScrollList/Request(Clone)#1/RequestInfo Determine");
 			Assert.True(g.RunUntil(() => w.Server.Store.Link(me, asking.Id) != null));
+			g.Run("press " + Dating + "/Request_ScrollList/Request(Clone)#1/RequestInfo Cancel");
+			Assert.True(g.RunUntil(() => w.Server.Store.FriendRequests.All(r => r.ToId != me)));
+			Assert.Null(w.Server.Store.Link(me, refused.Id));
 			g.Run("press " + Dating + " RequestFsDelete");
 			Assert.True(g.RunUntil(() => g.Run("show " + Dating + "/Dating_ScrollList").Contains(asking.Name)));
 
