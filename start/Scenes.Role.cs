@@ -32,6 +32,8 @@ public static partial class Scenes
 		friends.ChildUI = child;
 		friends.Fs = Prefab("Fs");
 		friends.Request = Prefab("Request");
+		friends.RequestFriendUI = child.transform.Find("RequestFriendUI").gameObject;
+		friends.Request_ScrollList = friends.RequestFriendUI.transform.Find("Request_ScrollList").gameObject.AddComponent<UIScrollList>();
 		DatingMailController mail = child.transform.Find("Mail_UI/MailUIController").gameObject.AddComponent<DatingMailController>();
 		mail.ChildUI = child;
 		mail.OtherUI = role.OtherUI;

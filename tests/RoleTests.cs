@@ -81,9 +81,10 @@ public class RoleTests
 
 			// Accept one waiting request, decline the other: both lists are built again, the old friend first.
 			g.Run("press " + Dating + " RequestFs");
-			g.Run("press " + Dating + "/Request_ScrollList/Request(Clone)#1/RequestInfo Determine");
+			Assert.Contains(refused.Name, g.Run("show Parent/Child/RequestFriendUI"));
+			g.Run("press Parent/Child/RequestFriendUI/Request_ScrollList/Request(Clone)#1/RequestInfo Determine");
 			Assert.True(g.RunUntil(() => w.Server.Store.Link(me, asking.Id) != null));
-			g.Run("press " + Dating + "/Request_ScrollList/Request(Clone)#1/RequestInfo Cancel");
+			g.Run("press Parent/Child/RequestFriendUI/Request_ScrollList/Request(Clone)#1/RequestInfo Cancel");
 			Assert.True(g.RunUntil(() => w.Server.Store.FriendRequests.All(r => r.ToId != me)));
 			Assert.Null(w.Server.Store.Link(me, refused.Id));
 			g.Run("press " + Dating + " RequestFsDelete");
