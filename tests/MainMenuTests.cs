@@ -23,7 +23,8 @@ public class MainMenuTests
 	static Game Player(Game.World world, int level, Action<PlayerRecord> arrange = null)
 	{
 		Store store = world.Server.Store;
-		PlayerRecord p = store.CreatePlayer(store.UcidForSid("local-" + Environment.UserName), "127.0.0.1");
+		// 100001: the first account a fresh server signs in.
+		PlayerRecord p = store.CreatePlayer(100001, "127.0.0.1");
 		p.Insects[0].Locked = false;
 		p.Insects[0].Active = true;
 		p.Insects[0].Level = level;
