@@ -289,9 +289,8 @@ public class DialogsController : MonoBehaviour {
 		// matching sets target 2.
 		GameInfo.LoadLevel = 3;
 
-		// The encrypted coin value is reduced by cost, but the amount taken from the player field
-		// is power.
-		APlayer.Encrypt(GameInfo.localPlayer.Coin - cost, 1);
+		// The cost is taken from power, in the player field and its encrypted slot.
+		APlayer.Encrypt(GameInfo.localPlayer.Power - cost, APlayer.POWER_ID);
 		GameInfo.localPlayer.Power = GameInfo.localPlayer.Power - cost;
 		
 		Application.LoadLevelAsync(4);

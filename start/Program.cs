@@ -113,6 +113,13 @@ public static class Program
 			if (g.active) Show(g, 0, output);
 	}
 
+	/// <summary>Where a touch hits the object: its screen point, as `touch` takes it.</summary>
+	static string TouchPoint(Vector3 world)
+	{
+		Vector3 p = Camera.main.WorldToScreenPoint(world);
+		return p.x.ToString("0.#", CultureInfo.InvariantCulture) + "," + p.y.ToString("0.#", CultureInfo.InvariantCulture);
+	}
+
 	static void Show(GameObject g, int depth, TextWriter output)
 	{
 		StringBuilder b = new StringBuilder(new string(' ', depth * 2)).Append(g.name);
@@ -120,6 +127,7 @@ public static class Program
 		{
 			if (c is SpriteText t) b.Append(" \"").Append(t.Text).Append('"');
 			else if (c is UIProgressBar p) b.Append(" [").Append(p.Value.ToString("0.00", CultureInfo.InvariantCulture)).Append(']');
+			else if (c is BoxCollider box && box.size.x * box.size.y != 0) b.Append(" @").Append(TouchPoint(g.transform.position));
 			else if (c is MonoBehaviour && c.GetType().Assembly == typeof(Program).Assembly) b.Append(" <").Append(c.GetType().Name).Append('>');
 		}
 		output.WriteLine(b.ToString());

@@ -88,10 +88,9 @@ namespace Assets.OO.Script_OO.Culture
                             break;
                         }
                     }
-                    // The pending equipment list is cleared inside the loop, so the loop condition
-                    // then fails and only the first pending name is granted on each call.
-                    PrizeInfo.EquipmentStr.Clear();
                 }
+                // Cleared after the whole list is granted, as the props and skills below.
+                PrizeInfo.EquipmentStr.Clear();
 
             }
             if (PrizeInfo.PropstStr.Count > 0)        //如果获取的物品信息存在
