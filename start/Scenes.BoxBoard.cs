@@ -12,7 +12,7 @@ public static partial class Scenes
 		// A box: a hexagon cell about 30 units across that a touch can hit.
 		foreach (string box in BoardBoxes)
 			Engine.Prefabs["Adventure/Prefabs/" + box] = g => g.AddComponent<BoxCollider>().size = new Vector3(30, 30, 1);
-		// The reward cards after a level-up: BUTTON2 (60x30 at 33,-100 in the panel) leaves for the main menu.
+		// The reward cards after a level-up (the battle's too): their BUTTON2, 60x30, leaves.
 		Engine.Prefabs["Prefabs/SeniorRewards/SeniorRewards"] = g => Button(g, "BUTTON2", 60, 30);
 	}
 
@@ -21,17 +21,15 @@ public static partial class Scenes
 		return (GameObject)Resources.Load("Adventure/Prefabs/" + name);
 	}
 
-	static UIButton BoardButton(GameObject parent, string path, MonoBehaviour script, string method)
+	static void BoardButton(GameObject parent, string path, MonoBehaviour script, string method)
 	{
 		UIButton button = parent.transform.Find(path).gameObject.AddComponent<UIButton>();
 		button.scriptWithMethodToInvoke = script;
 		button.methodToInvoke = method;
-		return button;
 	}
 
-	/// <summary>3: the box-board. GamePlay draws the boxes under "Stage" from its prefabs, "Fuel" shows the steps left,
-	/// AVGManager starts the round (the countdown) and its quit tip hands out the experience, MenuController's
-	/// back dialog leaves early.</summary>
+	/// <summary>3: the box-board: GamePlay draws the boxes under "Stage", "Fuel" shows the steps left, AVGManager's
+	/// quit tip hands out the experience, MenuController's back dialog leaves early.</summary>
 	static void BoxBoard()
 	{
 		Camera("Main Camera");
@@ -44,11 +42,13 @@ public static partial class Scenes
 		play.tipOfAward = BoardPrefab("TipOfAward"); play.notify = BoardPrefab("Notify"); play.experience = BoardPrefab("Experience");
 		play.coins = BoardPrefab("Coins"); play.bom = BoardPrefab("Bom"); play.medecine = BoardPrefab("Medecine");
 		play.stage = BoardPrefab("Stage"); play.equipment = BoardPrefab("Equipment"); play.skill = BoardPrefab("Skill");
+		// The inspector's values: 10 of the 55 cells cut out, special boxes after the first over 3 cells from the player.
 		play.limitOfBoxes = 10;
 		play.limitOfDis = 3;
 		GameObject manager = new GameObject("AVGManager");
 		AVGManager avg = manager.AddComponent<AVGManager>();
 		BoardButton(manager, "quitTip", avg, "Quit");
+		// The 3-2-1 that hides the cover when the round starts.
 		avg.countDown = manager.transform.Find("countDown").gameObject;
 		avg.countDown.AddComponent<CountDown>();
 		avg.countDown.active = false;

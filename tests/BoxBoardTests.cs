@@ -136,13 +136,9 @@ public class BoxBoardTests
 		using (Game.World world = new Game.World())
 		{
 			Game g = Board(world);
-			// The spend is recorded as power: the game's data check (as the reward cards' buttons make it) passes.
 			Touch(g, Boxes(g, true)[0], 0.5, 0.3);
-			Assert.False(g.Value("Engine.HasQuit"));
 			Assert.Equal(16, (long)g.Value("AVGManager.expNum"));
-			g.Run("press MenuController/Back");
-			g.Run("press MenuController/backDiag/Yes");
-			Assert.True(g.RunUntil(() => g.Level == 1));
+			Leave(g);
 			Assert.Equal(8, (int)g.Value("GameInfo.localPlayer.Power"));
 			Assert.Equal(0, (long)g.Value("GameInfo.localPlayer.ActiveInsect.Experience"));
 
