@@ -510,7 +510,7 @@ public class DatingUIConrtoller : MonoBehaviour
 
         for (int i = 0; i < FsRequestsList.Count; i++)
         {
-            if (FsRequestsList[i].UserID == InsectID)
+            if (FsRequestsList[i].FirendID == InsectID)
             {
                 FsRequestsList.RemoveAt(i);
             }

@@ -30,7 +30,7 @@ public class RequestInfo : MonoBehaviour
     public void SetFsInfo(UserInfo User)
     {
         user = User;
-        InsectID = User.UserID;
+        InsectID = User.FirendID;
         // The avatar is named by UserAvatarID as it is, as in FsInfo and the search panel.
         Texture texture = (Texture)Resources.Load("Avatar/Avatar" + User.UserAvatarID.ToString());
         Avatar.transform.renderer.material.mainTexture = texture;
@@ -55,13 +55,13 @@ public class RequestInfo : MonoBehaviour
     //同意添加好友
     void Determine()
     {
-        // The key includes the user ID so several replies can be pending at once without clashing
-        // in JwwwRequests.
-        string requestName = "Invitelist" + user.UserID.ToString();
+        // The key includes the requester's ID so several replies can be pending at once without
+        // clashing in JwwwRequests.
+        string requestName = "Invitelist" + user.FirendID.ToString();
         GameInfo.Instance.StartCoroutine(DBCenterHandler.Home.RequestConfirmFriend(requestName, user.FirendID, true));
 
         GameObject.Find("Parent").transform.Find("OtherUI").transform.Find("DatingUI").transform.Find("DatingUIConrtoller").GetComponent<DatingUIConrtoller>().Addwwwstr(requestName);
-        GameObject.Find("Parent").transform.Find("OtherUI").transform.Find("DatingUI").transform.Find("DatingUIConrtoller").GetComponent<DatingUIConrtoller>().RemoveRequest(user.UserID);
+        GameObject.Find("Parent").transform.Find("OtherUI").transform.Find("DatingUI").transform.Find("DatingUIConrtoller").GetComponent<DatingUIConrtoller>().RemoveRequest(user.FirendID);
     }
 
     //取消添加好友
@@ -69,9 +69,9 @@ public class RequestInfo : MonoBehaviour
     {
         // The order of RemoveRequest and Addwwwstr differs from Determine; neither one depends on
         // the other.
-        string requestName = "Invitelist" + user.UserID.ToString();
+        string requestName = "Invitelist" + user.FirendID.ToString();
         GameInfo.Instance.StartCoroutine(DBCenterHandler.Home.RequestConfirmFriend(requestName, user.FirendID, false));
-        GameObject.Find("Parent").transform.Find("OtherUI").transform.Find("DatingUI").transform.Find("DatingUIConrtoller").GetComponent<DatingUIConrtoller>().RemoveRequest(user.UserID);
+        GameObject.Find("Parent").transform.Find("OtherUI").transform.Find("DatingUI").transform.Find("DatingUIConrtoller").GetComponent<DatingUIConrtoller>().RemoveRequest(user.FirendID);
        GameObject.Find("Parent").transform.Find("OtherUI").transform.Find("DatingUI").transform.Find("DatingUIConrtoller").GetComponent<DatingUIConrtoller>().Addwwwstr(requestName);
     }
 }

@@ -63,10 +63,11 @@ public class RoleTests
 		{
 			long me = Me(w).Id;
 			PlayerRecord found = w.Server.Store.CreatePlayer(1, null), asking = w.Server.Store.CreatePlayer(2, null);
-			PlayerRecord refused = w.Server.Store.CreatePlayer(3, null), old = w.Server.Store.CreatePlayer(4, null);
+			PlayerRecord refused = w.Server.Store.CreatePlayer(3, null), old = w.Server.Store.CreatePlayer(4, null), late = w.Server.Store.CreatePlayer(5, null);
 			w.Server.Store.MakeFriends(me, old.Id);
 			w.Server.Store.FriendRequests.Add(new FriendRequest { FromId = asking.Id, ToId = me });
 			w.Server.Store.FriendRequests.Add(new FriendRequest { FromId = refused.Id, ToId = me });
+			w.Server.Store.FriendRequests.Add(new FriendRequest { FromId = late.Id, ToId = me });
 			Game g = Role(w, "GoToDating");
 
 			// Find a player by a typed id and ask them.
@@ -79,11 +80,15 @@ public class RoleTests
 			g.Run("press " + Dating + " AddFsDetermine");
 			Assert.True(g.RunUntil(() => w.Server.Store.FriendRequests.Any(r => r.FromId == me && r.ToId == found.Id)));
 
-			// Accept one waiting request, decline the other: both lists are built again, the old friend first.
+			// Accept one waiting request (only its row goes), decline the others: both lists are built again, the old friend first.
 			g.Run("press " + Dating + " RequestFs");
 			Assert.Contains(refused.Name, g.Run("show Parent/Child/RequestFriendUI"));
 			g.Run("press Parent/Child/RequestFriendUI/Request_ScrollList/Request(Clone)#1/RequestInfo Determine");
 			Assert.True(g.RunUntil(() => w.Server.Store.Link(me, asking.Id) != null));
+			string requests = g.Run("show Parent/Child/RequestFriendUI");
+			Assert.Contains(refused.Name, requests);
+			Assert.Contains(late.Name, requests);
+			g.Run("press Parent/Child/RequestFriendUI/Request_ScrollList/Request(Clone)#1/RequestInfo Cancel");
 			g.Run("press Parent/Child/RequestFriendUI/Request_ScrollList/Request(Clone)#1/RequestInfo Cancel");
 			Assert.True(g.RunUntil(() => w.Server.Store.FriendRequests.All(r => r.ToId != me)));
 			Assert.Null(w.Server.Store.Link(me, refused.Id));
