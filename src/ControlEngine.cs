@@ -965,9 +965,9 @@ public class ControlEngine : MonoBehaviour {
 		if(_mode == InsectsWarMode.MacheteMonster) {
 			_rightBoss.transform.position = new Vector3 ( 50, -29,_rightBoss.transform.position.z );
 		}else{
-			// The right insect's x comes from the table entry for the local player's insect type,
-			// and its y from the left-side table for the target's type.
-			_rightBoss.transform.position = new Vector3 ( GameInfo.RightWarInsectDefaultVector[GameInfo.localPlayer.ActiveInsect.WarInsectType].x, GameInfo.LeftWarInsectDefaultVector[_targetPlayer.ActiveInsect.WarInsectType].y,_rightBoss.transform.position.z );
+			// The right insect's x comes from the right-side table and its y from the left-side
+			// table, both for the target's type.
+			_rightBoss.transform.position = new Vector3 ( GameInfo.RightWarInsectDefaultVector[_targetPlayer.ActiveInsect.WarInsectType].x, GameInfo.LeftWarInsectDefaultVector[_targetPlayer.ActiveInsect.WarInsectType].y,_rightBoss.transform.position.z );
 		}
 		
 		_leftUI = GameObject.Find ("WarUi").gameObject.transform.FindChild ( "leftArticleBlood" ).gameObject;
@@ -2179,7 +2179,7 @@ public class ControlEngine : MonoBehaviour {
 							StarSliceEngineInstance.StartRun();
 						}
 						
-						if(wst == WST.HighlyToxic && ! left.WarInsectSkillEngine.ShowHighlyToxicEffect) {
+						if(wst == WST.HighlyToxic && ! right.WarInsectSkillEngine.ShowHighlyToxicEffect) {
 							_rightHighlyToxicCount = 3;
 							float[] f = new float[2];
 							f = ExtractPropData(_targetPlayer, WST.HighlyToxic, _rightProps , false );
@@ -2189,7 +2189,7 @@ public class ControlEngine : MonoBehaviour {
 							right.BossState = WarInsectControl.FireBossState.SkillEffectTime;
 							right.WarInsectSkillEngine.ShowSkillEffects(WST.HighlyToxic);
 						}
-						if(wst == WST.DemonicPossession && ! left.WarInsectSkillEngine.IsShowDemonicPossessioned) {
+						if(wst == WST.DemonicPossession && ! right.WarInsectSkillEngine.IsShowDemonicPossessioned) {
 							right.WarInsectSkillEngine.AddSkill(WST.DemonicPossession);
 							right.WarInsectSkillEngine.ShowSkillEffects(WST.DemonicPossession);
 							right.BossState = WarInsectControl.FireBossState.SkillEffectTime;
@@ -2210,7 +2210,7 @@ public class ControlEngine : MonoBehaviour {
 					case CardFlop.FlopResultType.Attack:
 						WarInsect attackWi = _targetPlayer.ActiveInsect;
 						
-						_rds[_hitCount].CurrentDamage = attackWi.AttackForce + attackWi.AttackEquipment - _targetPlayer.ActiveInsect.Defense;
+						_rds[_hitCount].CurrentDamage = attackWi.AttackForce + attackWi.AttackEquipment - GameInfo.localPlayer.ActiveInsect.Defense;
 						
 						_rds[_hitCount].CurrentDamage = (int)(_rds[_hitCount].CurrentDamage * (_rotaryTableEngine.RightRotaryTableResultData.BatterAndBurstValue * 0.25f));
 						if(left.WarInsectSkillEngine.PassiveWarSkill.Count > 0) {
@@ -2261,7 +2261,7 @@ public class ControlEngine : MonoBehaviour {
 								else {
 									
 									right.WarInsectSkillEngine.HighlyToxicCount ++;
-									left.WarInsect.Hp -= (int)(right.WarInsect.MaxHp * 0.5f);
+									left.WarInsect.Hp -= (int)(left.WarInsect.MaxHp * 0.5f);
 								}
 							}
 						}
@@ -2274,7 +2274,7 @@ public class ControlEngine : MonoBehaviour {
 					case CardFlop.FlopResultType.Burst:
 						
 						WarInsect burstWi = _targetPlayer.ActiveInsect;
-						_rds[_hitCount].CurrentDamage = burstWi.AttackForce + burstWi.ExplosionKilledForce  - _targetPlayer.ActiveInsect.Defense;
+						_rds[_hitCount].CurrentDamage = burstWi.AttackForce + burstWi.ExplosionKilledForce  - GameInfo.localPlayer.ActiveInsect.Defense;
 						
 						_rds[_hitCount].CurrentDamage = (int)(_rds[_hitCount].CurrentDamage * (_rotaryTableEngine.RightRotaryTableResultData.BatterAndBurstValue * 0.7f));
 						System.Random _rnd = new System.Random(StarControl.GetRandomSeed());
@@ -2294,7 +2294,7 @@ public class ControlEngine : MonoBehaviour {
 						if(right.WarInsectSkillEngine.StatusWarSkills.Count > 0) {
 							
 							if(right.WarInsectSkillEngine.StatusWarSkills.Contains(WST.DemonicPossession)) {
-								_rds[_hitCount].CurrentDamage += _rds[_hitCount].CurrentDamage * ((float)(left.WarInsect.MaxHp - left.WarInsect.Hp) / (float)left.WarInsect.MaxHp);
+								_rds[_hitCount].CurrentDamage += _rds[_hitCount].CurrentDamage * ((float)(right.WarInsect.MaxHp - right.WarInsect.Hp) / (float)right.WarInsect.MaxHp);
 							}
 							
 						}
@@ -2321,7 +2321,7 @@ public class ControlEngine : MonoBehaviour {
 
 						if(right.WarInsectSkillEngine.StatusWarSkills.Count > 0) {
 							if(right.WarInsectSkillEngine.StatusWarSkills.Contains(WST.DemonicPossession)) {
-								_rds[_hitCount].CurrentDamage += _rds[_hitCount].CurrentDamage * ((float)(left.WarInsect.MaxHp - left.WarInsect.Hp) / (float)left.WarInsect.MaxHp);
+								_rds[_hitCount].CurrentDamage += _rds[_hitCount].CurrentDamage * ((float)(right.WarInsect.MaxHp - right.WarInsect.Hp) / (float)right.WarInsect.MaxHp);
 							}
 						}
 

@@ -194,6 +194,7 @@ public class OOUIControl : MonoBehaviour {
 		InsectData1.ID=ID;
         InsectData1.CurrentLevelMaxExperience = TargetCMLExperince;
 		InsectData1.Address=InsectsWarDataInterface.Instance.LocalPlayerInfo.Address;
+		InsectData1.UpgradedVersion=InsectsWarDataInterface.Instance.LocalPlayerInfo.ActiveInsect.UpgradedVersion;
             PlayerDataController.GetRoleImage(InsectData1.Type, InsectData1);
             Texture texture=null;
             if (InsectData1.UpgradedVersion == 1)

@@ -178,8 +178,8 @@ public class SeniorRewardsCard : MonoBehaviour
 	
 	/// <summary>
 	/// The state machine runs Fly, then WaitToFlop, which waits for outside code to set State.
-	/// Sleep waits for Flop, then Flop, Floped and ToResult, then Result or AwardResult, then back
-	/// to Sleep.
+	/// Sleep waits for Flop, then Flop, Floped and ToResult, then Result back to Sleep, or
+	/// AwardResult to Over (the drawn card is done).
 	/// </summary>
 	void Update()
 	{
@@ -386,7 +386,7 @@ public class SeniorRewardsCard : MonoBehaviour
 					flash = true;
 					FLASH.SetActiveRecursively(false);
 					Card3.SetActiveRecursively(true);
-					_state = CardState.Sleep;
+					_state = CardState.Over;
 				}
 			}
 			break;

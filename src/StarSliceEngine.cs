@@ -118,6 +118,7 @@ public class StarSliceEngine : MonoBehaviour
         // Prefills the pool with 10 of each of the five star prefabs, plus four bombs in carnage
         // mode, so spawning rarely has to instantiate.
         camera = Camera.mainCamera;
+        CE = GameObject.Find("Camera").GetComponent<ControlEngine>();
 
         //星星
         for (int i = 0; i < 10; i++)
@@ -144,7 +145,7 @@ public class StarSliceEngine : MonoBehaviour
                 Star star = new Star();
                 star.StarObject = Instantiate(Resources.Load("Prefabs/Bomb/Bomb00" + (i + 1).ToString())) as GameObject;
                 star.Used = false;
-                star.Type = (StarType)i;
+                star.Type = StarType.BlueBomb + i;
 
                 star.StarObject.SetActiveRecursively(false);
                 star_objects_store.Add(star);
@@ -467,8 +468,8 @@ public class StarSliceEngine : MonoBehaviour
                             Sound.Instance.PlayOneShot("Sounds/StarSlice/critical");
                         }
 
-                        // Touch input is sampled only on the Began phase, so each tap slices at
-                        // the touched point only.
+                        // Touch input is sampled where the finger lands and wherever it moves,
+                        // as the mouse path samples each moved position.
                         int MouseSmoothValue = 0;
 
                         Touch tc = Input.GetTouch(0);
@@ -476,7 +477,7 @@ public class StarSliceEngine : MonoBehaviour
                         Vector3 pos2 = camera.ScreenToWorldPoint(touchPos);
                         pos2 = new Vector3(pos2.x, pos2.y, 0);
 
-                        if (tc.phase == TouchPhase.Began)
+                        if (tc.phase <= TouchPhase.Moved)
                         {
 							
 
@@ -1000,7 +1001,7 @@ public class StarSliceEngine : MonoBehaviour
                         Vector3 pos2 = camera.ScreenToWorldPoint(touchPos);
                         pos2 = new Vector3(pos2.x, pos2.y, 0);
 
-                        if (tc.phase == TouchPhase.Began)
+                        if (tc.phase <= TouchPhase.Moved)
                         {
                             Ray ray = Camera.mainCamera.ScreenPointToRay(touchPos);
                             RaycastHit hit;
@@ -1417,7 +1418,7 @@ public class StarSliceEngine : MonoBehaviour
             }
 
             // The chance of getting a skill rises with the number of candidates: 33% for one, 66%
-            // for two, and always for three. With four or more no skill is picked.
+            // for two, and always for three or more.
             if (playerWsts.Count > 0)
             {
                 if (playerWsts.Count == 1)
@@ -1440,7 +1441,7 @@ public class StarSliceEngine : MonoBehaviour
                         GetSK(ref playerWsts, ref srt);
                     }
                 }
-                else if (playerWsts.Count == 3)
+                else if (playerWsts.Count >= 3)
                 {
                     System.Random tRandom = new System.Random(StarControl.GetRandomSeed());
 

@@ -110,7 +110,21 @@ public static class Program
 			return;
 		}
 		foreach (GameObject g in Engine.Roots())
-			if (g.active) Show(g, 0, output);
+			if (g.active && OnScreen(g)) Show(g, 0, output);
+	}
+
+	/// <summary>Where the object is on the screen, in pixels: "x,y" (a touch there hits its collider).</summary>
+	static string At(GameObject g)
+	{
+		Vector3 p = Camera.main.WorldToScreenPoint(g.transform.position);
+		return Math.Round(p.x) + "," + Math.Round(p.y);
+	}
+
+	/// <summary>A root placed off the screen (art waiting to slide in) is not on it.</summary>
+	static bool OnScreen(GameObject g)
+	{
+		Vector3 p = Camera.main.WorldToScreenPoint(g.transform.position);
+		return p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height;
 	}
 
 	static void Show(GameObject g, int depth, TextWriter output)
@@ -121,6 +135,7 @@ public static class Program
 			if (c is SpriteText t) b.Append(" \"").Append(t.Text).Append('"');
 			else if (c is UIProgressBar p) b.Append(" [").Append(p.Value.ToString("0.00", CultureInfo.InvariantCulture)).Append(']');
 			else if (c is MonoBehaviour && c.GetType().Assembly == typeof(Program).Assembly) b.Append(" <").Append(c.GetType().Name).Append('>');
+			else if (c is Collider) b.Append(" @").Append(At(g));
 		}
 		output.WriteLine(b.ToString());
 		for (int i = 0; i < g.transform.GetChildCount(); i++)

@@ -268,7 +268,8 @@ namespace InsectsWar.Server
 					return Des(string.Join("&", list.Select(p => BattleBlob(p, pid))));
 				}
 				case 2:
-					return player == null ? "0" : Store.ProvinceRank(player).ToString(CultureInfo.InvariantCulture);
+					// The player's rank among the players of the asked province (the map's touched one).
+					return player == null ? "0" : Store.ProvinceRank(player, Str(q, "province")).ToString(CultureInfo.InvariantCulture);
 				case 3:
 					return player == null ? "0" : Store.AthleticsRank(player).ToString(CultureInfo.InvariantCulture);
 				case 4:

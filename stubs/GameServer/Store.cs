@@ -185,10 +185,11 @@ namespace InsectsWar.Server
 			return p.Integration * 100L + (p.ActiveInsect == null ? 0 : p.ActiveInsect.Level);
 		}
 
-		/// <summary>Rank within the player's province by points, then active insect level.</summary>
-		public int ProvinceRank(PlayerRecord p)
+		/// <summary>Rank within a province (the player's own by default) by points, then active insect level.</summary>
+		public int ProvinceRank(PlayerRecord p, string province = null)
 		{
-			return 1 + Players.Values.Count(o => o.Id != p.Id && o.Province == p.Province
+			province = province ?? p.Province;
+			return 1 + Players.Values.Count(o => o.Id != p.Id && o.Province == province
 				&& (Score(o) > Score(p) || (Score(o) == Score(p) && o.Id < p.Id)));
 		}
 

@@ -94,7 +94,8 @@ namespace UnityEngine
 
 	public class BoxCollider : Collider
 	{
-		public Vector3 size { get; set; } = new Vector3(1, 1, 1);
+		/// <summary>A field, so Instantiate copies it as Unity copies a collider's serialized size.</summary>
+		public Vector3 size = new Vector3(1, 1, 1);
 
 		void Extent(out float x0, out float y0, out float x1, out float y1)
 		{
@@ -129,11 +130,11 @@ namespace UnityEngine
 
 		public bool useGravity { get; set; } = true;
 
-		/// <summary>A force applied over one frame to a unit mass.</summary>
+		/// <summary>A force applied to a unit mass over one physics step (Unity's default fixed timestep, 0.02 s).</summary>
 		public void AddForce(Vector3 force)
 		{
 			sleeping = false;
-			velocity = velocity + force * StandIn.Engine.FrameTime;
+			velocity = velocity + force * 0.02f;
 		}
 
 		public void Sleep()

@@ -38,6 +38,8 @@ namespace UnityEngine
 		static Frame current = new Frame();
 		static bool wasDown;
 		static Vector3 lastPosition;
+		static readonly System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+		static long lastInputAt = -1000;
 
 		internal static void Enqueue(Frame f) { frames.Enqueue(f); }
 
@@ -55,6 +57,14 @@ namespace UnityEngine
 		{
 			wasDown = current.down;
 			lastPosition = current.position;
+			if (frames.Count > 0)
+			{
+				// A finger moves in real time: queued input plays at the frame rate of the wall clock
+				// (the game times its slice trails with DateTime.Now).
+				long due = lastInputAt + (long)(StandIn.Engine.FrameTime * 1000);
+				if (clock.ElapsedMilliseconds < due) System.Threading.Thread.Sleep((int)(due - clock.ElapsedMilliseconds));
+				lastInputAt = clock.ElapsedMilliseconds;
+			}
 			current = frames.Count > 0 ? frames.Dequeue() : new Frame { position = current.position };
 			Event.current.type = current.down && !wasDown ? EventType.MouseDown
 				: !current.down && wasDown ? EventType.MouseUp

@@ -26,10 +26,10 @@ namespace UnityEngine.StandIn
 			Input.Enqueue(new Input.Frame { position = new Vector3(x2, y2, 0) });
 		}
 
-		/// <summary>A strong shake of the device for a few frames.</summary>
+		/// <summary>A strong shake of the device for a quarter second (8 frames: a hand shakes longer than the 4 readings a game may count).</summary>
 		public static void Shake()
 		{
-			for (int i = 0; i < 3; i++)
+			for (int i = 0; i < 8; i++)
 				Input.Enqueue(new Input.Frame { acceleration = new Vector3(i % 2 == 0 ? 3f : -3f, 3f, 0) });
 		}
 
