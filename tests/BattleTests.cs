@@ -1,0 +1,483 @@
+extern alias gs;
+using System;
+using System.Collections;
+using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using Xunit;
+using PlayerRecord = gs::InsectsWar.Server.PlayerRecord;
+
+/// <summary>J17-J22: the battle scene (level 2) from the main menu, then the rules the fight rests on.</summary>
+public class BattleTests
+{
+	const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
+	const string Map = "OOUI/Main_UI_Panel/Battle_MapUI/";
+
+	/// <summary>A signed-in player whose Mantis is unlocked and active, as the create-player flow leaves it.</summary>
+	static Game SignIn(Game.World w, Action<PlayerRecord> arrange = null)
+	{
+		PlayerRecord p = w.Server.Store.CreatePlayer(100001, "127.0.0.1");
+		p.Insects[0].Locked = false;
+		p.Insects[0].Active = true;
+		if (arrange != null) arrange(p);
+		return w.SignIn();
+	}
+
+	/// <summary>From the main menu to the battle map, as MainUIController.GoToBattleScene goes (through scene 4).</summary>
+	static void EnterBattle(Game g)
+	{
+		g.Run("press Parent/MainUIController GoToBattleScene");
+		Assert.True(g.RunUntil(() => g.Level == 2 && g.Run("show").Contains("Battle_MapUI")));
+	}
+
+	/// <summary>Shake for an opponent, start the fight (the flash flies), until the first round is due.</summary>
+	static dynamic StartFight(Game g)
+	{
+		g.Run("shake");
+		Assert.True(g.RunUntil(() => g.Run("show").Contains("Role_R")));
+		g.Run("press OOUI/Main_UI_Panel/Battle2_UI/B_StartBattle");
+		Assert.True(g.RunUntil(() => State(g) == "WaitStart"));
+		return CE(g);
+	}
+
+	static dynamic CE(Game g) { return ((dynamic)g.Call("GameObject.Find", "Camera")).GetComponent("ControlEngine"); }
+
+	static string State(Game g) { return CE(g).State.ToString(); }
+
+	/// <summary>Swipes through the stars on the screen (where show puts them) until done holds.</summary>
+	static bool SliceUntil(Game g, Func<bool> done, string target = "Star00", bool tap = false)
+	{
+		for (int i = 0; i < 3000 && !done(); i++)
+		{
+			Match m = Regex.Match(g.Run("show"), target + @"\d\(Clone\) @(\d+),(\d+)");
+			if (!m.Success) { g.Call("Engine.Step"); continue; }
+			int x = int.Parse(m.Groups[1].Value), y = int.Parse(m.Groups[2].Value);
+			g.Run(tap ? "touch " + x + " " + y : "swipe " + x + " " + y + " " + (x + 10) + " " + (y + 20));
+		}
+		return done();
+	}
+
+	static Match At(Game g, string path, string name)
+	{
+		return Regex.Match(g.Run("show " + path), Regex.Escape(name) + @" @(\d+),(\d+)");
+	}
+
+	static void Touch(Game g, string path, string name)
+	{
+		Match m = At(g, path, name);
+		Assert.True(m.Success, name + " is not on the screen");
+		g.Run("touch " + m.Groups[1].Value + " " + m.Groups[2].Value);
+	}
+
+	static dynamic Get(object o, string name)
+	{
+		Type t = o as Type ?? o.GetType();
+		FieldInfo f = t.GetField(name, Any);
+		return f != null ? f.GetValue(o is Type ? null : o) : t.GetProperty(name, Any).GetValue(o is Type ? null : o);
+	}
+
+	static void Set(object o, string name, object value)
+	{
+		Type t = o as Type ?? o.GetType();
+		FieldInfo f = t.GetField(name, Any);
+		if (f != null) f.SetValue(o is Type ? null : o, value);
+		else t.GetProperty(name, Any).SetValue(o is Type ? null : o, value);
+	}
+
+	static dynamic Call(object o, string name, params object[] args)
+	{
+		Type t = o as Type ?? o.GetType();
+		return t.GetMethod(name, Any).Invoke(o is Type ? null : o, args);
+	}
+
+	/// <summary>A type of the game's copy loaded by the session.</summary>
+	static Type T(Game g, string name)
+	{
+		return ((object)g.Value("GameInfo.localPlayer")).GetType().Assembly.GetType(name);
+	}
+
+	static dynamic E(Game g, string type, string name) { return Enum.Parse(T(g, type), name); }
+
+	// ---------------------------------------------------------------- the jobs
+
+	[Fact]
+	public void J17_AShakeFindsAnOpponent_SwipesWinTheFight_CoinsPointsNoticeAndSave()
+	{
+		using (Game.World w = new Game.World())
+		{
+			// An upgraded fighter shows its upgraded portrait beside the opponent's.
+			Game g = SignIn(w, p => p.Insects[0].UpgradedVersion = 1);
+			EnterBattle(g);
+			dynamic ce = StartFight(g);
+			dynamic role = ((dynamic)g.Call("GameObject.Find", "OOUI")).transform.Find("Main_UI_Panel/Battle2_UI/L/Role_L").gameObject.GetComponent("Battle2UIRole");
+			Assert.Equal("Upgraded_Role3", (string)role.RoleImage.renderer.material.GetTexture("_MainTex").name);
+			Assert.Equal(9, (int)g.Value("GameInfo.localPlayer.Power"));
+			dynamic target = ce.TargetPlayer;
+			long targetId = target.Id;
+			int coin = target.Coin, points = target.Integration;
+
+			// A worn-out opponent: a few hits end it.
+			target.ActiveInsect.Hp = 12;
+			target.ActiveInsect.AttackForce = 0;
+			target.ActiveInsect.ExplosionKilledForce = 0;
+			target.ActiveInsect.BatterForce = 0;
+			Assert.True(SliceUntil(g, () => State(g) == "ShowResult"));
+			string screen = g.Run("show");
+			Assert.Contains("rightArticleBlood [0.00]", screen);
+			Assert.Contains("leftArticleBlood [1.00]", screen);
+			Assert.Contains("SliceResultTipAdvance(Clone)", screen);
+
+			double won = coin * 0.05 + (coin * 0.05 % 10 != 0 ? 1 : 0);
+			Assert.Equal(2000 + Convert.ToInt32(won), (int)g.Value("GameInfo.localPlayer.Coin"));
+			Assert.Equal(points / 10, (int)g.Value("GameInfo.localPlayer.Integration"));
+			Assert.True(g.RunUntil(() => { lock (w.Server.Store) return w.Server.Store.Notices.Any(n => n.PlayerID == targetId); }));
+			Assert.True(g.RunUntil(() => { lock (w.Server.Store) return w.Server.Store.FindByUcid(100001).Coin == 2000 + Convert.ToInt32(won); }));
+			// Back to the map after the coins have flown.
+			Assert.True(g.RunUntil(() => g.Run("show").Contains("Battle_MapUI"), 8));
+		}
+	}
+
+	/// <summary>Another stored player: an active insect of the type and level, in the province.</summary>
+	static PlayerRecord Opponent(Game.World w, int type, int level, string province)
+	{
+		PlayerRecord o = w.Server.Store.CreatePlayer(0, "127.0.0.1");
+		o.Insects[type].Locked = false;
+		o.Insects[type].Active = true;
+		o.Insects[type].Level = level;
+		o.Province = province;
+		return o;
+	}
+
+	[Fact]
+	public void J18_AnOpponentFoundByATypedId_ANumberOnly()
+	{
+		using (Game.World w = new Game.World())
+		{
+			long id = Opponent(w, 1, 5, "SH").Id;
+			Game g = SignIn(w);
+			EnterBattle(g);
+			g.Run("press " + Map + "GoToBattle3_UI");
+			g.Run("press Battle/FindPlayer_UI/Click");
+			g.Run("type x" + id);
+			g.Run("press Battle/FindPlayer_UI/DismissBattle3_UI2");
+			g.Run("wait 2");
+			Assert.DoesNotContain("Role_R", g.Run("show"));
+
+			g.Run("press " + Map + "GoToBattle3_UI");
+			g.Run("press Battle/FindPlayer_UI/DisputePress");
+			g.Run("press Battle/FindPlayer_UI/Click");
+			g.Run("type " + id);
+			Assert.Contains("F_ID \"" + id + "\"", g.Run("show Battle"));
+			g.Run("press Battle/FindPlayer_UI/DismissBattle3_UI2");
+			Assert.True(g.RunUntil(() => g.Run("show").Contains("ID：" + id)));
+			Assert.Contains("等级：5", g.Run("show OOUI/Main_UI_Panel/Battle2_UI/R"));
+			Assert.Equal("Dispute", g.Value("ControlEngine.OrdinaryGameType").ToString());
+		}
+	}
+
+	[Fact]
+	public void J19_ATouchOnAProvinceAsksThePlayersRankingThere()
+	{
+		using (Game.World w = new Game.World())
+		{
+			Opponent(w, 1, 5, "BJ").Integration = 50;
+			Opponent(w, 2, 5, "BJ").Integration = 40;
+			Game g = SignIn(w);
+			EnterBattle(g);
+			g.Run("wait 5");
+			Touch(g, Map + "MapController/MapGroup/Province", "BeiJing");
+			Assert.True(g.RunUntil(() => g.Run("show " + Map + "MapController").Contains("F_Rngking \"3\"")));
+			Assert.Equal("BJ", (string)g.Value("InsectsWarDataInterface.ProvinceCode"));
+		}
+	}
+
+	[Fact]
+	public void J20_PaidMailReachesTheOpponentFor1000Coins_NotWithoutThem()
+	{
+		using (Game.World w = new Game.World())
+		{
+			long id = Opponent(w, 1, 1, "GD").Id;
+			Game g = SignIn(w, p => p.Coin = 1500);
+			EnterBattle(g);
+			g.Run("press " + Map + "GoToMail_UI");
+			g.Run("press Battle/Mail_UI/ClickButtonID");
+			g.Run("type " + id);
+			g.Run("press Battle/Mail_UI/ClickButtonText");
+			g.Run("type 再战一场");
+			g.Run("press Battle/Mail_UI/Send");
+			Assert.Contains("SENDING.....", g.Run("show Camera/loading"));
+			Assert.True(g.RunUntil(() => (int)g.Value("GameInfo.localPlayer.Coin") == 500));
+			lock (w.Server.Store)
+				Assert.Contains(w.Server.Store.Notices, n => n.PlayerID == id && n.Type == 3
+					&& System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(n.Message)).EndsWith("再战一场"));
+			Assert.True(g.RunUntil(() => g.Run("show").Contains("Battle_MapUI")));
+
+			g.Run("press " + Map + "GoToMail_UI");
+			g.Run("press Battle/Mail_UI/Send");
+			Assert.Equal(1f, (float)((dynamic)g.Call("GameObject.Find", "Battle/Mail_UI/MailUIController/LackOfCoinDialog")).transform.localScale.x);
+			g.Run("wait 2");
+			Assert.Equal(500, (int)g.Value("GameInfo.localPlayer.Coin"));
+			lock (w.Server.Store)
+				Assert.Single(w.Server.Store.Notices, n => n.PlayerID == id);
+		}
+	}
+
+	[Fact]
+	public void J21_CarnageForDiamonds_SlicesPayCoins_ABombEndsIt()
+	{
+		using (Game.World w = new Game.World())
+		{
+			Game g = SignIn(w);
+			g.Call("Engine.SendMessage", g.Call("GameObject.Find", "Parent/Dialogs/DialogsController"), "SetMatchDialogs", 1);
+			g.Run("press Parent/Dialogs/DialogsController EnterMatch");
+			Assert.True(g.RunUntil(() => g.Level == 2 && g.Run("show").Contains("MatchUI")));
+			Assert.Equal(49, (int)g.Value("GameInfo.localPlayer.Diamond"));
+			// The pool holds bombs as bombs: a star asked for is never one.
+			foreach (dynamic star in (IEnumerable)Get(((dynamic)g.Call("GameObject.Find", "StarSlice")).GetComponent("StarSliceEngine"), "star_objects_store"))
+				Assert.Equal(((string)star.StarObject.name).StartsWith("Bomb"), (int)star.Type >= (int)E(g, "StarType", "BlueBomb"));
+
+			// Coins per slice at level 1: 240 * 3 / 20 / 4 = 9.
+			Func<int> coins = () => int.Parse(Regex.Match(g.Run("show MatchUI"), "Coin \"(\\d+)\"").Groups[1].Value);
+			Assert.True(SliceUntil(g, () => coins() > 0, "Star00", true));
+			Assert.Equal(0, coins() % 9);
+			Assert.True(SliceUntil(g, () => g.Run("show").Contains("GameOverPanel"), "Bomb00", true));
+			int won = coins();
+			Assert.True(g.RunUntil(() => g.Run("show Camera").Contains("F_Coin \"" + won + "\"")));
+			Touch(g, "Camera/MatchReward", "B_Yes");
+			Assert.Equal(2000 + won, (int)g.Value("GameInfo.localPlayer.Coin"));
+			Assert.True(g.RunUntil(() => g.Level == 1));
+		}
+	}
+
+	static dynamic Rewards(Game g) { return ((dynamic)g.Call("GameObject.Find", "SeniorRewards(Clone)")).GetComponent("SeniorRewards"); }
+
+	/// <summary>Waits for the reward cards to settle, then picks the middle one; gives the experience it holds.</summary>
+	static int Pick(Game g)
+	{
+		Assert.True(g.RunUntil(() => Rewards(g).State.ToString() == "CheckClick"));
+		Match card = Regex.Matches(g.Run("show SeniorRewards(Clone)"), @"CARD1\(Clone\) @(\d+),(\d+)")[1];
+		g.Run("touch " + card.Groups[1].Value + " " + card.Groups[2].Value);
+		return Get(Rewards(g), "_target_card").GetComponent("SeniorRewardsCard").ExpValue;
+	}
+
+	[Fact]
+	public void J22_RewardCardsAfterATrialWin_TheDraw_ARedrawForADiamond_TheLevelUpBonus()
+	{
+		using (Game.World w = new Game.World())
+		{
+			Game g = SignIn(w, p => p.Insects[0].Experience = 200);
+			// A trial's start, as the trials tower does it: the opponent (5 power), trial 1, scene 4 then 2.
+			dynamic data = g.Value("InsectsWarDataInterface.Instance");
+			Set(T(g, "InsectsWarDataInterface"), "MODE", 2);
+			data.GetTargetPlayer();
+			Assert.True(g.RunUntil(() => (bool)g.Value("InsectsWarDataInterface.IswwwDone")));
+			Assert.True(data.GetServerData());
+			data.ControlEngineConvertTrialsMode(1);
+			Set(T(g, "GameInfo"), "LoadLevel", 2);
+			g.Call("Engine.LoadLevel", 4);
+			Assert.True(g.RunUntil(() => g.Level == 2 && g.Run("show").Contains("WarUi")));
+			data.TargetPlayerInfo.ActiveInsect.Hp = 1;
+			Assert.True(g.RunUntil(() => g.Run("show").Contains("CARD1(Clone)")));
+
+			// The first card passes level 1's 206: the level-up bonus (60 + 3 * level coins, 1-2 power).
+			int first = Pick(g);
+			Assert.True(g.RunUntil(() => Rewards(g).State.ToString() == "ButtonClick", 30));
+			Assert.Equal(2, (int)g.Value("GameInfo.localPlayer.ActiveInsect.Level"));
+			Assert.Equal(200 + first - 206, (long)g.Value("GameInfo.localPlayer.ActiveInsect.Experience"));
+			Assert.Equal(2000 + 66, (int)g.Value("GameInfo.localPlayer.Coin"));
+			Assert.InRange((int)g.Value("GameInfo.localPlayer.Power"), 5 + 1, 5 + 2);
+
+			// A redraw costs a diamond; the second card's experience carries over past level 2's 222.
+			Touch(g, "SeniorRewards(Clone)", "BUTTON0");
+			Assert.Equal(49, (int)g.Value("GameInfo.localPlayer.Diamond"));
+			int second = Pick(g);
+			Assert.True(g.RunUntil(() => Rewards(g).State.ToString() == "ButtonClick", 30));
+			Touch(g, "SeniorRewards(Clone)", g.Run("show SeniorRewards(Clone)").Contains("BUTTON1") ? "BUTTON1" : "BUTTON2");
+			long exp = 200 + first - 206 + second;
+			Assert.Equal(exp >= 222 ? 3 : 2, (int)g.Value("GameInfo.localPlayer.ActiveInsect.Level"));
+			Assert.Equal(exp >= 222 ? exp - 222 : exp, (long)g.Value("GameInfo.localPlayer.ActiveInsect.Experience"));
+			// Done: back to the trials (scene 5) through the loading scene.
+			Assert.True(g.RunUntil(() => g.Level == 5));
+		}
+	}
+
+	// ---------------------------------------------------------------- the rules
+
+	/// <summary>Unity's Random.Range answering the given values in turn, keeping what was asked.</summary>
+	sealed class Rolls : Random
+	{
+		readonly int[] values;
+		int next;
+		public readonly System.Collections.Generic.List<string> Asked = new System.Collections.Generic.List<string>();
+
+		public Rolls(params int[] values) { this.values = values; }
+
+		public override int Next(int min, int max)
+		{
+			Asked.Add(min + ".." + max);
+			return values[next++ % values.Length];
+		}
+	}
+
+	static void Roll(Game g, Rolls rolls)
+	{
+		Set(((object)g.Value("Physics.gravity")).GetType().Assembly.GetType("UnityEngine.StandIn.Engine"), "random", rolls);
+	}
+
+	static void Mode(Game g, string mode) { Set(T(g, "ControlEngine"), "Mode", E(g, "InsectsWarMode", mode)); }
+
+	[Fact]
+	public void Rounds_TurnsAlternateByPairs_TheUpgradedSideAttacksMoreOften_TheOpponentsRollBands()
+	{
+		using (Game.World w = new Game.World())
+		{
+			Game g = SignIn(w);
+			EnterBattle(g);
+			dynamic ce = StartFight(g);
+			Func<int, string> plan = roll =>
+			{
+				Roll(g, new Rolls(roll));
+				Call(ce, "InitializeRoundData");
+				dynamic rds = Get(ce, "_rds");
+				Assert.Equal(999, (int)rds.Count);
+				for (int i = 0; i < 4; i++) Assert.NotEqual(rds[i].LeftState.ToString(), rds[i].RightState.ToString());
+				return rds[0].LeftState + " " + rds[1].LeftState + " " + rds[2].LeftState;
+			};
+			// Even rounds: Range(0, 10) <= 5 lets the player attack; the odd round after gives the turn back.
+			Assert.Equal("MoveTo WaitHit MoveTo", plan(5));
+			Assert.Equal("WaitHit MoveTo WaitHit", plan(6));
+			ce.LeftWarInsectControl.WarInsect.UpgradedVersion = 1;
+			Assert.Equal("MoveTo WaitHit MoveTo", plan(6));
+			ce.RightWarInsectControl.WarInsect.UpgradedVersion = 1;
+			Assert.Equal("WaitHit MoveTo WaitHit", plan(6));
+			ce.RightWarInsectControl.WarInsect.UpgradedVersion = 0;
+			ce.LeftWarInsectControl.WarInsect.UpgradedVersion = 0;
+			ce.RightWarInsectControl.WarInsect.UpgradedVersion = 1;
+			Assert.Equal("WaitHit MoveTo WaitHit", plan(5));
+			// The boss rolls every round: Range(0, 100) <= 40 makes the player wait.
+			Mode(g, "MacheteMonster");
+			Assert.Equal("WaitHit WaitHit WaitHit", plan(40));
+			Assert.Equal("MoveTo MoveTo MoveTo", plan(41));
+			Mode(g, "Ordinary");
+
+			// The opponent's roll: attack 70, crit 20, batter 0 laid end to end over 0..99; the rest is a skill.
+			dynamic insect = ce.TargetPlayer.ActiveInsect;
+			dynamic right = ce.RotaryTableEngine.RightRotaryTableResultData;
+			insect.AttackProbability = 70;
+			insect.CritProbability = 20;
+			insect.BatterProbability = 0;
+			insect.Level = 30;
+			Func<int, int, string> roll = (value, band) =>
+			{
+				Rolls rolls = new Rolls(value, band, 1);
+				Roll(g, rolls);
+				ce.InitializeTargetRoundData();
+				return right.ResultType + " " + right.WST + " " + right.BatterAndBurstValue + (rolls.Asked.Count > 1 ? " " + rolls.Asked[2] : "");
+			};
+			// The hit count's upper bound grows with the level: 3 + L/30, 5 + L/20, 7 + L/10 by band (60, 20, 20).
+			Assert.Equal("Attack Attack 1 1..4", roll(0, 59));
+			Assert.Equal("Attack Attack 1 1..6", roll(69, 60));
+			Assert.Equal("Burst Crit 1 1..6", roll(70, 79));
+			Assert.Equal("Burst Crit 1 1..10", roll(89, 80));
+			Assert.Equal("Skill Heal 0", roll(90, 0));
+			// With batter 10 the three bands fill 0..99: a skill never comes.
+			insect.BatterProbability = 10;
+			Assert.Equal("Even Batter 1 1..4", roll(90, 0));
+			Assert.Equal("Even Batter 1 1..4", roll(99, 0));
+		}
+	}
+
+	[Fact]
+	public void Damage_EachFormulaOnBothSides_PropsSkillsAndStatuses_TheOpponentMirrorsThePlayer()
+	{
+		using (Game.World w = new Game.World())
+		{
+			Opponent(w, 1, 1, "GD");
+			Game g = SignIn(w);
+			EnterBattle(g);
+			dynamic ce = StartFight(g);
+			// The opponent (a Scorpion) stands where the table puts a Scorpion on the right.
+			object scorpion = E(g, "Assets.InsectsWarGame.Entity.WarInsectType", "Scorpion");
+			Assert.Equal((float)g.Value("GameInfo.RightWarInsectDefaultVector")[(dynamic)scorpion].x, (float)ce.GetWarInsect("right").transform.position.x);
+
+			dynamic left = ce.LeftWarInsectControl, right = ce.RightWarInsectControl;
+			dynamic me = left.WarInsect, it = right.WarInsect;
+			me.AttackForce = 40; me.AttackEquipment = 0; me.ExplosionKilledForce = 10; me.BatterForce = 16; me.Defense = 8;
+			it.AttackForce = 30; it.AttackEquipment = 2; it.ExplosionKilledForce = 6; it.BatterForce = 4; it.Defense = 10;
+			Func<string, string, int, int, float> hit = (side, result, count, hp) =>
+			{
+				me.MaxHp = 100;
+				me.Hp = side == "right" ? 400 : 100;
+				it.MaxHp = 200;
+				it.Hp = hp;
+				dynamic round = Get(ce, "_rds")[Get(ce, "_hitCount")];
+				round.LeftState = E(g, "WarInsectControl+FireBossState", side == "left" ? "MoveTo" : "WaitHit");
+				round.RightState = E(g, "WarInsectControl+FireBossState", side == "left" ? "WaitHit" : "MoveTo");
+				Set(ce, "rc", 0u);
+				dynamic data = side == "left" ? ce.RotaryTableEngine.LeftRotaryTableResultData : ce.RotaryTableEngine.RightRotaryTableResultData;
+				data.ResultType = E(g, "CardFlop+FlopResultType", result);
+				data.BatterAndBurstValue = count;
+				Call(ce, "StartWarAdvance");
+				return round.CurrentDamage;
+			};
+			Func<string, dynamic> skill = name => E(g, "InsectsWarGame.ObjectScript.WST", name);
+
+			// Attack: (force + equipment - the other's defense) * hits / 4; Even: (force + batter) * min(hits / 4, 3), no defense.
+			Assert.Equal(30f, hit("left", "Attack", 4, 200));
+			Assert.Equal(15f, hit("left", "Attack", 2, 200));
+			Assert.Equal(24f, hit("right", "Attack", 4, 200));
+			Assert.Equal(168f, hit("left", "Even", 16, 200));
+			Assert.Equal(34f, hit("right", "Even", 4, 200));
+			// Burst: (force + explosion - the other's defense) * hits * 0.7, times 0.50..1.49.
+			Assert.InRange(hit("left", "Burst", 2, 200), 28f, 83.5f);
+			me.Defense = 0; it.Defense = 36;
+			Assert.InRange(hit("right", "Burst", 2, 200), 25f, 74.6f);
+			me.Defense = 8; it.Defense = 10;
+
+			// The defender's shield halves a hit; the attacker's vampire keeps 40% of it.
+			right.WarInsectSkillEngine.PassiveWarSkill.Add(skill("Shield"));
+			Assert.Equal(15f, hit("left", "Attack", 4, 200));
+			right.WarInsectSkillEngine.PassiveWarSkill.Clear();
+			left.WarInsectSkillEngine.InitiativeWarSkill.Add(skill("Vampire"));
+			Assert.Equal(12f, hit("left", "Attack", 4, 200));
+			left.WarInsectSkillEngine.InitiativeWarSkill.Clear();
+
+			// Possessed, the opponent adds its own missing share of HP (half of 200) to its hits; the player's
+			// HP (400 of 100 when the opponent attacks) plays no part.
+			right.WarInsectSkillEngine.StatusWarSkills.Add(skill("DemonicPossession"));
+			Assert.Equal(36f, hit("right", "Attack", 4, 100));
+			Assert.Equal(51f, hit("right", "Even", 4, 100));
+			Assert.InRange(hit("right", "Burst", 2, 100), 29f, 87.2f);
+			right.WarInsectSkillEngine.StatusWarSkills.Clear();
+
+			// The opponent's poison takes half of the player's MaxHp each attacking round.
+			right.WarInsectSkillEngine.StatusWarSkills.Add(skill("HighlyToxic"));
+			hit("right", "Attack", 4, 200);
+			Assert.Equal(350, (int)me.Hp);
+			right.WarInsectSkillEngine.StatusWarSkills.Clear();
+
+			// The opponent's poison and possession start even when the player's already show.
+			left.WarInsectSkillEngine.ShowHighlyToxicEffect = true;
+			left.WarInsectSkillEngine.IsShowDemonicPossessioned = true;
+			foreach (string name in new[] { "HighlyToxic", "DemonicPossession" })
+			{
+				right.WarInsectSkillEngine.WskStack.Push(skill(name));
+				hit("right", "Attack", 1, 200);
+				Assert.True(right.WarInsectSkillEngine.StatusWarSkills.Contains(skill(name)));
+			}
+
+			// An attack prop adds 40% at four hits or more, and is then used up; below four it waits.
+			Type props = T(g, "Assets.InsectsWarGame.Entity.Props");
+			foreach (int n in new[] { 1, 2 })
+			{
+				dynamic prop = Activator.CreateInstance(props);
+				prop.Name = "WeiLiYaoJi1";
+				me.WarInsectProps.Add(prop);
+			}
+			Assert.Equal(22f, hit("left", "Attack", 3, 200));
+			Assert.Equal(42f, hit("left", "Attack", 4, 200));
+			Assert.True(me.WarInsectProps[0].IsUsed);
+			Assert.False(me.WarInsectProps[1].IsUsed);
+		}
+	}
+}
