@@ -480,4 +480,159 @@ public class BattleTests
 			Assert.False(me.WarInsectProps[1].IsUsed);
 		}
 	}
+
+	[Fact]
+	public void WarCheck_EndsTheFightPerMode_AWinOrALossMovesCoinsAndPoints()
+	{
+		using (Game.World w = new Game.World())
+		{
+			PlayerRecord other = Opponent(w, 1, 1, "GD");
+			other.Coin = 1234;
+			other.Integration = 55;
+			Game g = SignIn(w);
+			EnterBattle(g);
+			dynamic ce = StartFight(g);
+			dynamic me = ce.LeftWarInsectControl.WarInsect, it = ce.RightWarInsectControl.WarInsect;
+			dynamic player = g.Value("GameInfo.localPlayer");
+			Func<string, int, int, int, string> check = (mode, trial, left, right) =>
+			{
+				Mode(g, mode);
+				ControlEngineTrials(g, trial);
+				me.Hp = left;
+				it.Hp = right;
+				ce.State = E(g, "ControlEngine+WarState", "War");
+				Call(ce, "WarCheck");
+				return ce.State.ToString() != "ShowResult" ? "on" : Get(ce, "_iswin") ? "win" : "loss";
+			};
+			// The fight ends only when both fighters stand still.
+			ce.RightWarInsectControl.BossState = E(g, "WarInsectControl+FireBossState", "Hit");
+			Assert.Equal("on", check("Ordinary", 201, 50, 0));
+			ce.RightWarInsectControl.BossState = E(g, "WarInsectControl+FireBossState", "WaitHit");
+			ce.LeftWarInsectControl.BossState = E(g, "WarInsectControl+FireBossState", "WaitHit");
+			Assert.Equal("on", check("Ordinary", 201, 50, 60));
+			Assert.Contains("leftArticleBlood [" + (50f / (int)me.MaxHp).ToString("0.00", System.Globalization.CultureInfo.InvariantCulture) + "]", g.Run("show WarUi"));
+
+			// Ordinary: a loss costs 10% of the opponent's coins (+1 off a tens) and 10% of one's points.
+			player.Coin = 2000;
+			player.Integration = 100;
+			Assert.Equal("loss", check("Ordinary", 201, 0, 60));
+			Assert.Equal(2000 - 124, (int)player.Coin);
+			Assert.Equal(90, (int)player.Integration);
+			player.Coin = 50;
+			Assert.Equal("loss", check("Ordinary", 201, 0, 60));
+			Assert.Equal(0, (int)player.Coin);
+			// A win brings 5% of its coins (+1 off a tens) and 10% of its points.
+			player.Coin = 2000;
+			Assert.Equal("win", check("Ordinary", 201, 50, 0));
+			Assert.Equal(2000 + 63, (int)player.Coin);
+			Assert.Equal(81 + 5, (int)player.Integration);
+			ce.TargetPlayer.Coin = 1000;
+			Assert.Equal("win", check("Ordinary", 201, 50, 0));
+			Assert.Equal(2063 + 50, (int)player.Coin);
+
+			// Trials: the last one standing, marked by the HP left (50 of 119: 2 stars); trial 10 is won by
+			// standing 4 rounds; trial 201 never ends.
+			Assert.Equal("win", check("TrialsMode", 5, 50, 0));
+			Assert.Equal(2, (int)me.InsectsTrialsModeMark[5]);
+			Assert.Equal("loss", check("TrialsMode", 5, 0, 50));
+			Set(ce, "round_04", true);
+			Assert.Equal("win", check("TrialsMode", 10, 50, 60));
+			Assert.Equal("loss", check("TrialsMode", 10, 0, 60));
+			Set(ce, "round_04", false);
+			Assert.Equal("on", check("TrialsMode", 10, 50, 60));
+			Assert.Equal("on", check("TrialsMode", 201, 50, 0));
+			Mode(g, "Ordinary");
+		}
+	}
+
+	static void ControlEngineTrials(Game g, int trial) { Set(T(g, "ControlEngine"), "TrialsMode", trial); }
+
+	[Fact]
+	public void SliceRuns_TheLastRunOfAColourDecidesThePlayersAttack_PurpleRunsPickASkill()
+	{
+		using (Game.World w = new Game.World())
+		{
+			Game g = SignIn(w);
+			EnterBattle(g);
+			dynamic ce = StartFight(g);
+			dynamic slicer = ce.StarSliceEngineInstance;
+			dynamic data = ce.RotaryTableEngine.LeftRotaryTableResultData;
+			Func<string, string> decide = stars =>
+			{
+				dynamic sliced = Get(slicer, "slice_star_control_store");
+				sliced.Clear();
+				Set(slicer, "_target_wst", E(g, "InsectsWarGame.ObjectScript.WST", "None"));
+				data.AdvanceCommonAttacks = false;
+				foreach (string type in stars.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
+				{
+					foreach (dynamic star in (IEnumerable)Get(slicer, "star_objects_store"))
+						if (star.Type.ToString() == type) { sliced.Add(star.StarObject.GetComponent("StarControl")); break; }
+					Call(slicer, "SliceResult");
+				}
+				// The round ends: every jet thrown, no star left in the air.
+				Set(slicer, "jet_count", 1);
+				Get(slicer, "star_objects").Clear();
+				slicer.State = E(g, "StarSliceEngineState", "StarSlice");
+				Call(slicer, "Update");
+				return data.ResultType + " " + data.WST + " " + data.BatterAndBurstValue + (data.AdvanceCommonAttacks ? " special" : "");
+			};
+			Assert.Equal("Attack Attack 1", decide(""));
+			Assert.Equal("Attack Attack 3", decide("BlueStar BlueStar BlueStar"));
+			Assert.Equal("Burst Crit 1", decide("BlueStar BlueStar CircleStar RedStar"));
+			Assert.Equal("Even Batter 5", decide("RedStar GreenStar CircleStar GreenStar GreenStar GreenStar"));
+			// Four purple: a skill only when the fighter has one to give.
+			Assert.Equal("Attack Attack 4", decide("PurpleStar PurpleStar PurpleStar PurpleStar"));
+			// An upgraded fighter with three skills has four to draw from: one always comes (possession, or the
+			// special attack).
+			dynamic insect = g.Value("GameInfo.localPlayer.ActiveInsect");
+			insect.UpgradedVersion = 1;
+			for (int i = 0; i < 3; i++)
+			{
+				dynamic skill = Activator.CreateInstance(T(g, "Assets.InsectsWarGame.Entity.Skills"));
+				skill.Name = "EMoFuShen";
+				insect.WarInsectSkills.Add(skill);
+			}
+			for (int i = 0; i < 6; i++)
+				Assert.Contains(decide("PurpleStar PurpleStar PurpleStar PurpleStar"), new[] { "Skill DemonicPossession 4", "Attack Attack 4 special" });
+		}
+	}
+
+	[Fact]
+	public void Experience_CarriesOverEachLevelUp_ALevelNoticeEveryTenLevels()
+	{
+		using (Game.World w = new Game.World())
+		{
+			Game g = SignIn(w, p => p.Insects[0].Experience = 200);
+			dynamic insect = g.Value("GameInfo.localPlayer.ActiveInsect");
+			dynamic need = g.Value("GameInfo.LevelExperienceDict");
+			Assert.Equal(206L, (long)need[1]);
+			g.Call("ControlEngine.SetPlayerWarInsectLevel", 5L);
+			Assert.Equal(1, (int)insect.Level);
+			Assert.Equal(205L, (long)insect.Experience);
+			// 205 + 1 reaches 206: level 2 with nothing left; then two levels at once, the rest kept.
+			g.Call("ControlEngine.SetPlayerWarInsectLevel", 1L);
+			Assert.Equal(2, (int)insect.Level);
+			Assert.Equal(0L, (long)insect.Experience);
+			g.Call("ControlEngine.SetPlayerWarInsectLevel", (long)need[2] + (long)need[3] + 7);
+			Assert.Equal(4, (int)insect.Level);
+			Assert.Equal(7L, (long)insect.Experience);
+			Assert.Equal(19 * 4 + 100, (int)insect.MaxHp);
+
+			// Reaching levels 10 and 20 is told to the world; 11, 21 and 22 are not.
+			insect.Level = 9;
+			insect.Experience = 0;
+			g.Call("ControlEngine.SetPlayerWarInsectLevel", (long)need[9]);
+			insect.Level = 19;
+			g.Call("ControlEngine.SetPlayerWarInsectLevel", (long)need[19] + (long)need[20] + (long)need[21]);
+			Assert.Equal(22, (int)insect.Level);
+			g.Run("wait 1");
+			lock (w.Server.Store)
+			{
+				Assert.Single(w.Server.Store.WorldNews, n => n.Information.EndsWith("升到了10级"));
+				Assert.Single(w.Server.Store.WorldNews, n => n.Information.EndsWith("升到了20级"));
+				Assert.DoesNotContain(w.Server.Store.WorldNews, n => n.Information.Contains("升到了11级") || n.Information.Contains("升到了21级"));
+			}
+			Assert.Equal(1, (int)g.Value("GameInfo.localPlayer.PlayerAchievement.LevelReached"));
+		}
+	}
 }
