@@ -102,6 +102,8 @@ public static class Program
 	public static void Show(string path, TextWriter output)
 	{
 		output.WriteLine("scene " + Engine.LoadedLevel);
+		UnityEngine.Object[] cameras = UnityEngine.Object.FindObjectsOfType(typeof(Camera));
+		view = cameras.Length > 0 ? (Camera)cameras[0] : null;
 		if (path != null)
 		{
 			GameObject g = GameObject.Find(path);
@@ -116,15 +118,23 @@ public static class Program
 	/// <summary>Where the object is on the screen, in pixels: "x,y" (a touch there hits its collider).</summary>
 	static string At(GameObject g)
 	{
-		Vector3 p = Camera.main.WorldToScreenPoint(g.transform.position);
+		Vector3 p = ScreenPoint(g);
 		return Math.Round(p.x) + "," + Math.Round(p.y);
 	}
 
 	/// <summary>A root placed off the screen (art waiting to slide in) is not on it.</summary>
 	static bool OnScreen(GameObject g)
 	{
-		Vector3 p = Camera.main.WorldToScreenPoint(g.transform.position);
+		Vector3 p = ScreenPoint(g);
 		return p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height;
+	}
+
+	/// <summary>The scene's camera while show runs (none: every object at the screen's centre).</summary>
+	static Camera view;
+
+	static Vector3 ScreenPoint(GameObject g)
+	{
+		return view == null ? new Vector3(Screen.width / 2, Screen.height / 2, 0) : view.WorldToScreenPoint(g.transform.position);
 	}
 
 	static void Show(GameObject g, int depth, TextWriter output)

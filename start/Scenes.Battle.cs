@@ -76,7 +76,7 @@ public static partial class Scenes
 	/// "WarUi" the fight's HP bars, levels and props; "MatchUI" the carnage match.</summary>
 	static void Battle()
 	{
-		Physics.gravity = new Vector3(0, -130, 0);
+		Physics.gravity = new Vector3(0, -130, 0);   // the project's gravity, which the slicing restores after a round
 		GameObject camera = Camera("Camera");
 		ControlEngine ce = camera.AddComponent<ControlEngine>();
 		GameObject ooui = new GameObject("OOUI");
@@ -110,19 +110,26 @@ public static partial class Scenes
 		ce.RightPropsPanel = ce.WarUi.transform.Find("RightPropsPanel").gameObject;
 		ce.MatchUi = Hidden(null, "MatchUI");
 		ce.loading = Hidden(camera, "loading");
-		foreach (string panel in new[] { "GameOverPanel", "MatchEndPanel", "MatchReward", "PeruCanChipAwardsPanel", "SoulShardAwardsPanel", "GameOverHelpPanel", "SeniorRewardsObject",
-			"DesignationsAwardsPanel", "MacheteMonsterResultPanel", "SetDebrisAwardsPanel" })
-			typeof(ControlEngine).GetField(panel).SetValue(ce, Hidden(camera, panel));
+		ce.GameOverPanel = Hidden(camera, "GameOverPanel");
+		ce.GameOverHelpPanel = Hidden(camera, "GameOverHelpPanel");
+		ce.MatchEndPanel = Hidden(camera, "MatchEndPanel");
+		ce.MatchReward = Hidden(camera, "MatchReward");
+		ce.PeruCanChipAwardsPanel = Hidden(camera, "PeruCanChipAwardsPanel");
+		ce.SoulShardAwardsPanel = Hidden(camera, "SoulShardAwardsPanel");
+		ce.DesignationsAwardsPanel = Hidden(camera, "DesignationsAwardsPanel");
+		ce.MacheteMonsterResultPanel = Hidden(camera, "MacheteMonsterResultPanel");
+		ce.SetDebrisAwardsPanel = Hidden(camera, "SetDebrisAwardsPanel");
+		ce.SeniorRewardsObject = Hidden(camera, "SeniorRewardsObject");
 		Button(ce.MatchUi, "MainUI/QuitBt", 60, 30);
 		ce.MatchUi.transform.Find("MainUI/QuitBt").localPosition = new Vector3(200, 130, 0);
 		Button(ce.MatchReward, "B_Yes", 80, 30);
 		ce.MatchReward.transform.Find("B_Yes").localPosition = new Vector3(0, -60, 0);
-		ce.BGMATERIAL = Materials(4);
-		ce.EFFECT_MATERIAL = Materials(6);
-		ce.WARINSECT_MATERIAL = Materials(6);
-		ce.UPGRADED_WARINSECT_MATERIAL = Materials(6);
-		ce.SUITS_EFFECT_MATERIAL = Materials(6);
-		ce.SKILL_EFFECT_MATERIAL = Materials(9);
+		ce.BGMATERIAL = Materials("BG", 4);
+		ce.EFFECT_MATERIAL = Materials("Effect", 6);
+		ce.WARINSECT_MATERIAL = Materials("WarInsect", 6);
+		ce.UPGRADED_WARINSECT_MATERIAL = Materials("UpgradedWarInsect", 6);
+		ce.SUITS_EFFECT_MATERIAL = Materials("SuitsEffect", 6);
+		ce.SKILL_EFFECT_MATERIAL = Materials("SkillEffect", 9);
 	}
 
 	/// <summary>The province map: each province a sprite under "Province" with a box a touch can hit.</summary>
@@ -138,8 +145,6 @@ public static partial class Scenes
 			p.transform.localPosition = new Vector3(-200 + 40 * (i % 11), 100 - 40 * (i / 11), 0);
 			p.AddComponent<BoxCollider>().size = new Vector3(36, 36, 1);
 			map.Province.Add(p.AddComponent<SimpleSprite>());
-			map.ProvinceName = g.transform.Find("ProvinceName").gameObject;
-			map.ProvinceName.transform.Find("N_" + province);
 			i++;
 		}
 	}
@@ -163,10 +168,11 @@ public static partial class Scenes
 		return g;
 	}
 
-	static Material[] Materials(int count)
+	/// <summary>The materials an array of the inspector held, by index (the art is blank).</summary>
+	static Material[] Materials(string name, int count)
 	{
 		Material[] m = new Material[count];
-		for (int i = 0; i < count; i++) m[i] = new Material { name = "Material" + i };
+		for (int i = 0; i < count; i++) m[i] = new Material { name = name + i };
 		return m;
 	}
 }
