@@ -346,13 +346,12 @@ public class BattleTests
 			// Even rounds: Range(0, 10) <= 5 lets the player attack; the odd round after gives the turn back.
 			Assert.Equal("MoveTo WaitHit MoveTo", plan(5));
 			Assert.Equal("WaitHit MoveTo WaitHit", plan(6));
+			// Upgraded against normal: 7 in 10 (<= 6); both upgraded: 6 in 10 (<= 5); normal against upgraded: 5 in 10 (<= 4).
 			ce.LeftWarInsectControl.WarInsect.UpgradedVersion = 1;
 			Assert.Equal("MoveTo WaitHit MoveTo", plan(6));
 			ce.RightWarInsectControl.WarInsect.UpgradedVersion = 1;
 			Assert.Equal("WaitHit MoveTo WaitHit", plan(6));
-			ce.RightWarInsectControl.WarInsect.UpgradedVersion = 0;
 			ce.LeftWarInsectControl.WarInsect.UpgradedVersion = 0;
-			ce.RightWarInsectControl.WarInsect.UpgradedVersion = 1;
 			Assert.Equal("WaitHit MoveTo WaitHit", plan(5));
 			// The boss rolls every round: Range(0, 100) <= 40 makes the player wait.
 			Mode(g, "MacheteMonster");
@@ -468,7 +467,7 @@ public class BattleTests
 
 			// An attack prop adds 40% at four hits or more, and is then used up; below four it waits.
 			Type props = T(g, "Assets.InsectsWarGame.Entity.Props");
-			foreach (int n in new[] { 1, 2 })
+			for (int i = 0; i < 2; i++)
 			{
 				dynamic prop = Activator.CreateInstance(props);
 				prop.Name = "WeiLiYaoJi1";
