@@ -124,6 +124,8 @@ public static class Program
 	public static void Show(string path, TextWriter output)
 	{
 		output.WriteLine("scene " + Engine.LoadedLevel);
+		UnityEngine.Object[] cameras = UnityEngine.Object.FindObjectsOfType(typeof(Camera));
+		view = cameras.Length > 0 ? (Camera)cameras[0] : null;
 		if (path != null)
 		{
 			GameObject g = Find(path);
@@ -132,14 +134,29 @@ public static class Program
 			return;
 		}
 		foreach (GameObject g in Engine.Roots())
-			if (g.active) Show(g, 0, output);
+			if (g.active && OnScreen(g)) Show(g, 0, output);
 	}
 
-	/// <summary>Where a touch hits the object: its screen point, as `touch` takes it.</summary>
-	static string TouchPoint(Vector3 world)
+	/// <summary>Where the object is on the screen, in pixels: "x,y" (a touch there hits its collider).</summary>
+	static string At(GameObject g)
 	{
-		Vector3 p = Camera.main.WorldToScreenPoint(world);
-		return p.x.ToString("0.#", CultureInfo.InvariantCulture) + "," + p.y.ToString("0.#", CultureInfo.InvariantCulture);
+		Vector3 p = ScreenPoint(g);
+		return Math.Round(p.x) + "," + Math.Round(p.y);
+	}
+
+	/// <summary>A root placed off the screen (art waiting to slide in) is not on it.</summary>
+	static bool OnScreen(GameObject g)
+	{
+		Vector3 p = ScreenPoint(g);
+		return p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height;
+	}
+
+	/// <summary>The scene's camera while show runs (none: every object at the screen's centre).</summary>
+	static Camera view;
+
+	static Vector3 ScreenPoint(GameObject g)
+	{
+		return view == null ? new Vector3(Screen.width / 2, Screen.height / 2, 0) : view.WorldToScreenPoint(g.transform.position);
 	}
 
 	static void Show(GameObject g, int depth, TextWriter output)
@@ -151,7 +168,7 @@ public static class Program
 		{
 			if (c is SpriteText t) b.Append(" \"").Append(t.Text).Append('"');
 			else if (c is UIProgressBar p) b.Append(" [").Append(p.Value.ToString("0.00", CultureInfo.InvariantCulture)).Append(']');
-			else if (c is BoxCollider box && box.size.x * box.size.y != 0) b.Append(" @").Append(TouchPoint(g.transform.position));
+			else if (c is BoxCollider box && box.size.x * box.size.y != 0) b.Append(" @").Append(At(g));
 			else if (c is MonoBehaviour && c.GetType().Assembly == typeof(Program).Assembly) b.Append(" <").Append(c.GetType().Name).Append('>');
 		}
 		output.WriteLine(b.ToString());

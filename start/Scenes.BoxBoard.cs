@@ -12,8 +12,6 @@ public static partial class Scenes
 		// A box: a hexagon cell about 30 units across that a touch can hit.
 		foreach (string box in BoardBoxes)
 			Engine.Prefabs["Adventure/Prefabs/" + box] = g => g.AddComponent<BoxCollider>().size = new Vector3(30, 30, 1);
-		// The reward cards after a level-up (the battle's too): their BUTTON2, 60x30, leaves.
-		Engine.Prefabs["Prefabs/SeniorRewards/SeniorRewards"] = g => Button(g, "BUTTON2", 60, 30);
 	}
 
 	static GameObject BoardPrefab(string name)
