@@ -89,9 +89,11 @@ public static partial class Scenes
 		OOUIControl control = map.transform.Find("BattleController").gameObject.AddComponent<OOUIControl>();
 		control.MainUI = main;
 		control.Battle = battle.AddComponent<UIPanelManager>();
-		Buttons(map, control, "GoToBattle2_UI", "GoToBattle3_UI", "GoToMail_UI", "GoToOOSence");
-		Buttons(Hidden(main.gameObject, "Battle2_UI"), control, "B_StartBattle", "Battle2UIReturn");
-		Hidden(main.gameObject, "RankingUI");
+		Buttons(map, control, "GoToBattle2_UI", "GoToBattle3_UI", "GoToMail_UI", "GoToOOSence", "GotoRanking_UI");
+		GameObject opponent = Hidden(main.gameObject, "Battle2_UI");
+		Buttons(opponent, control, "B_StartBattle", "Battle2UIReturn");
+		opponent.AddComponent<BattleUIShakeStart>();
+		Hidden(main.gameObject, "RankingUI").transform.Find("RankingUIController").gameObject.AddComponent<RankingUIController>();
 		GameObject find = Hidden(battle, "FindPlayer_UI");
 		Buttons(find, find.transform.Find("BattleFindController").gameObject.AddComponent<BattleFindController>(), "Click", "DatePress", "DisputePress", "HouseworkPress", "PaymentPress");
 		Buttons(find, control, "DismissBattle3_UI", "DismissBattle3_UI2");

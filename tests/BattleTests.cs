@@ -192,6 +192,18 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void J14_TheProvincesRankingListsEachProvinceFromTheServer()
+	{
+		using (Game.World w = new Game.World())
+		{
+			Game g = SignIn(w);
+			EnterBattle(g);
+			g.Run("press " + Map + "GotoRanking_UI");
+			Assert.True(g.RunUntil(() => g.Run("show OOUI/Main_UI_Panel/RankingUI").Contains("RankingInfo")));
+		}
+	}
+
+	[Fact]
 	public void J20_PaidMailReachesTheOpponentFor1000Coins_NotWithoutThem()
 	{
 		using (Game.World w = new Game.World())
