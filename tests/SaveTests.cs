@@ -27,6 +27,50 @@ public class SaveTests
 		}
 	}
 
+	/// <summary>The local save, decrypted, member by member (PlayerInfoPersistence).</summary>
+	static System.Collections.Generic.Dictionary<string, System.Text.Json.JsonElement> Saved(Game.World world)
+	{
+		string prefs = System.IO.File.ReadAllText(System.IO.Path.Combine(world.Data, "PlayerPrefs.json"));
+		string save = System.Text.Json.JsonSerializer.Deserialize<System.Collections.Generic.Dictionary<string, string>>(prefs)["100001UDX01"];
+		return System.Text.Json.JsonSerializer.Deserialize<System.Collections.Generic.Dictionary<string, System.Text.Json.JsonElement>>(MySecurity.KeyPwd.Instance.Decrypto(save));
+	}
+
+	[Fact]
+	public void Save_EachEntityComesBackFromTheLocalSave()
+	{
+		using (Game.World world = new Game.World())
+		{
+			gs::InsectsWar.Server.InsectRecord fighter = world.Server.Store.CreatePlayer(100001, "127.0.0.1").Insects[0];
+			fighter.Locked = false;
+			fighter.Active = true;
+			fighter.Level = 7;
+			Game game = world.SignIn();
+			game.Run("wait 1");
+			game.Call("PlayerDataController.SetLowEquipmentInfo", "MuCi");
+			game.Call("PlayerDataController.SetPropsInfo", "EMoGuoShi1");
+			game.Call("PlayerDataController.SetSkillInfo", "FangHuZhao");
+			dynamic player = game.Value("GameInfo.localPlayer");
+			player.ActiveInsect.InsectsTrialsModeMark[1] = 3;
+			player.ActiveInsect.SoulShard = 4;
+			player.DailyPrizeMark[2] = 1;
+			game.Run("quit");
+			var first = Saved(world);
+
+			world.SignIn().Run("quit");
+			var second = Saved(world);
+			// The player's record also carries the anti-cheat log (Mssage), which grows with every start.
+			foreach (var save in new[] { first, second })
+				save["Player"] = System.Text.Json.JsonSerializer.SerializeToElement(System.Text.RegularExpressions.Regex.Replace(save["Player"].GetString(), "\"Mssage\":\"[^\"]*\",", ""));
+			// The login time moves on; the cached boss is fetched again before its screen.
+			foreach (string member in first.Keys)
+				if (member != "LastLoginTime" && member != "MacheteMonster")
+					Assert.True(first[member].ToString() == second[member].ToString(), member + " changed: " + first[member] + " / " + second[member]);
+			Assert.Contains("MuCi", first["WarInsectEquipments"].ToString());
+			Assert.Contains("EMoGuoShi1", first["Props"].ToString());
+			Assert.Contains("FangHuZhao", first["Skills"].ToString());
+		}
+	}
+
 	[Fact]
 	public void Save_ATamperedValueQuitsTheGameAndIsNeverSaved()
 	{
