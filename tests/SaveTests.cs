@@ -5,25 +5,38 @@ using Xunit;
 /// <summary>J34-J35: the save and the reload, the notice queue.</summary>
 public class SaveTests
 {
+	/// <summary>The first account on a fresh server, with a fighter, as the create-player flow leaves it.</summary>
+	static gs::InsectsWar.Server.InsectRecord Fighter(Game.World world)
+	{
+		gs::InsectsWar.Server.InsectRecord fighter = world.Server.Store.CreatePlayer(100001, "127.0.0.1").Insects[0];
+		fighter.Locked = false;
+		fighter.Active = true;
+		return fighter;
+	}
+
 	[Fact]
-	public void J34_AChangedPlayerIsSavedHereAndOnTheServer_ANewStartLoadsIt()
+	public void J34_APurchaseIsSavedHereAndOnTheServer_ANewStartLoadsIt()
 	{
 		using (Game.World world = new Game.World())
 		{
+			Fighter(world).Level = 3;
 			Game game = world.SignIn();
-			dynamic player = game.Value("GameInfo.localPlayer");
-			// Credited as the game credits coins: the anti-cheat slot first, then the value.
-			game.Call("APlayer.Encrypt", 2345L, 1);
-			player.Coin = 2345;
-			player.Save((int)game.Value("GameInfo.UcID"), (string)game.Value("GameInfo.serverUrl"));
-			long id = player.Id;
-			Assert.True(game.RunUntil(() => world.Server.Store.Find(id).Coin == 2345));
+			game.Run("wait 1");
+			// 25 diamonds buy 5 power; the adventure menu's way in saves.
+			game.Run("press Parent/OtherUI/Pay_UI/PayUIController HPPlus5");
+			game.Run("press Parent/Dialogs/DialogsController IsBuy");
+			game.Run("press Parent/MainUIController GoToAdventureUI");
+			long id = game.Value("GameInfo.localPlayer.Id");
+			Assert.True(game.RunUntil(() => world.Server.Store.Find(id).Diamond == 25 && world.Server.Store.Find(id).Power == 15));
 			game.Run("quit");
 
-			Assert.Equal(2345, (int)world.SignIn().Value("GameInfo.localPlayer.Coin"));
+			Game again = world.SignIn();
+			Assert.Equal(25, (int)again.Value("GameInfo.localPlayer.Diamond"));
+			Assert.Equal(15, (int)again.Value("GameInfo.localPlayer.Power"));
+			Assert.Equal(3, (int)again.Value("GameInfo.localPlayer.ActiveInsect.Level"));
 			// Another device: no local save, the server's copy.
 			System.IO.Directory.Delete(world.Data, true);
-			Assert.Equal(2345, (int)world.SignIn().Value("GameInfo.localPlayer.Coin"));
+			Assert.Equal(25, (int)world.SignIn().Value("GameInfo.localPlayer.Diamond"));
 		}
 	}
 
@@ -40,10 +53,7 @@ public class SaveTests
 	{
 		using (Game.World world = new Game.World())
 		{
-			gs::InsectsWar.Server.InsectRecord fighter = world.Server.Store.CreatePlayer(100001, "127.0.0.1").Insects[0];
-			fighter.Locked = false;
-			fighter.Active = true;
-			fighter.Level = 7;
+			Fighter(world).Level = 7;
 			Game game = world.SignIn();
 			game.Run("wait 1");
 			game.Call("PlayerDataController.SetLowEquipmentInfo", "MuCi");
@@ -76,10 +86,7 @@ public class SaveTests
 	{
 		using (Game.World world = new Game.World())
 		{
-			// A player with a fighter, as the create-player flow leaves it (100001: the first account's ucid).
-			gs::InsectsWar.Server.InsectRecord fighter = world.Server.Store.CreatePlayer(100001, "127.0.0.1").Insects[0];
-			fighter.Locked = false;
-			fighter.Active = true;
+			Fighter(world);
 			Game game = world.SignIn();
 			game.Run("wait 1");
 			object player = game.Value("GameInfo.localPlayer");
