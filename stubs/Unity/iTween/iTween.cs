@@ -1,6 +1,7 @@
 // Stand-in for iTween: a tween is a component on the tweened object that sets the end value after
 // delay + time of game time, then sends oncomplete (with oncompleteparams) to oncompletetarget or the
-// tweened object; loops repeat; Stop cancels, Pause/Resume hold the clock.
+// tweened object; loops repeat; a tween that starts stops a running one of the same kind on the object;
+// Stop cancels, Pause/Resume hold the clock.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -24,6 +25,7 @@ public class iTween : MonoBehaviour
 	float startedAt;
 	float pausedFor;
 	float pausedAt = -1;
+	bool running;
 	LoopType loop = LoopType.none;
 	string oncomplete;
 	object oncompleteparams;
@@ -160,6 +162,13 @@ public class iTween : MonoBehaviour
 	void Update()
 	{
 		if (pausedAt >= 0 || destroyPending) return;
+		if (!running && Engine.Now + 1e-4f >= startedAt + pausedFor + delay)
+		{
+			// As iTween does when a tween starts: a running tween of the same kind on the object gives way.
+			running = true;
+			foreach (iTween other in Tweens(gameObject))
+				if (other != this && other.running && other.kind == kind) Destroy(other);
+		}
 		if (Engine.Now + 1e-4f < startedAt + pausedFor + delay + duration) return;
 		switch (kind)
 		{
