@@ -48,7 +48,7 @@ public class MainMenuTests
 			g.Run("wait 1");
 			Assert.Contains("Character_UI", g.Run("show " + Menu));
 			g.Run("press " + Menu + " GoToServerSelect");
-			g.Run("press Parent/OtherUI/ServerSelect_UI/SelectServerUI/list/ServerItem(Clone)/2 OnClick");
+			g.Run("press Parent/OtherUI/ServerSelect_UI/SelectServerUI/list/Mover/ServerItem(Clone)/2 OnClick");
 			Assert.Equal(world.Server.Store.Servers[1].ServerUrl, (string)g.Value("GameInfo.serverUrl"));
 			Assert.Equal(2, (int)g.Value("GameInfo.serverID"));
 
@@ -91,7 +91,7 @@ public class MainMenuTests
 			Assert.True(g.RunUntil(() => g.Run("show " + Adventure + "/WorldInfoList").Contains("虫友的战虫升到了20级")));
 
 			Assert.Contains("使用奖励系统，获得收益", g.Run("show " + Adventure + "/ScrollList"));
-			g.Run("press " + Adventure + "/ScrollList/Prefabs_Selection(Clone)/AchItem Receive");
+			g.Run("press " + Adventure + "/ScrollList/Mover/Prefabs_Selection(Clone)/AchItem Receive");
 			Assert.Equal(2, (int)g.Value("GameInfo.localPlayer.PlayerAchievement.ReceiveAwards"));
 			Assert.DoesNotContain("使用奖励系统", g.Run("show " + Adventure + "/ScrollList"));
 

@@ -12,7 +12,7 @@ public class RoleTests
 {
 	const string Dating = "Parent/OtherUI/DatingUI/DatingUIConrtoller";
 	const string EqStore = "Parent/OtherUI/EquipmentStore_UI/";
-	const string EqList = "Culture/Equipment_UI/Equipment_Selection_Controller/ScrollList/";
+	const string EqList = "Culture/Equipment_UI/Equipment_Selection_Controller/ScrollList/Mover/";
 
 	/// <summary>The account the next sign-in finds, its first (level-1) fighter unlocked and active, as the
 	/// create-player flow leaves it.</summary>
@@ -83,20 +83,20 @@ public class RoleTests
 			// Accept one waiting request (only its row goes), decline the others: both lists are built again, the old friend first.
 			g.Run("press " + Dating + " RequestFs");
 			Assert.Contains(refused.Name, g.Run("show Parent/Child/RequestFriendUI"));
-			g.Run("press Parent/Child/RequestFriendUI/Request_ScrollList/Request(Clone)#1/RequestInfo Determine");
+			g.Run("press Parent/Child/RequestFriendUI/Request_ScrollList/Mover/Request(Clone)#1/RequestInfo Determine");
 			Assert.True(g.RunUntil(() => w.Server.Store.Link(me, asking.Id) != null));
 			string requests = g.Run("show Parent/Child/RequestFriendUI");
 			Assert.Contains(refused.Name, requests);
 			Assert.Contains(late.Name, requests);
-			g.Run("press Parent/Child/RequestFriendUI/Request_ScrollList/Request(Clone)#1/RequestInfo Cancel");
-			g.Run("press Parent/Child/RequestFriendUI/Request_ScrollList/Request(Clone)#1/RequestInfo Cancel");
+			g.Run("press Parent/Child/RequestFriendUI/Request_ScrollList/Mover/Request(Clone)#1/RequestInfo Cancel");
+			g.Run("press Parent/Child/RequestFriendUI/Request_ScrollList/Mover/Request(Clone)#1/RequestInfo Cancel");
 			Assert.True(g.RunUntil(() => w.Server.Store.FriendRequests.All(r => r.ToId != me)));
 			Assert.Null(w.Server.Store.Link(me, refused.Id));
 			g.Run("press " + Dating + " RequestFsDelete");
 			Assert.True(g.RunUntil(() => g.Run("show " + Dating + "/Dating_ScrollList").Contains(asking.Name)));
 
 			// Delete the old friend: only that row and that friendship go.
-			g.Run("press " + Dating + "/Dating_ScrollList/Fs(Clone)#1/FsInfo FsDelete");
+			g.Run("press " + Dating + "/Dating_ScrollList/Mover/Fs(Clone)#1/FsInfo FsDelete");
 			g.Run("press Parent/Dialogs/DialogsController DeleteFs");
 			Assert.True(g.RunUntil(() => w.Server.Store.Link(me, old.Id) == null));
 			string list = g.Run("show " + Dating + "/Dating_ScrollList");
@@ -105,7 +105,7 @@ public class RoleTests
 			Assert.NotNull(w.Server.Store.Link(me, asking.Id));
 
 			// A free mail to the friend, then a hand with the friend's boss: the fight is set and the battle loads.
-			const string Row = Dating + "/Dating_ScrollList/Fs(Clone)/FsInfo";
+			const string Row = Dating + "/Dating_ScrollList/Mover/Fs(Clone)/FsInfo";
 			g.Run("press " + Row + " Mail");
 			g.Run("press Parent/Child/Mail_UI/MailUIController ClickButtonText");
 			g.Run("type hello");
@@ -137,20 +137,20 @@ public class RoleTests
 
 			g.Run("press Parent/OtherUI/Culture_UI/DaoJu");
 			g.Run("wait 0.1");
-			g.Run("press Culture/Props_UI/Props_Selection_Controller/ScrollList/PropsSelection(Clone)/Item AddProps");
+			g.Run("press Culture/Props_UI/Props_Selection_Controller/ScrollList/Mover/PropsSelection(Clone)/Item AddProps");
 			Assert.Equal("EMoGuoShi1", (string)Player(g).ActiveInsect.WarInsectProps[0].Name);
 			g.Run("press Parent/OtherUI/Culture_UI/JiNeng"); // the given skill, then YuHe which the first visit fits
 			g.Run("wait 0.1");
-			g.Run("press Culture/Skill_UI/Skill_Selection_Controller/ScrollList/SkillSelection(Clone)#1/Item AddSkill");
+			g.Run("press Culture/Skill_UI/Skill_Selection_Controller/ScrollList/Mover/SkillSelection(Clone)#1/Item AddSkill");
 			Assert.Equal(new[] { "YuHe", "FangHuZhao" }, Names(g, "GameInfo.localPlayer.ActiveInsect.WarInsectSkills"));
 
 			// A scroll needs its twenty stars (soul shards from the trials).
 			Player(g).SecrectSkills[1].StarCount = 20;
 			g.Run("press Parent/OtherUI/Culture_UI/MiJuan");
 			g.Run("wait 0.1");
-			g.Run("press Culture/PeruCan_UI/PeruCan_Selection_Controller/ScrollList/PeruCanSelection(Clone)#1/Item AddPeruCan");
+			g.Run("press Culture/PeruCan_UI/PeruCan_Selection_Controller/ScrollList/Mover/PeruCanSelection(Clone)#1/Item AddPeruCan");
 			Assert.Equal("SoulShardUncollectedFullDialog", Dialog(g));
-			g.Run("press Culture/PeruCan_UI/PeruCan_Selection_Controller/ScrollList/PeruCanSelection(Clone)#2/Item AddPeruCan");
+			g.Run("press Culture/PeruCan_UI/PeruCan_Selection_Controller/ScrollList/Mover/PeruCanSelection(Clone)#2/Item AddPeruCan");
 			Assert.Equal((string)Player(g).SecrectSkills[1].Name, (string)Player(g).ActiveInsect.WarInsectSecrectSkills[0].Name);
 
 			// The weapon's slot gives it back: the list entry is free again and the figures lose it.
@@ -182,7 +182,7 @@ public class RoleTests
 
 			g.Run("press Parent/OtherUI/Culture_UI/DaoJu");
 			g.Run("wait 0.1");
-			Func<int, string> use = row => { g.Run("press Culture/Props_UI/Props_Selection_Controller/ScrollList/PropsSelection(Clone)#" + row + "/Item AddProps"); return Dialog(g); };
+			Func<int, string> use = row => { g.Run("press Culture/Props_UI/Props_Selection_Controller/ScrollList/Mover/PropsSelection(Clone)#" + row + "/Item AddProps"); return Dialog(g); };
 			Assert.Equal("LevelIsInsufficient", use(1)); // a level-5 prop
 			Assert.Equal("", use(2) + use(3) + use(4));
 			Assert.Equal("IsFullDialog", use(5));

@@ -1,7 +1,8 @@
 // Stand-in for the EZ GUI / SpriteManager 2 kit (global namespace): sprites keep their animations and call
 // the complete-delegate when a played animation ends (blank art: each animation 16 frames at 30 fps);
 // SpriteText holds its text; UIButton keeps the script and method a press invokes; UIPanelManager makes
-// one child panel current and active; UIScrollList holds real items.
+// one child panel current and active; UIScrollList holds real items under its
+// child "Mover", as EZ GUI does.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.StandIn;
@@ -286,7 +287,7 @@ public class UIScrollList : MonoBehaviour
 	public void AddItem(IUIListObject item)
 	{
 		UIListItemContainer container = item as UIListItemContainer ?? item.transform.GetComponent<UIListItemContainer>();
-		container.transform.parent = transform;
+		container.transform.parent = transform.Find("Mover");
 		items.Add(container);
 	}
 
