@@ -13,6 +13,12 @@ public static partial class Scenes
 			g.AddComponent<UIListItemContainer>();
 			for (int i = 1; i <= 2; i++) g.transform.Find(i.ToString()).gameObject.AddComponent<serverItemControl>();
 		};
+		// A row of the strengthening list: eight equipment slots 1..8, hidden until filled.
+		Engine.Prefabs["Prefabs/UI/EquipmentQHItem"] = g =>
+		{
+			g.AddComponent<UIListItemContainer>();
+			for (int i = 1; i <= 8; i++) g.transform.Find(i.ToString()).gameObject.AddComponent<EquipmentQH>().transform.localScale = new Vector3(0, 0, 0);
+		};
 	}
 
 	/// <summary>1: the main menu. "Parent" holds the menu's controller with its panels, the other screens, the chest,
@@ -27,7 +33,7 @@ public static partial class Scenes
 		GameObject menu = parent.transform.Find("MainUIController").gameObject;
 		UIPanelManager mainUI = Panels(menu, "Main_UI_Panel"), other = Panels(parent, "OtherUI");
 		UIPanelManager chest = Panels(parent, "Chest"), sysInfo = Panels(parent, "SysInfo"), dialogs = Panels(parent, "Dialogs/DialogsUI");
-		HidePanels(mainUI, "Begin_UI", "AdventureUI", "RoleRankUI");
+		HidePanels(mainUI, "Begin_UI", "AdventureUI", "RoleRankUI", "EquipmentQH", "Strengthening_UI");
 		HidePanels(other, "ServerSelect_UI", "AchievementUI", "PersonalSettingsUI", "Chest_UI");
 		HidePanels(chest, "DailyAward_UI");
 		HidePanels(sysInfo, "SysInfo_UI");
@@ -48,6 +54,7 @@ public static partial class Scenes
 		mainUI.transform.Find("Begin_UI/BeginUIController").gameObject.AddComponent<BeginUIController>();
 		mainUI.transform.Find("RoleRankUI/RoleRank").gameObject.AddComponent<RoleRank>();
 		AdventureMenu(mainUI.transform.Find("AdventureUI"), dialogs);
+		Strengthening(mainUI, back);
 
 		other.transform.Find("ServerSelect_UI/SelectServerUI").gameObject.AddComponent<ServerUIControl>().serverItem =
 			((GameObject)Resources.Load("Prefabs/UI/ServerItem", typeof(GameObject))).GetComponent<UIListItemContainer>();
@@ -82,6 +89,33 @@ public static partial class Scenes
 		bottle.AdventureUIController = controller;
 		bottle.Flash = adventure.Flash = panel.Find("Flash").gameObject;
 		adventure.FlashGroup = bottle.gameObject;
+	}
+
+	/// <summary>Strengthening: EquipmentQH lists the unfitted equipment in rows of eight slots (a slot's ClickSelection
+	/// picks it); Strengthening_UI, its tiers on the tabs Tab_Select_L/M/H, marks a try on Guess and shows it through
+	/// Strengthening_UI/Guess (one object); ReturnToQH shows the item's new figures in its slot.</summary>
+	static void Strengthening(UIPanelManager mainUI, ReturnController back)
+	{
+		EquipmentQHControl list = mainUI.transform.Find("EquipmentQH/EquipmentQHControl").gameObject.AddComponent<EquipmentQHControl>();
+		list.List = mainUI.transform.Find("EquipmentQH/ScrollList").gameObject.AddComponent<UIScrollList>();
+		list.ListItem = ((GameObject)Resources.Load("Prefabs/UI/EquipmentQHItem", typeof(GameObject))).GetComponent<UIListItemContainer>();
+		Transform qh = mainUI.transform.Find("Strengthening_UI");
+		StrengtheningController strengthen = qh.Find("Strengthening_Controller").gameObject.AddComponent<StrengtheningController>();
+		strengthen.mainUI = mainUI;
+		strengthen.Guess = qh.Find("Guess").gameObject;
+		qh.Find("Guess/GuessController").gameObject.AddComponent<GuessController>();
+		back.Tab_Select_L = TierTab(qh, "L", strengthen, "ClickLow");
+		back.Tab_Select_M = TierTab(qh, "M", strengthen, "ClickMid");
+		back.Tab_Select_H = TierTab(qh, "H", strengthen, "ClickHigh");
+	}
+
+	/// <summary>A tier tab Tab_Select_X of Strengthening_UI calling method on the strengthening controller.</summary>
+	static UIPanelTab TierTab(Transform qh, string x, MonoBehaviour strengthen, string method)
+	{
+		UIPanelTab tab = qh.Find("Tab_Select_" + x).gameObject.AddComponent<UIPanelTab>();
+		tab.scriptWithMethodToInvoke = strengthen;
+		tab.methodToInvoke = method;
+		return tab;
 	}
 
 	/// <summary>The four login-streak rewards, named as DailyAwardItem reads its share of the income by name.</summary>

@@ -7,7 +7,7 @@ using gs::InsectsWar.Server;
 using Xunit;
 
 /// <summary>J29-J33: friends, equipping a fighter, the three stores and strengthening, in scene 6 reached from the
-/// main menu through the loading scene.</summary>
+/// main menu through the loading scene (J33 in the main menu's EquipmentQH).</summary>
 public class RoleTests
 {
 	const string Dating = "Parent/OtherUI/DatingUI/DatingUIConrtoller";
@@ -333,27 +333,35 @@ public class RoleTests
 		return g.Run("show Culture/Strengthening_UI/Guess/GuessController").Contains("Success\n");
 	}
 
+	const string Back = "Parent/MainUIController/ReturnController", Menu = "Parent/MainUIController/Main_UI_Panel/";
+
 	[Fact]
-	public void J33_AnEquipmentIsStrengthenedForItsCost_AndFittedWithItsFigures()
+	public void J33_AnUnfittedItemPickedInEquipmentQH_IsStrengthenedForItsCost_AndItsSlotShowsTheNewFigures()
 	{
 		using (Game.World w = new Game.World())
 		{
-			Game g = Role(w, "GoToCultureUI", "SetLowEquipmentInfo:MuCi");
-			Strengthen(g, 1);
-			Assert.Contains("可强化次数: 5", g.Run("show ItemIfo"));
-			bool won = Try(g, "Mid");
+			Me(w);
+			Game g = w.SignIn();
+			g.Run("wait 0.5");
+			g.Call("PlayerDataController.SetLowEquipmentInfo", "MuCi");
+			g.Run("press " + Back + " GoToEquipmentQH");
+			g.Run("wait 0.1");
+			g.Run("press " + Menu + "EquipmentQH/ScrollList/Mover/1/1 ClickSelection");
+			g.Run("press " + Back + " GoToStrengthening");
+			g.Run("press " + Menu + "Strengthening_UI/Tab_Select_M");
+			g.Run("press " + Menu + "Strengthening_UI/Strengthening_Controller ClickDone");
+			bool won = g.Run("show " + Menu + "Strengthening_UI/Guess").Contains("Success\n");
 			Assert.Equal(2000 - 80, (int)Player(g).Coin); // twice the price of the level above the seed (1)
-			Assert.Contains("F_Gold \"1920\"", g.Run("show Culture/Strengthening_UI"));
-			g.Run("press " + Qh + " Strengthen2ZB");
+			Assert.Contains("F_Gold \"1920\"", g.Run("show " + Menu + "Strengthening_UI"));
+			g.Run("press " + Menu + "Strengthening_UI/Strengthening_Controller ReturnToQH");
 			dynamic item = Player(g).Equipments[0];
-			Assert.Equal(1, (int)item.StrengthenCounts);
-			Assert.Equal(won ? 1 : 0, (int)item.StrengthenSucceed);
-			// Seed 1: attack 4 -> 8, burst 8 -> 9 or combo 12 -> 14 on a success.
+			Assert.Equal(new[] { 1, won ? 1 : 0 }, new[] { (int)item.StrengthenCounts, (int)item.StrengthenSucceed });
+			// Seed 1: attack 4 -> 8, burst 8 -> 9 or combo 12 -> 14 on a success; the slot shows it and the tries left.
 			int figure = item.AttackForce + item.ExplosionKilledForce + item.BatterForce;
 			Assert.Contains(figure, won ? new[] { 8, 9, 14 } : new[] { 4, 8, 12 });
-			g.Run("press " + EqList + "EquipmentSelection(Clone)/Item AddEquipment");
-			dynamic fitted = Player(g).ActiveInsect.WarInsectEquipments[0];
-			Assert.Equal(figure, (int)(fitted.AttackForce + fitted.ExplosionKilledForce + fitted.BatterForce));
+			string slot = g.Run("show " + Menu + "EquipmentQH/ScrollList/Mover/1/1");
+			Assert.Contains("力： " + figure + " ", slot);
+			Assert.Contains("可强化次数: 4", slot);
 		}
 	}
 
