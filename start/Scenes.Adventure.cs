@@ -42,6 +42,11 @@ public static partial class Scenes
 		TrialsUIController trials = panel.transform.Find("TrialsUIController").gameObject.AddComponent<TrialsUIController>();
 		trials.OtherUIManager = other;
 		trials.FlashGroup = panel.transform.Find("Front/FlashGroup").gameObject;
+		// A player with no fight yet gets the battle help (B_Yes brings it in); its start button asks the opponent.
+		trials.mainUI = Panels(panel, "HelpUI");
+		UIButton start = Hidden(trials.mainUI.gameObject, "BattleHelp_UI").transform.Find("B_HelpStart").gameObject.AddComponent<UIButton>();
+		start.scriptWithMethodToInvoke = trials;
+		start.methodToInvoke = "StartChallenge";
 		Transform stages = panel.transform.Find("Front/NextS/Btn_blue");
 		for (int k = 1; k <= 10; k++)
 			stages.Find("Down_Btn_" + k + "/Number/" + k).parent.parent.gameObject.AddComponent<ConditionsItem>();

@@ -119,6 +119,7 @@ public static partial class Scenes
 		ce.PeruCanChipAwardsPanel = Hidden(camera, "PeruCanChipAwardsPanel");
 		ce.SoulShardAwardsPanel = Hidden(camera, "SoulShardAwardsPanel");
 		ce.DesignationsAwardsPanel = Hidden(camera, "DesignationsAwardsPanel");
+		TitleNames(ce.DesignationsAwardsPanel);
 		ce.MacheteMonsterResultPanel = Hidden(camera, "MacheteMonsterResultPanel");
 		ce.SetDebrisAwardsPanel = Hidden(camera, "SetDebrisAwardsPanel");
 		ce.SeniorRewardsObject = Hidden(camera, "SeniorRewardsObject");
@@ -132,6 +133,14 @@ public static partial class Scenes
 		ce.UPGRADED_WARINSECT_MATERIAL = Materials("UpgradedWarInsect", 6);
 		ce.SUITS_EFFECT_MATERIAL = Materials("SuitsEffect", 6);
 		ce.SKILL_EFFECT_MATERIAL = Materials("SkillEffect", 9);
+	}
+
+	/// <summary>A title won: the panel's eighteen title names (A0-A17), all hidden but the one won.</summary>
+	static void TitleNames(GameObject g)
+	{
+		DesignationsAwardsPanel panel = g.AddComponent<DesignationsAwardsPanel>();
+		panel.NAMES = new GameObject[18];
+		for (int i = 0; i < panel.NAMES.Length; i++) panel.NAMES[i] = g.transform.Find("A" + i).gameObject;
 	}
 
 	/// <summary>The province map: each province a sprite under "Province" with a box a touch can hit.</summary>

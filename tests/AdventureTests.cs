@@ -104,26 +104,35 @@ public class AdventureTests
 	const string Stages = "TrialsUI/Front/NextS/Btn_blue/Down_Btn_";
 
 	[Fact]
-	public void J24_AFloorsStageStartsATrialFight_BackFromItTheStageShowsItsStarsAndTheNextStageOpens()
+	public void J24_AFloorsTenthStageIsATrialFight_WonItPaysChipsOrASoulShard_BackTheStageShowsItsStars()
 	{
 		using (Game.World w = new Game.World())
 		{
-			Game g = Enter(w, 10, 10);
+			// At level 100 a trial won pays no reward cards; the floor's first nine stages are done.
+			Game g = SignIn(w, 100);
+			for (int k = 1; k <= 9; k++)
+				g.Value("GameInfo.localPlayer.ActiveInsect.InsectsTrialsModeMark")[k] = 3;
+			Return(g, 10);
 			Press(g, "TrialsUI/Back/Button/Up_Btn_1", "SetNextFloor");
-			Assert.Equal(0f, Scale(g, Stages + "1/ConditionsBP1"));
-			Assert.Equal(1f, Scale(g, Stages + "2/ConditionsBP1"));
-			Press(g, Stages + "1", "Challenge");
+			Assert.Equal(0f, Scale(g, Stages + "10/ConditionsBP1"));
+			Press(g, Stages + "10", "Challenge");
+			Press(g, Trials, "B_Yes");
 			Assert.True(LoadsTheFight(g));
 			Assert.Equal("TrialsMode", Mode(g));
-			Assert.Equal(1, (int)g.Value("ControlEngine.TrialsMode"));
+			Assert.Equal(10, (int)g.Value("ControlEngine.TrialsMode"));
 			Assert.Equal(10 - 5, (int)g.Value("GameInfo.localPlayer.Power"));
 
-			// The fight is won with three stars (ControlEngine.WINHANDLE), then scene 5 again.
-			g.Value("GameInfo.localPlayer.ActiveInsect.InsectsTrialsModeMark")[1] = 3;
-			Return(g, 10);
-			Assert.Equal(1f, Scale(g, Stages + "1/StarGroup/3"));
-			Assert.Equal(0f, Scale(g, Stages + "2/ConditionsBP1"));
-			Assert.Equal(1f, Scale(g, Stages + "3/ConditionsBP1"));
+			Fight.WinBackTo(g, 5);
+			int stars = g.Value("GameInfo.localPlayer.ActiveInsect.InsectsTrialsModeMark")[10];
+			Assert.InRange(stars, 1, 3);
+			for (int k = 1; k <= 3; k++)
+				Assert.Equal(k <= stars ? 1f : 0f, Scale(g, Stages + "10/StarGroup/" + k));
+			// Secret chips (1-4) or a soul shard, shown on the tower.
+			int chips = g.Value("GameInfo.localPlayer.SecrectChip"), shards = g.Value("GameInfo.localPlayer.ActiveInsect.SoulShard");
+			Assert.True(chips > 0 ? shards == 0 && chips <= 4 : shards == 1);
+			string screen = g.Run("show " + Panels + Trials);
+			Assert.Contains("F_PeruCanShard \"" + chips + "\"", screen);
+			Assert.Contains("F_SoulShard \"" + shards + "\"", screen);
 		}
 	}
 
@@ -162,14 +171,8 @@ public class AdventureTests
 		return friend;
 	}
 
-	/// <summary>Runs a request coroutine of DBCenterHandler as the battle scene runs it (ControlEngine's reports).</summary>
-	static void Report(Game g, Func<dynamic, object> request)
-	{
-		g.Value("GameInfo.Instance").StartCoroutine((dynamic)request(g.Value("DBCenterHandler.Home")));
-	}
-
 	[Fact]
-	public void J25_SeekHelpInvitesTheFriends_ChallengeCoolsTheBossAndStartsTheFight_BackFromItTheDamageShows_ACoolingBossRefuses()
+	public void J25_SeekHelpInvitesTheFriends_ChallengeCoolsTheBoss_AFightBeatsIt_BackItsLifeIsGoneAndItsAwardPaid()
 	{
 		using (Game.World w = new Game.World())
 		{
@@ -189,17 +192,20 @@ public class AdventureTests
 			Assert.Equal(1, boss.Cooling);
 			Assert.Equal(boss.MaxLife, (int)g.Value("InsectsWarDataInterface.Instance.TargetPlayerInfo.ActiveInsect.Hp"));
 
-			// The fight reports its damage (ControlEngine.WINHANDLE / LOSEHANDLE), then scene 5 again.
-			long pid = p.Id;
-			Report(g, home => home.UpdatePlayerMacheteMonsterCurrentLife("update_machetemonster_hurt", boss.MaxLife / 4, pid));
-			Assert.True(g.RunUntil(() => boss.CurrentLife == boss.MaxLife * 3 / 4));
-			Return(g, 20);
+			// The fight reports the damage, then scene 5 again.
+			Fight.WinBackTo(g, 5);
+			Assert.Equal(0, boss.CurrentLife);
 			string screen = g.Run("show " + Panels + Boss);
-			Assert.Contains("剩余比例  75%", screen);
+			Assert.Contains("剩余比例  0%", screen);
 			Assert.Contains("F_AttacksCount \"1\"", screen);
-			Assert.Matches("F_CT_Minute \"0[45]\"", screen);
 
-			// Cooling down: the server refuses the next challenge and the screen stays.
+			// Beaten: its gold, power and experience are paid.
+			Press(g, Boss, "ReceiveAwards");
+			Assert.True(g.RunUntil(() => boss.Awarded == 1 && (int)g.Value("GameInfo.localPlayer.Coin") == 2000 + boss.Gold));
+			Assert.Equal(10 + boss.Power, (int)g.Value("GameInfo.localPlayer.Power"));
+			Assert.Equal(boss.Experience, (long)g.Value("GameInfo.localPlayer.ActiveInsect.Experience"));
+
+			// Cooling down (and beaten): the server refuses the next challenge and the screen stays.
 			Press(g, Boss, "Challenge");
 			g.Run("wait 1");
 			Assert.Equal(5, g.Level);
@@ -231,7 +237,7 @@ public class AdventureTests
 	}
 
 	[Fact]
-	public void J25_ABeatenBossPaysGoldPowerAndExperience_AGiftPackSendsTheHelpersAFifthOfAReward()
+	public void Boss_AGiftPackForABeatenBossSendsTheHelpersAFifthOfAReward()
 	{
 		using (Game.World w = new Game.World())
 		{
@@ -243,11 +249,6 @@ public class AdventureTests
 				r.Boss.SendGift = 1;
 			});
 			BossRecord boss = p.Boss;
-			Press(g, Boss, "ReceiveAwards");
-			Assert.True(g.RunUntil(() => boss.Awarded == 1 && (int)g.Value("GameInfo.localPlayer.Coin") == 2000 + boss.Gold));
-			Assert.Equal(10 + boss.Power, (int)g.Value("GameInfo.localPlayer.Power"));
-			Assert.Equal(boss.Experience, (long)g.Value("GameInfo.localPlayer.ActiveInsect.Experience"));
-
 			Press(g, Boss, "Love");
 			Press(g, Boss, "GiftPacks");
 			Assert.True(g.RunUntil(() => w.Server.Store.Notices.Any(n => n.PlayerID == friend.Id && n.Type == Store.NoticeBossAward)));
@@ -265,7 +266,7 @@ public class AdventureTests
 	const string Arena = "ArenaUI/ArenaUIController";
 
 	[Fact]
-	public void J26_ThreeWinsTodayClaimThreeTimesTheFightingBenefit_AnOpponentStartsAnArenaFight_BackFromItTheRecordShowsAndHeIsTaken()
+	public void J26_ThreeWinsTodayClaimThreeTimesTheFightingBenefit_AnOpponentsArenaFightWon_TheRecordShowsAndHeIsTaken()
 	{
 		using (Game.World w = new Game.World())
 		{
@@ -293,11 +294,9 @@ public class AdventureTests
 			Assert.Equal(3, (int)g.Value("ControlEngine.AthleticsPlayerIndex"));
 			Assert.Equal(target, (long)g.Value("InsectsWarDataInterface.Instance.TargetPlayerInfo.Id"));
 
-			// The fight is won (ControlEngine.WINHANDLE marks the opponent, records the win), then scene 5 again.
-			g.Value("GameInfo.localPlayer.PlayerChallengerPushInformationMark")[3] = true;
-			Report(g, home => home.RequestInsertOrUpdateBattleRecord("RequestInsertOrUpdateBattleRecord", true));
-			Assert.True(g.RunUntil(() => p.WinCount == 4));
-			Return(g, 40);
+			// Won: the win recorded, then scene 5 again.
+			Fight.WinBackTo(g, 5);
+			Assert.Equal(4, p.WinCount);
 			DateTime today = DateTime.Today;
 			Assert.Contains("F_RecentRecord0 \"" + today.Month + "月" + today.Day + "日，4胜，0负\"", g.Run("show " + Panels + "ArenaUI"));
 			Assert.Equal(1f, Scale(g, opponent + "/HasChallenges"));
@@ -312,7 +311,7 @@ public class AdventureTests
 	const string Treasures = "TreasuresUI/TreasuresUIController";
 
 	[Fact]
-	public void J27_ChallengeStartsASuitChipFight_BackFromItTheChipShowsAndTheChallengeCools()
+	public void J27_ChallengeStartsASuitChipFight_WonItsChipShowsAndTheChallengeCools()
 	{
 		using (Game.World w = new Game.World())
 		{
@@ -322,10 +321,9 @@ public class AdventureTests
 			Assert.Equal("Swordfight", Mode(g));
 			Assert.Equal(30, (int)g.Value("InsectsWarDataInterface.Instance.TargetPlayerInfo.ActiveInsect.Level"));
 
-			// The fight is won (ControlEngine.WINHANDLE adds a chip), then scene 5 again.
-			g.Value("GameInfo.localPlayer.ActiveInsect.WarInsectSuitChips")[1] = 1;
-			Return(g, 30);
-			Assert.Equal(1, (int)Script(g, Treasures + "/Suit_2", "SuitInfo").Count);
+			// Won: a chip of one of the three pieces, then scene 5 again.
+			Fight.WinBackTo(g, 5);
+			Assert.Equal(1, Enumerable.Range(1, 3).Sum(k => (int)Script(g, Treasures + "/Suit_" + k, "SuitInfo").Count));
 			Assert.Equal(1f, Scale(g, Treasures + "/G_Challenge"));
 			Assert.Equal(0f, Scale(g, Treasures + "/B_Challenge"));
 		}
@@ -355,7 +353,7 @@ public class AdventureTests
 	const string Titles = "TitleUI/TitleUIController";
 
 	[Fact]
-	public void J28_AnOpenTitleAsksTheDesignationCheckAndStartsTheChallenge()
+	public void J28_AnOpenTitleAsksTheDesignationCheckAndStartsTheChallenge_WonTheTitleIsHeld()
 	{
 		using (Game.World w = new Game.World())
 		{
@@ -373,6 +371,11 @@ public class AdventureTests
 			Assert.Equal("DT006", g.Value("ControlEngine.TargetChallengeDesignationsType").ToString());
 			Assert.Equal(65, (int)g.Value("InsectsWarDataInterface.Instance.TargetPlayerInfo.ActiveInsect.Level"));
 			Assert.Equal(10 - 5, (int)g.Value("GameInfo.localPlayer.Power"));
+
+			Fight.WinBackTo(g, 5);
+			Assert.True((bool)held[g.Value("ControlEngine.TargetChallengeDesignationsType")]);
+			Assert.Equal("DT006", g.Value("GameInfo.localPlayer.DesignationsType").ToString());
+			Assert.Equal(1f, Scale(g, Titles + "/Title6/TitleItem/TitleBP_Unlock"));
 		}
 	}
 

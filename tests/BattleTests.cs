@@ -44,19 +44,6 @@ public class BattleTests
 
 	static string State(Game g) { return CE(g).State.ToString(); }
 
-	/// <summary>Swipes through the stars on the screen (where show puts them) until done holds.</summary>
-	static bool SliceUntil(Game g, Func<bool> done, string target = "Star00", bool tap = false)
-	{
-		for (int i = 0; i < 3000 && !done(); i++)
-		{
-			Match m = Regex.Match(g.Run("show"), target + @"\d\(Clone\) @(\d+),(\d+)");
-			if (!m.Success) { g.Call("Engine.Step"); continue; }
-			int x = int.Parse(m.Groups[1].Value), y = int.Parse(m.Groups[2].Value);
-			g.Run(tap ? "touch " + x + " " + y : "swipe " + x + " " + y + " " + (x + 10) + " " + (y + 20));
-		}
-		return done();
-	}
-
 	static Match At(Game g, string path, string name)
 	{
 		return Regex.Match(g.Run("show " + path), Regex.Escape(name) + @" @(\d+),(\d+)");
@@ -121,7 +108,7 @@ public class BattleTests
 			target.ActiveInsect.AttackForce = 0;
 			target.ActiveInsect.ExplosionKilledForce = 0;
 			target.ActiveInsect.BatterForce = 0;
-			Assert.True(SliceUntil(g, () => State(g) == "ShowResult"));
+			Assert.True(Fight.SliceUntil(g, () => State(g) == "ShowResult"));
 			string screen = g.Run("show");
 			Assert.Contains("rightArticleBlood [0.00]", screen);
 			Assert.Contains("leftArticleBlood [1.00]", screen);
@@ -250,9 +237,9 @@ public class BattleTests
 
 			// Coins per slice at level 1: 240 * 3 / 20 / 4 = 9.
 			Func<int> coins = () => int.Parse(Regex.Match(g.Run("show MatchUI"), "Coin \"(\\d+)\"").Groups[1].Value);
-			Assert.True(SliceUntil(g, () => coins() > 0, "Star00", true));
+			Assert.True(Fight.SliceUntil(g, () => coins() > 0, "Star00", true));
 			Assert.Equal(0, coins() % 9);
-			Assert.True(SliceUntil(g, () => g.Run("show").Contains("GameOverPanel"), "Bomb00", true));
+			Assert.True(Fight.SliceUntil(g, () => g.Run("show").Contains("GameOverPanel"), "Bomb00", true));
 			int won = coins();
 			Assert.True(g.RunUntil(() => g.Run("show Camera").Contains("F_Coin \"" + won + "\"")));
 			Touch(g, "Camera/MatchReward", "B_Yes");

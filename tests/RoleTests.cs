@@ -104,7 +104,7 @@ public class RoleTests
 			Assert.Contains(asking.Name, list);
 			Assert.NotNull(w.Server.Store.Link(me, asking.Id));
 
-			// A free mail to the friend, then a hand with the friend's boss: the fight is set and the battle loads.
+			// A free mail to the friend, then a hand with the friend's boss: the fight, the damage reported for the friend, back.
 			const string Row = Dating + "/Dating_ScrollList/Fs(Clone)/FsInfo";
 			g.Run("press " + Row + " Mail");
 			g.Run("press Parent/Child/Mail_UI/MailUIController ClickButtonText");
@@ -113,10 +113,14 @@ public class RoleTests
 			Assert.True(g.RunUntil(() => w.Server.Store.Notices.Any(n => n.PlayerID == asking.Id)));
 			g.Run("wait 2");
 			g.Run("press " + Row + " SeekHelp");
-			Assert.True(g.RunUntil(() => g.Level == 4));
-			Assert.True(g.Value("ControlEngine.MacheteMonsterHelper"));
-			Assert.Equal(2, (int)g.Value("GameInfo.LoadLevel"));
+			Assert.True(g.RunUntil(() => g.Level == 2));
 			Assert.Equal(asking.Id, (long)g.Value("InsectsWarDataInterface.Instance.TargetPlayerInfo.Id"));
+			Fight.WinBackTo(g, 6);
+			BossRecord boss = asking.Boss;
+			Assert.Equal(0, boss.CurrentLife);
+			Assert.Equal(1, boss.FriendsDayAttacked);
+			Assert.Equal(2, w.Server.Store.Link(asking.Id, me).Help);
+			Assert.Contains("F_Fate \"1\"", g.Run("show " + Dating + "/Dating_ScrollList"));
 		}
 	}
 

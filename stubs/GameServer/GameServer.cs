@@ -367,7 +367,9 @@ namespace InsectsWar.Server
 					return Des(BossJson(boss));
 				case 1:
 				{
-					boss.CurrentLife = Math.Max(0, boss.CurrentLife - Math.Max(0, Int(q, "damage")));
+					// The fight reports the boss's whole loss from full (MaxHp - Hp, the result panel's total damage),
+					// its life at the start being the life left: that loss is what remains off its MaxLife.
+					boss.CurrentLife = Math.Max(0, Math.Min(boss.CurrentLife, boss.MaxLife - Math.Max(0, Int(q, "damage"))));
 					if (Str(q, "helper") == "1")
 					{
 						long helperId = Long(q, "helperid");
