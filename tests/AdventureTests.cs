@@ -136,6 +136,21 @@ public class AdventureTests
 		}
 	}
 
+	[Fact]
+	public void Trials_APlayerWithNoFightYetGetsTheBattleHelpFirst_ItsStartAsksTheOpponentForTheTrial()
+	{
+		using (Game.World w = new Game.World())
+		{
+			Game g = Enter(w, 10, 10, r => r.Achievement["StartWar"] = 0);
+			Press(g, "TrialsUI/Back/Button/Up_Btn_1", "SetNextFloor");
+			Press(g, Stages + "1", "Challenge");
+			Assert.Equal("", g.Run("press " + Panels + "TrialsUI/HelpUI/BattleHelp_UI/B_HelpStart"));
+			Assert.True(LoadsTheFight(g));
+			Assert.Equal("TrialsMode", Mode(g));
+			Assert.Equal(1, (int)g.Value("ControlEngine.TrialsMode"));
+		}
+	}
+
 	[Theory]
 	[InlineData(20)]
 	[InlineData(19)]
