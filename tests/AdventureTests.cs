@@ -14,8 +14,8 @@ using gs::InsectsWar.Server;
 
 /// <summary>
 /// J24-J28: the adventure sub-screens of scene 5, each opened as AdventureUIController.GoToLv10..50 opens it
-/// (SceneInfo flags, the loading scene 4, then 5), each fight sent toward the battle scene, and the rules of
-/// the trials, the boss, the arena, the treasures and the titles.
+/// (SceneInfo flags, the loading scene 4, then 5), each fight fought by swipes in the battle scene and back,
+/// and the rules of the trials, the boss, the arena, the treasures and the titles.
 /// </summary>
 public class AdventureTests
 {
