@@ -114,6 +114,7 @@ public static partial class Scenes
 		ce.loading = Hidden(camera, "loading");
 		ce.GameOverPanel = Hidden(camera, "GameOverPanel");
 		ce.GameOverHelpPanel = Hidden(camera, "GameOverHelpPanel");
+		Buttons(ce.GameOverHelpPanel, ce.GameOverHelpPanel.AddComponent<GameOverHelp>(), "GoQH", "GoShop");
 		ce.MatchEndPanel = Hidden(camera, "MatchEndPanel");
 		ce.MatchReward = Hidden(camera, "MatchReward");
 		ce.PeruCanChipAwardsPanel = Hidden(camera, "PeruCanChipAwardsPanel");
