@@ -106,7 +106,7 @@ namespace UnityEngine.StandIn
 			building = true;
 			try { build(); }
 			finally { building = false; }
-			foreach (Component c in pendingFill.ToArray()) FillPlaceholders(c, true);
+			foreach (Component c in pendingFill.ToArray()) Fill(c);
 			pendingFill.Clear();
 			List<Behaviour> wake = new List<Behaviour>(pendingWake);
 			pendingWake.Clear();
@@ -265,11 +265,11 @@ namespace UnityEngine.StandIn
 		internal static void FillPlaceholders(Component c)
 		{
 			if (building) { pendingFill.Add(c); return; }
-			FillPlaceholders(c, true);
+			Fill(c);
 		}
 
 		/// <summary>Null public fields of Unity object types, declared in the game's scripts, get blank objects as the scene would have held.</summary>
-		static void FillPlaceholders(Component c, bool now)
+		static void Fill(Component c)
 		{
 			Assembly stubs = typeof(Engine).Assembly;
 			foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
