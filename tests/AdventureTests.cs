@@ -32,9 +32,7 @@ public class AdventureTests
 	/// who has fought before), signed in.</summary>
 	static Game SignIn(Game.World w, int level, Action<PlayerRecord> arrange = null)
 	{
-		PlayerRecord p = w.Server.Store.CreatePlayer(100001, "127.0.0.1");
-		p.Insects[0].Locked = false;
-		p.Insects[0].Active = true;
+		PlayerRecord p = w.Fighter();
 		p.Insects[0].Level = level;
 		p.Achievement["StartWar"] = 1;
 		if (arrange != null) arrange(p);

@@ -16,9 +16,7 @@ public class BattleTests
 	/// <summary>A signed-in player whose Mantis is unlocked and active, as the create-player flow leaves it.</summary>
 	static Game SignIn(Game.World w, Action<PlayerRecord> arrange = null)
 	{
-		PlayerRecord p = w.Server.Store.CreatePlayer(100001, "127.0.0.1");
-		p.Insects[0].Locked = false;
-		p.Insects[0].Active = true;
+		PlayerRecord p = w.Fighter();
 		if (arrange != null) arrange(p);
 		return w.SignIn();
 	}

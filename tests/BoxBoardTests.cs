@@ -23,11 +23,7 @@ public class BoxBoardTests
 	/// with the trial marks 1..marks set, on the box-board entered as the menu enters it (cost 2 power).</summary>
 	static Game Board(Game.World world, int marks = 0)
 	{
-		var store = world.Server.Store;
-		// 100001: the first account a fresh server signs in.
-		var insect = store.CreatePlayer(100001, "127.0.0.1").Insects[0];
-		insect.Locked = false;
-		insect.Active = true;
+		world.Fighter();
 		Game g = world.SignIn();
 		Marks(g, marks);
 		Enter(g);

@@ -7,7 +7,6 @@ using System.Text.RegularExpressions;
 using Assets.OO.Script_OO.Culture;
 using Xunit;
 using PlayerRecord = gs::InsectsWar.Server.PlayerRecord;
-using Store = gs::InsectsWar.Server.Store;
 
 /// <summary>J5-J16: the main menu (scene 1) and the loading scene 4, from the start's sign-in; then the rules they rest on.</summary>
 public class MainMenuTests
@@ -22,11 +21,7 @@ public class MainMenuTests
 	/// <summary>A player of this machine's account on the server with the Mantis unlocked at a level, then signed in.</summary>
 	static Game Player(Game.World world, int level, Action<PlayerRecord> arrange = null)
 	{
-		Store store = world.Server.Store;
-		// 100001: the first account a fresh server signs in.
-		PlayerRecord p = store.CreatePlayer(100001, "127.0.0.1");
-		p.Insects[0].Locked = false;
-		p.Insects[0].Active = true;
+		PlayerRecord p = world.Fighter();
 		p.Insects[0].Level = level;
 		if (arrange != null) arrange(p);
 		Game g = world.SignIn();

@@ -14,21 +14,11 @@ public class RoleTests
 	const string EqStore = "Parent/OtherUI/EquipmentStore_UI/";
 	const string EqList = "Culture/Equipment_UI/Equipment_Selection_Controller/ScrollList/Mover/";
 
-	/// <summary>The account the next sign-in finds, its first (level-1) fighter unlocked and active, as the
-	/// create-player flow leaves it.</summary>
-	static PlayerRecord Me(Game.World w)
-	{
-		PlayerRecord me = w.Server.Store.CreatePlayer(100001, null);
-		me.Insects[0].Locked = false;
-		me.Insects[0].Active = true;
-		return me;
-	}
-
 	/// <summary>Signs in (making the account if there is none), gives the items (e.g. "SetLowEquipmentInfo:MuCi"),
 	/// then goes by the main menu's way in (GoToDating, GoToCultureUI or GoToShop) through the loading scene to scene 6.</summary>
 	static Game Role(Game.World w, string way, params string[] items)
 	{
-		if (w.Server.Store.FindByUcid(100001) == null) Me(w);
+		if (w.Server.Store.FindByUcid(100001) == null) w.Fighter();
 		Game g = w.SignIn();
 		g.Run("wait 0.5");
 		foreach (string item in items)
@@ -61,7 +51,7 @@ public class RoleTests
 	{
 		using (Game.World w = new Game.World())
 		{
-			long me = Me(w).Id;
+			long me = w.Fighter().Id;
 			PlayerRecord found = w.Server.Store.CreatePlayer(1, null), asking = w.Server.Store.CreatePlayer(2, null);
 			PlayerRecord refused = w.Server.Store.CreatePlayer(3, null), old = w.Server.Store.CreatePlayer(4, null), late = w.Server.Store.CreatePlayer(5, null);
 			w.Server.Store.MakeFriends(me, old.Id);
@@ -344,7 +334,7 @@ public class RoleTests
 	{
 		using (Game.World w = new Game.World())
 		{
-			Me(w);
+			w.Fighter();
 			Game g = w.SignIn();
 			g.Run("wait 0.5");
 			g.Call("PlayerDataController.SetLowEquipmentInfo", "MuCi");

@@ -1,25 +1,15 @@
-extern alias gs;
 using System.Linq;
 using Xunit;
 
 /// <summary>J34-J35: the save and the reload, the notice queue.</summary>
 public class SaveTests
 {
-	/// <summary>The first account on a fresh server, with a fighter, as the create-player flow leaves it.</summary>
-	static gs::InsectsWar.Server.InsectRecord Fighter(Game.World world)
-	{
-		gs::InsectsWar.Server.InsectRecord fighter = world.Server.Store.CreatePlayer(100001, "127.0.0.1").Insects[0];
-		fighter.Locked = false;
-		fighter.Active = true;
-		return fighter;
-	}
-
 	[Fact]
 	public void J34_APurchaseIsSavedHereAndOnTheServer_ANewStartLoadsIt()
 	{
 		using (Game.World world = new Game.World())
 		{
-			Fighter(world).Level = 3;
+			world.Fighter().Insects[0].Level = 3;
 			Game game = world.SignIn();
 			game.Run("wait 1");
 			// 25 diamonds buy 5 power; the adventure menu's way in saves.
@@ -53,7 +43,7 @@ public class SaveTests
 	{
 		using (Game.World world = new Game.World())
 		{
-			Fighter(world).Level = 7;
+			world.Fighter().Insects[0].Level = 7;
 			Game game = world.SignIn();
 			game.Run("wait 1");
 			game.Call("PlayerDataController.SetLowEquipmentInfo", "MuCi");
@@ -86,7 +76,7 @@ public class SaveTests
 	{
 		using (Game.World world = new Game.World())
 		{
-			Fighter(world);
+			world.Fighter();
 			Game game = world.SignIn();
 			game.Run("wait 1");
 			object player = game.Value("GameInfo.localPlayer");
