@@ -7,6 +7,7 @@ using System.Text.RegularExpressions;
 using Assets.OO.Script_OO.Culture;
 using Xunit;
 using PlayerRecord = gs::InsectsWar.Server.PlayerRecord;
+using Store = gs::InsectsWar.Server.Store;
 
 /// <summary>J5-J16: the main menu (scene 1) and the loading scene 4, from the start's sign-in; then the rules they rest on.</summary>
 public class MainMenuTests
