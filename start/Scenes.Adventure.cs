@@ -23,8 +23,18 @@ public static partial class Scenes
 		Treasures(Panel(main, "TreasuresUI"));
 		Arena(Panel(main, "ArenaUI"));
 		Panel(main, "TitleUI").transform.Find("TitleUIController").gameObject.AddComponent<TitleUIController>();
+		foreach (string name in new[] { "TrialsUI", "BossUI", "ArenaUI", "TitleUI" }) MenuReturn(main.transform.Find(name).gameObject);
 		other.transform.Find("UpgradeUI/UpgradeUIController").gameObject.AddComponent<UpgradeUIController>().OtherUIManager = other;
 		main.gameObject.AddComponent<TargetUIController>();
+	}
+
+	/// <summary>The panel's way back to the main menu ("Return"): the project's ButtonBehaviourScript, whose Jump loads it.</summary>
+	static void MenuReturn(GameObject panel)
+	{
+		GameObject back = panel.transform.Find("Return").gameObject;
+		UIButton button = back.AddComponent<UIButton>();
+		button.scriptWithMethodToInvoke = back.AddComponent<ButtonBehaviourScript>();
+		button.methodToInvoke = "Jump";
 	}
 
 	/// <summary>A panel of the manager, dismissed (inactive) as the scene starts.</summary>
@@ -42,11 +52,22 @@ public static partial class Scenes
 		TrialsUIController trials = panel.transform.Find("TrialsUIController").gameObject.AddComponent<TrialsUIController>();
 		trials.OtherUIManager = other;
 		trials.FlashGroup = panel.transform.Find("Front/FlashGroup").gameObject;
-		// A player with no fight yet gets the battle help (B_Yes brings it in); its start button asks the opponent.
+		// A player with no fight yet gets the battle help (B_Yes brings it in); its start button closes it.
 		trials.mainUI = Panels(panel, "HelpUI");
-		UIButton start = Hidden(trials.mainUI.gameObject, "BattleHelp_UI").transform.Find("B_HelpStart").gameObject.AddComponent<UIButton>();
-		start.scriptWithMethodToInvoke = trials;
-		start.methodToInvoke = "StartChallenge";
+		GameObject help = Hidden(trials.mainUI.gameObject, "BattleHelp_UI");
+		BattleHelpUIController helpController = help.AddComponent<BattleHelpUIController>();
+		helpController.Battle = trials.mainUI;
+		UIButton start = help.transform.Find("B_HelpStart").gameObject.AddComponent<UIButton>();
+		start.scriptWithMethodToInvoke = helpController;
+		start.methodToInvoke = "B_HelpStart";
+		// The soul-shard dialog: per insect type (in WarInsectType's order) its soul-version art, its art and a caption.
+		Transform shards = other.transform.Find("SoulShardDialogUI");
+		for (int i = 0; i < 6; i++)
+		{
+			trials.AdvancedInsectGroup.Add(shards.Find("Advanced" + i).gameObject);
+			trials.InsectGroup.Add(shards.Find("Insect" + i).gameObject);
+			trials.FontGroup.Add(shards.Find("Font" + i).gameObject);
+		}
 		Transform stages = panel.transform.Find("Front/NextS/Btn_blue");
 		for (int k = 1; k <= 10; k++)
 			stages.Find("Down_Btn_" + k + "/Number/" + k).parent.parent.gameObject.AddComponent<ConditionsItem>();
@@ -79,6 +100,11 @@ public static partial class Scenes
 			treasures.SuitItemGroup.Add(panel.transform.Find("Map/Suit" + i).gameObject);
 			treasures.SuitImageGroup.Add(panel.transform.Find("SuitImage" + i).gameObject);
 		}
+		// Its return (to the main menu through scene 4); the evolution plays at scale 1 when a tier opens.
+		UIButton back = panel.transform.Find("Return").gameObject.AddComponent<UIButton>();
+		back.scriptWithMethodToInvoke = treasures;
+		back.methodToInvoke = "TreReturn";
+		treasures.transform.Find("Evolution").localScale = new Vector3(0, 0, 0);
 	}
 
 	/// <summary>Arena: ten opponents (ArenaItem.PlayerIndex 0-9) and three recent-record lines.</summary>
@@ -91,6 +117,9 @@ public static partial class Scenes
 			item.PlayerIndex = i;
 			arena.ArenaGropu.Add(item.gameObject);
 		}
+		// The day's claim shows once three wins earn it (SetPlayerRecord).
+		foreach (string claim in new[] { "B_ReceiveAwards", "Received", "ReceiveAwards_Press" })
+			arena.transform.Find(claim).localScale = new Vector3(0, 0, 0);
 		for (int i = 0; i < 3; i++)
 			arena.F_RecentRecord.Add(panel.transform.Find("Records/F_RecentRecord" + i).gameObject.AddComponent<SpriteText>());
 	}

@@ -78,11 +78,14 @@ public static partial class Scenes
 	{
 		Physics.gravity = new Vector3(0, -130, 0);   // the project's gravity, which the slicing restores after a round
 		GameObject camera = Camera("Camera");
+		new GameObject("NullObj");
 		ControlEngine ce = camera.AddComponent<ControlEngine>();
 		GameObject ooui = new GameObject("OOUI");
 		UIPanelManager main = Panels(ooui, "Main_UI_Panel");
 		GameObject map = Hidden(main.gameObject, "Battle_MapUI");
 		main.CurrentPanel = map.AddComponent<UIPanelBase>();
+		// The map's controller (OOUIControl) keeps running under the opponent and the ranking: its shake starts the fight.
+		main.CurrentPanel.deactivateAllOnDismiss = false;
 		ce.OOUI = ooui;
 		ce.Battle_MapUI = map;
 		GameObject battle = new GameObject("Battle");
@@ -92,8 +95,9 @@ public static partial class Scenes
 		Buttons(map, control, "GoToBattle2_UI", "GoToBattle3_UI", "GoToMail_UI", "GoToOOSence", "GotoRanking_UI");
 		GameObject opponent = Hidden(main.gameObject, "Battle2_UI");
 		Buttons(opponent, control, "B_StartBattle", "Battle2UIReturn");
-		opponent.AddComponent<BattleUIShakeStart>();
-		Hidden(main.gameObject, "RankingUI").transform.Find("RankingUIController").gameObject.AddComponent<RankingUIController>();
+		GameObject ranking = Hidden(main.gameObject, "RankingUI");
+		ranking.transform.Find("RankingUIController").gameObject.AddComponent<RankingUIController>();
+		Buttons(ranking, control, "DismissRanking_UI");
 		GameObject find = Hidden(battle, "FindPlayer_UI");
 		Buttons(find, find.transform.Find("BattleFindController").gameObject.AddComponent<BattleFindController>(), "Click", "DatePress", "DisputePress", "HouseworkPress", "PaymentPress");
 		Buttons(find, control, "DismissBattle3_UI", "DismissBattle3_UI2");

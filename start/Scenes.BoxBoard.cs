@@ -31,6 +31,7 @@ public static partial class Scenes
 	static void BoxBoard()
 	{
 		Camera("Main Camera");
+		new GameObject("NullObj");
 		new GameObject("Stage");
 		new GameObject("Fuel").AddComponent<SpriteText>();
 		GamePlay play = new GameObject("GamePlay").AddComponent<GamePlay>();

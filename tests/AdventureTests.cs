@@ -135,17 +135,20 @@ public class AdventureTests
 	}
 
 	[Fact]
-	public void Trials_APlayerWithNoFightYetGetsTheBattleHelpFirst_ItsStartAsksTheOpponentForTheTrial()
+	public void Trials_APlayerWithNoFightYetGetsTheBattleHelp_ItsStartClosesItAndNoTrialIsFoughtOrPaid()
 	{
 		using (Game.World w = new Game.World())
 		{
 			Game g = Enter(w, 10, 10, r => r.Achievement["StartWar"] = 0);
 			Press(g, "TrialsUI/Back/Button/Up_Btn_1", "SetNextFloor");
 			Press(g, Stages + "1", "Challenge");
+			Press(g, Trials, "B_Yes");
+			Assert.Contains("BattleHelp_UI", g.Run("show " + Panels + "TrialsUI/HelpUI"));
 			Assert.Equal("", g.Run("press " + Panels + "TrialsUI/HelpUI/BattleHelp_UI/B_HelpStart"));
-			Assert.True(LoadsTheFight(g));
-			Assert.Equal("TrialsMode", Mode(g));
-			Assert.Equal(1, (int)g.Value("ControlEngine.TrialsMode"));
+			g.Run("wait 2");
+			Assert.DoesNotContain("BattleHelp_UI", g.Run("show " + Panels + "TrialsUI/HelpUI"));
+			Assert.Equal(5, g.Level);
+			Assert.Equal(10, (int)g.Value("GameInfo.localPlayer.Power"));
 		}
 	}
 
@@ -163,7 +166,16 @@ public class AdventureTests
 			bool enough = shards >= 20;
 			Assert.Equal(enough ? 1f : 0f, Scale(g, Trials + "/B_Upgrade"));
 			Assert.Equal(enough ? 0f : 1f, Scale(g, Trials + "/B_SoulShardRC"));
-			if (!enough) return;
+			if (!enough)
+			{
+				// The shards to go: the dialog shows the mantis (type 0) as its soul version, as itself, with its caption (5).
+				Press(g, Trials, "SoulShardReceive");
+				string dialog = g.Run("show Parent/OtherUIManager/SoulShardDialogUI");
+				foreach (string part in new[] { "Advanced0", "Insect0", "Font5" })
+					Assert.Contains(part + Environment.NewLine, dialog);
+				Assert.Contains("Font0 (scale 0)", dialog);
+				return;
+			}
 			Press(g, Trials, "Upgrade");
 			Assert.Equal(0, (int)g.Value("GameInfo.localPlayer.ActiveInsect.SoulShard"));
 			Assert.Equal(1, (int)g.Value("GameInfo.localPlayer.ActiveInsect.UpgradedVersion"));
@@ -316,6 +328,36 @@ public class AdventureTests
 			Press(g, opponent, "ArenaSelect");
 			g.Run("wait 1");
 			Assert.Equal(5, g.Level);
+		}
+	}
+
+	[Fact]
+	public void Arena_BelowThreeWinsTodayTheClaimIsHidden()
+	{
+		using (Game.World w = new Game.World())
+		{
+			Game g = Enter(w, 40, 40, r => w.Server.Store.TodayRecord(r.Id, true).WinCount = r.WinCount = 2);
+			g.Run("wait 1");
+			foreach (string claim in new[] { "B_ReceiveAwards", "Received", "ReceiveAwards_Press" })
+				Assert.Equal(0f, Scale(g, Arena + "/" + claim));
+		}
+	}
+
+	[Fact]
+	public void EachScreenReturnsToTheMainMenuWithThePlayersFigures()
+	{
+		using (Game.World w = new Game.World())
+		{
+			Game g = SignIn(w, 50, r => r.Coin = 1234);
+			string[] screens = { "TrialsUI", "BossUI", "TreasuresUI", "ArenaUI", "TitleUI" };
+			foreach (string screen in screens)
+			{
+				Return(g, 10 * (Array.IndexOf(screens, screen) + 1));
+				Assert.Equal("", g.Run("press " + Panels + screen + "/Return"));
+				Assert.True(g.RunUntil(() => g.Level == 1), screen + " did not return");
+				g.Run("wait 1");
+				Assert.Contains("F_Gold \"1234\"", g.Run("show Parent/MainUIController/F_Gold"));
+			}
 		}
 	}
 

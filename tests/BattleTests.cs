@@ -25,15 +25,18 @@ public class BattleTests
 	static void EnterBattle(Game g)
 	{
 		g.Run("press Parent/MainUIController GoToBattleScene");
-		Assert.True(g.RunUntil(() => g.Level == 2 && g.Run("show").Contains("Battle_MapUI")));
+		Assert.True(g.RunUntil(() => g.Level == 2 && MapShown(g)));
 	}
 
-	/// <summary>Shake for an opponent, start the fight (the flash flies), until the first round is due.</summary>
+	/// <summary>The map is on the screen (dismissed, it stays active at scale 0).</summary>
+	static bool MapShown(Game g) { return g.Run("show OOUI").Contains("Battle_MapUI" + Environment.NewLine); }
+
+	/// <summary>Shake for an opponent, shake again to start the fight (the flash flies), until the first round is due.</summary>
 	static dynamic StartFight(Game g)
 	{
 		g.Run("shake");
 		Assert.True(g.RunUntil(() => g.Run("show").Contains("Role_R")));
-		g.Run("press OOUI/Main_UI_Panel/Battle2_UI/B_StartBattle");
+		g.Run("shake");
 		Assert.True(g.RunUntil(() => State(g) == "WaitStart"));
 		return CE(g);
 	}
@@ -118,7 +121,25 @@ public class BattleTests
 			Assert.True(g.RunUntil(() => { lock (w.Server.Store) return w.Server.Store.Notices.Any(n => n.PlayerID == targetId); }));
 			Assert.True(g.RunUntil(() => { lock (w.Server.Store) return w.Server.Store.FindByUcid(100001).Coin == 2000 + Convert.ToInt32(won); }));
 			// Back to the map after the coins have flown.
-			Assert.True(g.RunUntil(() => g.Run("show").Contains("Battle_MapUI"), 8));
+			Assert.True(g.RunUntil(() => MapShown(g), 8));
+		}
+	}
+
+	[Fact]
+	public void J17_WithNoPowerTheShakeShowsTheLackOfPowerDialogAndStartsNoFight()
+	{
+		using (Game.World w = new Game.World())
+		{
+			Game g = SignIn(w, p => p.Power = 0);
+			EnterBattle(g);
+			Assert.Contains("LackOfPowerDialog (scale 0)", g.Run("show " + Map + "BattleController"));
+			g.Run("shake");
+			Assert.True(g.RunUntil(() => g.Run("show").Contains("Role_R")));
+			g.Run("shake");
+			g.Run("wait 3");
+			Assert.Contains("LackOfPowerDialog" + Environment.NewLine, g.Run("show " + Map + "BattleController"));
+			Assert.NotEqual("WaitStart", State(g));
+			Assert.Equal(0, (int)g.Value("GameInfo.localPlayer.Power"));
 		}
 	}
 
@@ -177,14 +198,24 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void J14_TheProvincesRankingListsEachProvinceFromTheServer()
+	public void J14_TheProvincesRankingListsEachProvinceFromTheServer_ItsReturnBringsTheMapBack()
 	{
 		using (Game.World w = new Game.World())
 		{
 			Game g = SignIn(w);
 			EnterBattle(g);
+			// The Back key asks whether to quit the game; No stays on the map.
+			g.Run("key escape");
+			Assert.Contains("AppQuitItem(Clone)", g.Run("show"));
+			g.Run("press AppQuitItem(Clone)/Btn_N");
 			g.Run("press " + Map + "GotoRanking_UI");
 			Assert.True(g.RunUntil(() => g.Run("show OOUI/Main_UI_Panel/RankingUI").Contains("RankingInfo")));
+			Assert.False(MapShown(g));
+			// The ranking's return brings the map back, and its buttons work again.
+			g.Run("press OOUI/Main_UI_Panel/RankingUI/DismissRanking_UI");
+			Assert.True(MapShown(g));
+			g.Run("press " + Map + "GoToMail_UI");
+			Assert.Contains("Mail_UI", g.Run("show Battle"));
 		}
 	}
 
@@ -197,6 +228,7 @@ public class BattleTests
 			Game g = SignIn(w, p => p.Coin = 1500);
 			EnterBattle(g);
 			g.Run("press " + Map + "GoToMail_UI");
+			Assert.Contains("LackOfCoinDialog (scale 0)", g.Run("show Battle/Mail_UI"));
 			g.Run("press Battle/Mail_UI/ClickButtonID");
 			g.Run("type " + id);
 			g.Run("press Battle/Mail_UI/ClickButtonText");
@@ -207,7 +239,7 @@ public class BattleTests
 			lock (w.Server.Store)
 				Assert.Contains(w.Server.Store.Notices, n => n.PlayerID == id && n.Type == 3
 					&& System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(n.Message)).EndsWith("再战一场"));
-			Assert.True(g.RunUntil(() => g.Run("show").Contains("Battle_MapUI")));
+			Assert.True(g.RunUntil(() => MapShown(g)));
 
 			g.Run("press " + Map + "GoToMail_UI");
 			g.Run("press Battle/Mail_UI/Send");

@@ -135,6 +135,10 @@ public class BoxBoardTests
 			Game g = Board(world);
 			Touch(g, Boxes(g, true)[0], 0.5, 0.3);
 			Assert.Equal(16, (long)g.Value("AVGManager.expNum"));
+			// The Back key asks whether to quit the game; No goes on with the board.
+			g.Run("key escape");
+			Assert.Contains("AppQuitItem(Clone)", g.Run("show"));
+			g.Run("press AppQuitItem(Clone)/Btn_N");
 			Leave(g);
 			Assert.Equal(8, (int)g.Value("GameInfo.localPlayer.Power"));
 			Assert.Equal(0, (long)g.Value("GameInfo.localPlayer.ActiveInsect.Experience"));

@@ -230,6 +230,15 @@ public class SpriteText : MonoBehaviour
 
 public class UIPanelBase : MonoBehaviour
 {
+	/// <summary>Dismissed, the panel's objects are deactivated; when off, the panel only goes out of sight (scale 0)
+	/// and its scripts keep running.</summary>
+	public bool deactivateAllOnDismiss = true;
+
+	internal void Show(bool shown)
+	{
+		if (shown || deactivateAllOnDismiss) gameObject.SetActiveRecursively(shown);
+		if (!deactivateAllOnDismiss) transform.localScale = new Vector3(shown ? 1 : 0, shown ? 1 : 0, 1);
+	}
 }
 
 public class UIPanelManager : MonoBehaviour
@@ -246,14 +255,14 @@ public class UIPanelManager : MonoBehaviour
 	public void BringIn(string panelName)
 	{
 		Transform panel = transform.Find(panelName);
-		if (current != null && current.transform != panel) current.gameObject.SetActiveRecursively(false);
-		panel.gameObject.SetActiveRecursively(true);
+		if (current != null && current.transform != panel) current.Show(false);
 		current = panel.GetComponent<UIPanelBase>();
+		current.Show(true);
 	}
 
 	public void Dismiss()
 	{
-		if (current != null) current.gameObject.SetActiveRecursively(false);
+		if (current != null) current.Show(false);
 		current = null;
 	}
 }

@@ -289,7 +289,13 @@ namespace UnityEngine.StandIn
 		static Object Placeholder(Type ft, string name, GameObject owner)
 		{
 			if (ft == typeof(Camera)) return Camera.main;
-			if (ft == typeof(GameObject)) return owner.transform.Find(name).gameObject;
+			if (ft == typeof(GameObject))
+			{
+				GameObject g = owner.transform.Find(name).gameObject;
+				// A dialog starts hidden: the code opens it by scaling it to 1 and closes it by scaling it to 0.
+				if (name.Contains("Dialog")) g.transform.localScale = new Vector3(0, 0, 0);
+				return g;
+			}
 			if (ft == typeof(Transform)) return owner.transform.Find(name);
 			if (typeof(Component).IsAssignableFrom(ft))
 			{
