@@ -100,8 +100,7 @@ public class BeginRole : MonoBehaviour {
         Lock_Gray.transform.localScale = new Vector3(1, 1, 1);
     }
     /// <summary>
-    /// Makes this card's type the only active fighter. A locked card still clears Active on all
-    /// other types while setting none, which can leave no fighter active.
+    /// Makes this card's type the only active fighter. A locked card changes no fighter's Active.
     /// </summary>
     public void SetActive() {
         for (int i = 0; i < GameInfo.localPlayer.PlayerWarInsects.Count; i++) {
@@ -111,7 +110,7 @@ public class BeginRole : MonoBehaviour {
                 }
                  
             }
-            else {
+            else if (!IsLock) {
                 GameInfo.localPlayer.PlayerWarInsects[i].Active = false;
             }
            

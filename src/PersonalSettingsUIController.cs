@@ -81,6 +81,8 @@ public class PersonalSettingsUIController : MonoBehaviour {
 		F_BriefIntroduction.Text = GameInfo.localPlayer.Summary;
 		
 		F_Name.Text = GameInfo.localPlayer.Name;
+		SexID = GameInfo.localPlayer.Sex;
+		AvatarId = GameInfo.localPlayer.UserAvatarID;
 		
 		// Sex 0 selects the girl tab and any other value the boy tab, matching SexID where 1 is
 		// male.
@@ -122,7 +124,7 @@ public class PersonalSettingsUIController : MonoBehaviour {
 		if(sName.Length > 0)
 			GameInfo.localPlayer.Name = sName;
 		
-		// Sex and avatar are always written, using the defaults if nothing was picked.
+		// Sex and avatar are the player's own (from Initial) unless others were picked.
 		GameInfo.localPlayer.Sex = SexID;
 		
 		GameInfo.localPlayer.UserAvatarID = AvatarId;

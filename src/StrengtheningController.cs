@@ -516,6 +516,7 @@ public class StrengtheningController : MonoBehaviour
             transform.parent.Find("Guess").transform.FindChild("GuessController").GetComponent<GuessController>().Loading(ET);
             //将强化次数加1
             ET.StrengthenCount++;
+            SetEquipmentInfo(ET);
             goldText.Text = GameInfo.localPlayer.Coin + "";
             diamond.Text = GameInfo.localPlayer.Diamond + "";
         }

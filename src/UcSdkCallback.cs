@@ -4,7 +4,8 @@ using Assets.InsectsWarGame;
 /// <summary>
 /// Receives the UC SDK's answers on the login screen's UcInit object: init marks the SDK ready,
 /// a sign-in hands its sid to UcInit.GetUcid and starts the game's loading, and a pay result
-/// credits the pack UCPay.Buy asked for, only when it was paid.
+/// ends the purchase the pay screen waits for and credits the pack UCPay.Buy asked for, only
+/// when it was paid.
 /// </summary>
 public class UcSdkCallback : MonoBehaviour
 {
@@ -25,6 +26,8 @@ public class UcSdkCallback : MonoBehaviour
 			}
 			break;
 		case "pay":
+			Assets.OO.Script_OO.Culture.SceneInfo.IsRecharge = false;
+			GameInfo.IsDestroy = true;
 			if (ok && GameInfo.localPlayer != null)
 			{
 				// Ids 0-3 are coin packs, 4-7 diamond packs; cur_type holds the pack size.

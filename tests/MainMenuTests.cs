@@ -75,6 +75,24 @@ public class MainMenuTests
 	}
 
 	[Fact]
+	public void J7_J34_ALockedCardLeavesTheFighterActive_TheChestLeadsBack_ARestartReachesTheAdventureScreen()
+	{
+		using (Game.World world = new Game.World())
+		{
+			Game g = Player(world, 1);
+			int active = (int)g.Value("GameInfo.localPlayer.ActiveInsect.Type");
+			g.Run("press " + Begin + " TurnRight");
+			g.Run("press " + Menu + " GoToChest");
+			g.Run("press " + Menu + "/ReturnController Chest2Begin");
+			Assert.Equal(active, (int)g.Value("GameInfo.localPlayer.ActiveInsect.Type"));
+			g.Run("quit");
+			g = world.SignIn();
+			g.Run("press " + Menu + " GoToAdventureUI");
+			Assert.Contains("Lv20", g.Run("show " + Adventure));
+		}
+	}
+
+	[Fact]
 	public void J8_TheAdventureMenuOpensStages_ADoneTaskIsReceived_NewsShows_StaminaRefills()
 	{
 		using (Game.World world = new Game.World())
@@ -144,6 +162,14 @@ public class MainMenuTests
 			Assert.Equal(3, (int)g.Value("GameInfo.localPlayer.UserAvatarID"));
 			PlayerRecord saved = world.Server.Store.FindByUcid((int)g.Value("GameInfo.UcID"));
 			Assert.True(g.RunUntil(() => { lock (world.Server.Store) return saved.Summary == "我是一只螳螂"; }));
+			// After a restart, a change of the name alone keeps the sex and the avatar.
+			g.Run("quit");
+			g = world.SignIn();
+			g.Run("press " + Menu + " GoToPersonalSettings");
+			g.Run("press " + Settings + " ClickButtonName");
+			g.Run("type 大螳螂");
+			g.Run("press " + Settings + " Determine");
+			Assert.Equal(new[] { 0, 3 }, new[] { (int)g.Value("GameInfo.localPlayer.Sex"), (int)g.Value("GameInfo.localPlayer.UserAvatarID") });
 		}
 	}
 
@@ -177,6 +203,9 @@ public class MainMenuTests
 			g.Run("press " + Dialogs + " IsBuy");
 			Assert.Equal(15, (int)g.Value("GameInfo.localPlayer.Power"));
 			Assert.Contains("Diamond_Num \"25\"", g.Run("show " + Pay));
+			// The unpaid answer ended the purchase: the wait overlay is gone.
+			Assert.Contains("MengBan (scale 0)", g.Run("show " + Pay));
+			Assert.Contains("no active object", g.Run("show loading(Clone)"));
 		}
 	}
 

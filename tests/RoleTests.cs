@@ -345,6 +345,8 @@ public class RoleTests
 			g.Run("press " + Menu + "Strengthening_UI/Tab_Select_M");
 			g.Run("press " + Menu + "Strengthening_UI/Strengthening_Controller ClickDone");
 			bool won = g.Run("show " + Menu + "Strengthening_UI/Guess").Contains("Success\n");
+			Func<string> preview = () => string.Join(" ", g.Run("show " + Menu + "Strengthening_UI/Strengthening_Controller").Split('\n').Where(l => l.Contains("F_Attack_")));
+			string tried = preview();
 			Assert.Equal(2000 - 80, (int)Player(g).Coin); // twice the price of the level above the seed (1)
 			Assert.Contains("F_Gold \"1920\"", g.Run("show " + Menu + "Strengthening_UI"));
 			g.Run("press " + Menu + "Strengthening_UI/Strengthening_Controller ReturnToQH");
@@ -356,6 +358,9 @@ public class RoleTests
 			string slot = g.Run("show " + Menu + "EquipmentQH/ScrollList/Mover/1/1");
 			Assert.Contains("力： " + figure + " ", slot);
 			Assert.Contains("可强化次数: 4", slot);
+			// The screen after the try showed the item as re-entering shows it.
+			g.Run("press " + Back + " GoToStrengthening");
+			Assert.Equal(tried, preview());
 		}
 	}
 
