@@ -108,7 +108,47 @@ public class SaveTests
 
 			Game again = world.SignIn();
 			Assert.True(again.RunUntil(() => world.Server.Store.Notices.Any(n => n.PlayerID == 43)));
+			// Sent once: a later start does not send it again.
+			again.Run("quit");
+			world.SignIn().Run("wait 1");
 			Assert.Equal("later", System.Text.Encoding.UTF8.GetString(System.Convert.FromBase64String(world.Server.Store.Notices.Single().Message)));
+		}
+	}
+
+	[Fact]
+	public void J35_AMailSentJustBeforeQuitReachesItsTargetOnce_TheNextStartDoesNotSendItAgain()
+	{
+		using (Game.World world = new Game.World())
+		{
+			world.Fighter();
+			long a = world.Server.Store.CreatePlayer(100009, "127.0.0.1").Id;
+			Game b = world.SignIn();
+			b.Run("press Parent/MainUIController GoToBattleScene");
+			Assert.True(b.RunUntil(() => b.Run("show").Contains("Battle_MapUI")));
+			foreach (string command in new[] { "press OOUI/Main_UI_Panel/Battle_MapUI/GoToMail_UI", "press Battle/Mail_UI/ClickButtonID", "type " + a,
+				"press Battle/Mail_UI/ClickButtonText", "type hello", "press Battle/Mail_UI/Send", "quit" })
+				b.Run(command);
+			world.SignIn().Run("wait 1");
+			Assert.Single(world.Server.Store.Notices, n => n.PlayerID == a);
+		}
+	}
+
+	[Fact]
+	public void J12_J35_AQuitRightAfterOpeningTheInboxKeepsTheReadMarks_TheNextStartDeletesThem()
+	{
+		using (Game.World world = new Game.World())
+		{
+			long b = world.Fighter().Id;
+			long a = world.Server.Store.CreatePlayer(100009, "127.0.0.1").Id;
+			for (int i = 0; i < 2; i++)
+				world.Server.Store.AddNotice(b, 3, System.Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes("玩家" + a + "发送消息：hi")), System.DateTime.Now);
+			Game game = world.SignIn();
+			Assert.True(game.RunUntil(() => game.Value("MainUIController.notices.Count") == 2, 15));
+			game.Run("press Parent/MainUIController GoToSysInfo_UI");
+			game.Run("quit");
+
+			Game again = world.SignIn();
+			Assert.True(again.RunUntil(() => !world.Server.Store.Notices.Any(n => n.PlayerID == b)));
 		}
 	}
 }

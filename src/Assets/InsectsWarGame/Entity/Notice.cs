@@ -19,7 +19,7 @@ namespace Assets.InsectsWarGame.Entity
 
         #region - 公告对象容器 -
 
-        public static List<ANotice> NoticesContent = new List<ANotice>();
+        static List<ANotice> NoticesContent = new List<ANotice>();
 
         #endregion
 
@@ -131,6 +131,7 @@ namespace Assets.InsectsWarGame.Entity
 
         public static void SaveNoticesContent()
         {
+            if (www != null && www.isDone && www.text.Equals("Succeed")) NoticesContent.Remove(CurrentUpdateNotice);
             if (NoticesContent.Count > 0)
             {
                 string noticeData = string.Empty;
@@ -143,6 +144,7 @@ namespace Assets.InsectsWarGame.Entity
 
                 PlayerPrefs.SetString("NoticesContent" + GameInfo.UcID, noticeData);
             }
+            else PlayerPrefs.DeleteKey("NoticesContent" + GameInfo.UcID);
         }
 
         public static void LoadNoticesContent()
