@@ -31,10 +31,8 @@ public static partial class Scenes
 	/// <summary>The panel's way back to the main menu ("Return"): the project's ButtonBehaviourScript, whose Jump loads it.</summary>
 	static void MenuReturn(GameObject panel)
 	{
-		GameObject back = panel.transform.Find("Return").gameObject;
-		UIButton button = back.AddComponent<UIButton>();
-		button.scriptWithMethodToInvoke = back.AddComponent<ButtonBehaviourScript>();
-		button.methodToInvoke = "Jump";
+		Transform back = panel.transform.Find("Return");
+		Press(back, back.gameObject.AddComponent<ButtonBehaviourScript>(), "Jump");
 	}
 
 	/// <summary>A panel of the manager, dismissed (inactive) as the scene starts.</summary>
@@ -57,9 +55,7 @@ public static partial class Scenes
 		GameObject help = Hidden(trials.mainUI.gameObject, "BattleHelp_UI");
 		BattleHelpUIController helpController = help.AddComponent<BattleHelpUIController>();
 		helpController.Battle = trials.mainUI;
-		UIButton start = help.transform.Find("B_HelpStart").gameObject.AddComponent<UIButton>();
-		start.scriptWithMethodToInvoke = helpController;
-		start.methodToInvoke = "B_HelpStart";
+		Buttons(help, helpController, "B_HelpStart");
 		// The soul-shard dialog: per insect type (in WarInsectType's order) its soul-version art, its art and a caption.
 		Transform shards = other.transform.Find("SoulShardDialogUI");
 		for (int i = 0; i < 6; i++)
@@ -101,9 +97,7 @@ public static partial class Scenes
 			treasures.SuitImageGroup.Add(panel.transform.Find("SuitImage" + i).gameObject);
 		}
 		// Its return (to the main menu through scene 4); the evolution plays at scale 1 when a tier opens.
-		UIButton back = panel.transform.Find("Return").gameObject.AddComponent<UIButton>();
-		back.scriptWithMethodToInvoke = treasures;
-		back.methodToInvoke = "TreReturn";
+		Press(panel.transform.Find("Return"), treasures, "TreReturn");
 		treasures.transform.Find("Evolution").localScale = new Vector3(0, 0, 0);
 	}
 

@@ -168,12 +168,7 @@ public static partial class Scenes
 	/// <summary>Buttons under parent, each named after the method of script it invokes.</summary>
 	static void Buttons(GameObject parent, MonoBehaviour script, params string[] methods)
 	{
-		foreach (string method in methods)
-		{
-			UIButton button = parent.transform.Find(method).gameObject.AddComponent<UIButton>();
-			button.scriptWithMethodToInvoke = script;
-			button.methodToInvoke = method;
-		}
+		foreach (string method in methods) Press(parent.transform.Find(method), script, method);
 	}
 
 	/// <summary>A child (a root when parent is null) the scene holds hidden until the code shows it.</summary>

@@ -19,13 +19,6 @@ public static partial class Scenes
 		return (GameObject)Resources.Load("Adventure/Prefabs/" + name);
 	}
 
-	static void BoardButton(GameObject parent, string path, MonoBehaviour script, string method)
-	{
-		UIButton button = parent.transform.Find(path).gameObject.AddComponent<UIButton>();
-		button.scriptWithMethodToInvoke = script;
-		button.methodToInvoke = method;
-	}
-
 	/// <summary>3: the box-board: GamePlay draws the boxes under "Stage", "Fuel" shows the steps left, AVGManager's
 	/// quit tip hands out the experience, MenuController's back dialog leaves early.</summary>
 	static void BoxBoard()
@@ -46,15 +39,15 @@ public static partial class Scenes
 		play.limitOfDis = 3;
 		GameObject manager = new GameObject("AVGManager");
 		AVGManager avg = manager.AddComponent<AVGManager>();
-		BoardButton(manager, "quitTip", avg, "Quit");
+		Press(manager.transform.Find("quitTip"), avg, "Quit");
 		// The 3-2-1 that hides the cover when the round starts.
 		avg.countDown = manager.transform.Find("countDown").gameObject;
 		avg.countDown.AddComponent<CountDown>();
 		avg.countDown.active = false;
 		GameObject menu = new GameObject("MenuController");
 		MenuController back = menu.AddComponent<MenuController>();
-		BoardButton(menu, "Back", back, "InitBackPanel");
-		BoardButton(menu, "backDiag/Yes", back, "QuitYes");
-		BoardButton(menu, "backDiag/No", back, "QuitNo");
+		Press(menu.transform.Find("Back"), back, "InitBackPanel");
+		Press(menu.transform.Find("backDiag/Yes"), back, "QuitYes");
+		Press(menu.transform.Find("backDiag/No"), back, "QuitNo");
 	}
 }

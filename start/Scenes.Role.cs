@@ -96,15 +96,6 @@ public static partial class Scenes
 		return (GameObject)Resources.Load("Prefabs/Role/" + name, typeof(GameObject));
 	}
 
-	/// <summary>A button at t that calls method on script.</summary>
-	static GameObject Press(Transform t, MonoBehaviour script, string method)
-	{
-		UIButton button = t.gameObject.AddComponent<UIButton>();
-		button.scriptWithMethodToInvoke = script;
-		button.methodToInvoke = method;
-		return t.gameObject;
-	}
-
 	/// <summary>A tab at t that brings in its page of manager, then calls method on script.</summary>
 	static UIPanelTab Tab(Transform t, UIPanelManager manager, string page, MonoBehaviour script, string method)
 	{

@@ -31,6 +31,15 @@ public static partial class Scenes
 		prefab.transform.Find(name).gameObject.AddComponent<BoxCollider>().size = new Vector3(width, height, 1);
 	}
 
+	/// <summary>A button at t that calls method on script.</summary>
+	static GameObject Press(Transform t, MonoBehaviour script, string method)
+	{
+		UIButton button = t.gameObject.AddComponent<UIButton>();
+		button.scriptWithMethodToInvoke = script;
+		button.methodToInvoke = method;
+		return t.gameObject;
+	}
+
 	static GameObject Camera(string name)
 	{
 		GameObject camera = new GameObject(name);
@@ -49,9 +58,7 @@ public static partial class Scenes
 		GameObject login = new GameObject("UcInit");
 		UcInit ucInit = login.AddComponent<UcInit>();
 		login.AddComponent<UcSdkCallback>();
-		UIButton loginButton = login.transform.Find("Login_Btn").gameObject.AddComponent<UIButton>();
-		loginButton.scriptWithMethodToInvoke = ucInit;
-		loginButton.methodToInvoke = "Login";
+		Press(login.transform.Find("Login_Btn"), ucInit, "Login");
 	}
 
 	/// <summary>The panel manager at path, made under parent.</summary>

@@ -350,11 +350,11 @@ public class AdventureTests
 		{
 			Game g = SignIn(w, 50, r => r.Coin = 1234);
 			string[] screens = { "TrialsUI", "BossUI", "TreasuresUI", "ArenaUI", "TitleUI" };
-			foreach (string screen in screens)
+			for (int i = 0; i < screens.Length; i++)
 			{
-				Return(g, 10 * (Array.IndexOf(screens, screen) + 1));
-				Assert.Equal("", g.Run("press " + Panels + screen + "/Return"));
-				Assert.True(g.RunUntil(() => g.Level == 1), screen + " did not return");
+				Return(g, 10 * (i + 1));
+				Assert.Equal("", g.Run("press " + Panels + screens[i] + "/Return"));
+				Assert.True(g.RunUntil(() => g.Level == 1), screens[i] + " did not return");
 				g.Run("wait 1");
 				Assert.Contains("F_Gold \"1234\"", g.Run("show Parent/MainUIController/F_Gold"));
 			}
