@@ -95,6 +95,10 @@ public static partial class Scenes
 		Buttons(map, control, "GoToBattle2_UI", "GoToBattle3_UI", "GoToMail_UI", "GoToOOSence", "GotoRanking_UI");
 		GameObject opponent = Hidden(main.gameObject, "Battle2_UI");
 		Buttons(opponent, control, "B_StartBattle", "Battle2UIReturn");
+		// The opponent screen's shortage dialogs sit beside the panels, where it can show them; hidden until opened.
+		control.LackOfPowerDialog = ooui.transform.Find("LackOfPowerDialog").gameObject;
+		control.LackOfCoinDialog = ooui.transform.Find("LackOfCoinDialog").gameObject;
+		control.LackOfPowerDialog.transform.localScale = control.LackOfCoinDialog.transform.localScale = new Vector3(0, 0, 0);
 		GameObject ranking = Hidden(main.gameObject, "RankingUI");
 		ranking.transform.Find("RankingUIController").gameObject.AddComponent<RankingUIController>();
 		Buttons(ranking, control, "DismissRanking_UI");

@@ -132,12 +132,13 @@ public class BattleTests
 		{
 			Game g = SignIn(w, p => p.Power = 0);
 			EnterBattle(g);
-			Assert.Contains("LackOfPowerDialog (scale 0)", g.Run("show " + Map + "BattleController"));
 			g.Run("shake");
 			Assert.True(g.RunUntil(() => g.Run("show").Contains("Role_R")));
+			Assert.Contains("LackOfPowerDialog (scale 0)", g.Run("show"));
 			g.Run("shake");
 			g.Run("wait 3");
-			Assert.Contains("LackOfPowerDialog" + Environment.NewLine, g.Run("show " + Map + "BattleController"));
+			// The whole-scene show lists no part of an object at scale 0: the dialog is in sight.
+			Assert.Contains("  LackOfPowerDialog" + Environment.NewLine, g.Run("show"));
 			Assert.NotEqual("WaitStart", State(g));
 			Assert.Equal(0, (int)g.Value("GameInfo.localPlayer.Power"));
 		}
