@@ -105,8 +105,7 @@ public class MailUIController : MonoBehaviour
 				GameObject.Find("Camera").GetComponent<ControlEngine>().ShowLoading(false, string.Empty);
 				GameObject.Find("OOUI").transform.Find("Main_UI_Panel").transform.Find("Battle_MapUI").transform.Find("BattleController")
 					.GetComponent<OOUIControl>()
-					.DismissHelpUI();
-                GameObject.Find("OOUI").transform.FindChild("Main_UI_Panel").GetComponent<UIPanelManager>().BringIn("Battle_MapUI");
+					.DismissMail_UI();
 			}
 		}
 	}

@@ -374,10 +374,12 @@ public class OOUIControl : MonoBehaviour {
 	#endregion
     void Battle2UIReturn() {
         MainUI.BringIn("Battle_MapUI");
+        Battle2_UI_Show=false;
     }
 	void HelpUIReturn(){
 		Battle.Dismiss();
 		MainUI.BringIn("Battle_MapUI");
+		Battle2_UI_Show=false;
 	}
 
 	void SetTurnOnBattleMap(){

@@ -94,11 +94,14 @@ public static partial class Scenes
 		control.Battle = battle.AddComponent<UIPanelManager>();
 		Buttons(map, control, "GoToBattle2_UI", "GoToBattle3_UI", "GoToMail_UI", "GoToOOSence", "GotoRanking_UI");
 		GameObject opponent = Hidden(main.gameObject, "Battle2_UI");
-		Buttons(opponent, control, "B_StartBattle", "Battle2UIReturn");
-		// The opponent screen's shortage dialogs sit beside the panels, where it can show them; hidden until opened.
+		Buttons(opponent, control, "B_StartBattle", "Battle2UIReturn", "B_StartHelp");
+		// The shortage dialogs of the opponent screen and of its help sit beside the panels, where they can show; hidden until opened.
 		control.LackOfPowerDialog = ooui.transform.Find("LackOfPowerDialog").gameObject;
 		control.LackOfCoinDialog = ooui.transform.Find("LackOfCoinDialog").gameObject;
-		control.LackOfPowerDialog.transform.localScale = control.LackOfCoinDialog.transform.localScale = new Vector3(0, 0, 0);
+		control.Help_LackOfPowerDialog = ooui.transform.Find("Help_LackOfPowerDialog").gameObject;
+		control.Help_LackOfCoinDialog = ooui.transform.Find("Help_LackOfCoinDialog").gameObject;
+		foreach (GameObject dialog in new[] { control.LackOfPowerDialog, control.LackOfCoinDialog, control.Help_LackOfPowerDialog, control.Help_LackOfCoinDialog })
+			dialog.transform.localScale = new Vector3(0, 0, 0);
 		GameObject ranking = Hidden(main.gameObject, "RankingUI");
 		ranking.transform.Find("RankingUIController").gameObject.AddComponent<RankingUIController>();
 		Buttons(ranking, control, "DismissRanking_UI");
@@ -108,7 +111,10 @@ public static partial class Scenes
 		GameObject mail = Hidden(battle, "Mail_UI");
 		Buttons(mail, mail.transform.Find("MailUIController").gameObject.AddComponent<MailUIController>(), "ClickButtonID", "ClickButtonText", "Send");
 		Buttons(mail, control, "DismissMail_UI");
-		Hidden(battle, "BattleHelp_UI");
+		// The opponent screen's help: its three pages, its start (a fight at once) and its return to the map.
+		GameObject help = Hidden(battle, "BattleHelp_UI");
+		help.AddComponent<BattleHelpUIController>().Battle = control.Battle;
+		Buttons(help, control, "B_HelpStart", "HelpUIReturn");
 		Map(map.transform.Find("MapController").gameObject);
 
 		GameObject rotary = new GameObject("RotaryTableEngine");

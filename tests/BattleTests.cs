@@ -31,11 +31,17 @@ public class BattleTests
 	/// <summary>The map is on the screen (dismissed, it stays active at scale 0).</summary>
 	static bool MapShown(Game g) { return g.Run("show OOUI").Contains("Battle_MapUI" + Environment.NewLine); }
 
-	/// <summary>Shake for an opponent, shake again to start the fight (the flash flies), until the first round is due.</summary>
-	static dynamic StartFight(Game g)
+	/// <summary>Shake on the map until the opponent screen shows the one found.</summary>
+	static void ShakeForOpponent(Game g)
 	{
 		g.Run("shake");
 		Assert.True(g.RunUntil(() => g.Run("show").Contains("Role_R")));
+	}
+
+	/// <summary>Shake for an opponent, shake again to start the fight (the flash flies), until the first round is due.</summary>
+	static dynamic StartFight(Game g)
+	{
+		ShakeForOpponent(g);
 		g.Run("shake");
 		Assert.True(g.RunUntil(() => State(g) == "WaitStart"));
 		return CE(g);
@@ -96,6 +102,10 @@ public class BattleTests
 			// An upgraded fighter shows its upgraded portrait beside the opponent's.
 			Game g = SignIn(w, p => p.Insects[0].UpgradedVersion = 1);
 			EnterBattle(g);
+			// The opponent screen's Return: the map again, and its shake searches anew.
+			ShakeForOpponent(g);
+			g.Run("press OOUI/Main_UI_Panel/Battle2_UI/Battle2UIReturn");
+			Assert.True(MapShown(g));
 			dynamic ce = StartFight(g);
 			dynamic role = ((dynamic)g.Call("GameObject.Find", "OOUI")).transform.Find("Main_UI_Panel/Battle2_UI/L/Role_L").gameObject.GetComponent("Battle2UIRole");
 			Assert.Equal("Upgraded_Role3", (string)role.RoleImage.renderer.material.GetTexture("_MainTex").name);
@@ -132,15 +142,38 @@ public class BattleTests
 		{
 			Game g = SignIn(w, p => p.Power = 0);
 			EnterBattle(g);
-			g.Run("shake");
-			Assert.True(g.RunUntil(() => g.Run("show").Contains("Role_R")));
+			ShakeForOpponent(g);
 			Assert.Contains("LackOfPowerDialog (scale 0)", g.Run("show"));
 			g.Run("shake");
 			g.Run("wait 3");
 			// The whole-scene show lists no part of an object at scale 0: the dialog is in sight.
 			Assert.Contains("  LackOfPowerDialog" + Environment.NewLine, g.Run("show"));
+			// The help's start opens its own dialog, in sight over the help.
+			g.Run("press " + Map + "BattleController B_StartHelp");
+			Assert.Contains("Help_LackOfPowerDialog (scale 0)", g.Run("show"));
+			g.Run("press Battle/BattleHelp_UI/B_HelpStart");
+			g.Run("wait 3");
+			Assert.Contains("  Help_LackOfPowerDialog" + Environment.NewLine, g.Run("show"));
 			Assert.NotEqual("WaitStart", State(g));
 			Assert.Equal(0, (int)g.Value("GameInfo.localPlayer.Power"));
+		}
+	}
+
+	[Fact]
+	public void J17_TheOpponentScreensHelpShowsItsPages_ItsStartFights()
+	{
+		using (Game.World w = new Game.World())
+		{
+			Game g = SignIn(w);
+			EnterBattle(g);
+			ShakeForOpponent(g);
+			g.Run("press OOUI/Main_UI_Panel/Battle2_UI/B_StartHelp");
+			g.Run("wait 1");
+			Assert.Contains("BattleHelp_UI <BattleHelpUIController>", g.Run("show"));
+			Assert.Contains("Container3", g.Run("show Battle/BattleHelp_UI/list"));
+			g.Run("press Battle/BattleHelp_UI/B_HelpStart");
+			Assert.True(g.RunUntil(() => State(g) == "WaitStart"));
+			Assert.Equal(9, (int)g.Value("GameInfo.localPlayer.Power"));
 		}
 	}
 
@@ -241,6 +274,8 @@ public class BattleTests
 				Assert.Contains(w.Server.Store.Notices, n => n.PlayerID == id && n.Type == 3
 					&& System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(n.Message)).EndsWith("再战一场"));
 			Assert.True(g.RunUntil(() => MapShown(g)));
+			// The send's return unlocks the map: a shake finds an opponent.
+			ShakeForOpponent(g);
 
 			g.Run("press " + Map + "GoToMail_UI");
 			g.Run("press Battle/Mail_UI/Send");
