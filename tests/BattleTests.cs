@@ -44,12 +44,10 @@ public class BattleTests
 		ShakeForOpponent(g);
 		g.Run("shake");
 		Assert.True(g.RunUntil(() => State(g) == "WaitStart"));
-		return CE(g);
+		return Fight.Engine(g);
 	}
 
-	static dynamic CE(Game g) { return ((dynamic)g.Call("GameObject.Find", "Camera")).GetComponent("ControlEngine"); }
-
-	static string State(Game g) { return CE(g).State.ToString(); }
+	static string State(Game g) { return Fight.Engine(g).State.ToString(); }
 
 	static Match At(Game g, string path, string name)
 	{
@@ -114,11 +112,7 @@ public class BattleTests
 			long targetId = target.Id;
 			int coin = target.Coin, points = target.Integration;
 
-			// A worn-out opponent: a few hits end it.
-			target.ActiveInsect.Hp = 12;
-			target.ActiveInsect.AttackForce = 0;
-			target.ActiveInsect.ExplosionKilledForce = 0;
-			target.ActiveInsect.BatterForce = 0;
+			Fight.WearOut(target.ActiveInsect);
 			Assert.True(Fight.SliceUntil(g, () => State(g) == "ShowResult"));
 			string screen = g.Run("show");
 			Assert.Contains("rightArticleBlood [0.00]", screen);

@@ -21,16 +21,21 @@ public static class Fight
 		return done();
 	}
 
-	/// <summary>Once the fight loaded from another scene is set, the opponent is worn out (a few hits end it, his own do
-	/// nothing); then the stars are swiped until the game has left the battle for the given level.</summary>
-	public static void WinBackTo(Game g, int level)
+	/// <summary>A worn-out opponent's insect: a few hits end it, its own do nothing.</summary>
+	public static void WearOut(dynamic rival)
 	{
-		Assert.True(g.RunUntil(() => g.Level == 2 && Engine(g).State.ToString() == "WaitStart"), "no fight");
-		dynamic rival = Engine(g).TargetPlayer.ActiveInsect;
 		rival.Hp = 12;
 		rival.AttackForce = 0;
 		rival.ExplosionKilledForce = 0;
 		rival.BatterForce = 0;
+	}
+
+	/// <summary>Once the fight loaded from another scene is set, the opponent is worn out; then the stars are swiped
+	/// until the game has left the battle for the given level.</summary>
+	public static void WinBackTo(Game g, int level)
+	{
+		Assert.True(g.RunUntil(() => g.Level == 2 && Engine(g).State.ToString() == "WaitStart"), "no fight");
+		WearOut(Engine(g).TargetPlayer.ActiveInsect);
 		Assert.True(SliceUntil(g, () => Engine(g).State.ToString() == "ShowResult"), "the fight did not end");
 		Assert.True(g.RunUntil(() => g.Level == level, 30), "not back from the fight");
 		g.Run("wait 0.1");
