@@ -192,7 +192,7 @@ namespace Alt.Security
                     buffer = Decrypt(sourceBuffer, password, saStyle);
                     break;
             }
-            using (FileStream stream = new FileStream(saveFileName, FileMode.OpenOrCreate,
+            using (FileStream stream = new FileStream(saveFileName, FileMode.Create,
                 FileAccess.Write))
             {
                 stream.Write(buffer, 0, buffer.Length);
@@ -223,7 +223,7 @@ namespace Alt.Security
             byte[] buffer = null;
             FileStream stream = new FileStream(sourceFileName, FileMode.Open,
                 FileAccess.Read);
-            FileStream sstream = new FileStream(saveFileName, FileMode.OpenOrCreate,
+            FileStream sstream = new FileStream(saveFileName, FileMode.Create,
                 FileAccess.Write);
             switch (edStyle)
             {
@@ -301,13 +301,16 @@ namespace Alt.Security
                     byte[] aesbb = new byte[] { 1, 2, 3, 4, 5, 6, 7, 8 };
                     Array.Copy(aesbb, 0, aesbuffer, 0, 8);
                     Array.Copy(rgbIVBuffer, 0, aesbuffer, 8, 8);
+                    byte[] aeskey = new byte[16];
+                    Array.Copy(aesbb, 0, aeskey, 0, 8);
+                    Array.Copy(rgbKeyBuffer, 0, aeskey, 8, 8);
                     switch (edStyle)
                     {
                         case EDStyle.Encrypt:
-                            transform = aes.CreateEncryptor(rgbKeyBuffer, aesbuffer);
+                            transform = aes.CreateEncryptor(aeskey, aesbuffer);
                             break;
                         case EDStyle.Decrypt:
-                            transform = aes.CreateDecryptor(rgbKeyBuffer, aesbuffer);
+                            transform = aes.CreateDecryptor(aeskey, aesbuffer);
                             break;
                     }
                     break;
@@ -367,17 +370,17 @@ namespace Alt.Security
             return buffer;
         }
 
-        private static string _password;
+        private string _password;
 
-        private static EDStyle _aesstyle;
+        private EDStyle _aesstyle;
 
-        private static MemoryStream _aesmstream;
+        private MemoryStream _aesmstream;
 
         public void Write(byte[] buffer, int offset, int count)
         {
             if (_noaesmstream == null)
                 _noaesmstream = new MemoryStream();
-            _noaesmstream.Write(buffer, 0, count);
+            _noaesmstream.Write(buffer, offset, count);
         }
 
         public void Read(byte[] buffer, int offset, int count)
@@ -387,7 +390,7 @@ namespace Alt.Security
                 _aesmstream.Read(buffer, offset, count);
             }
         }
-        private static MemoryStream _noaesmstream;
+        private MemoryStream _noaesmstream;
 
         public void Crypt()
         {
