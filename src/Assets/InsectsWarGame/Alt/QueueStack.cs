@@ -86,15 +86,15 @@ namespace Assets.InsectsWarGame.Alt
         {
             Boolean isFind = true;
             T tPop=default(T);
-            while (isFind)
+            for (int i = 0; isFind && i < _tArr.Length; i++)
             {
                 tPop = Pop();
-                if (tPop.Equals(targetObject))
+                if (object.Equals(tPop, targetObject))
                 {
                     isFind = false;
                 }
             }
-            return tPop;
+            return isFind ? default(T) : tPop;
         }
 
         /// <summary>
@@ -125,7 +125,7 @@ namespace Assets.InsectsWarGame.Alt
 
                 for (int i = 0; i < _tArr.Length; i++)//插入顺序排序
                 {
-                    tList.Insert(tRandom.Next(0, tList.Count), _tArr[i]);
+                    tList.Insert(tRandom.Next(0, tList.Count + 1), _tArr[i]);
                 }
 
                 Array.Clear(_tArr, 0, _tArr.Length);
