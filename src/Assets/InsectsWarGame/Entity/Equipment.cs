@@ -213,9 +213,13 @@ namespace Assets.InsectsWarGame.Entity
         public static IList<Equipment> GetPlayerEquipments(long playerID, long warInsectID)
         {
             IList<Equipment> equipments = new List<Equipment>();
-            // Find returns null when no fighter has warInsectID, and reading WarInsectEquipments
-            // then throws NullReferenceException. The new List made above is discarded.
-            equipments = GameInfo.localPlayer.PlayerWarInsects.Find(fid => fid.Id == warInsectID).WarInsectEquipments;
+            // Find returns null when no fighter has warInsectID; the new List made above is then
+            // returned empty.
+            var warInsect = GameInfo.localPlayer.PlayerWarInsects.Find(fid => fid.Id == warInsectID);
+            if (warInsect != null)
+            {
+                equipments = warInsect.WarInsectEquipments;
+            }
             return equipments;
         }
     }
