@@ -138,7 +138,7 @@ namespace Assets.InsectsWarGame.Entity
         {
             get
             {
-                return _playerWarInsects.Find(f => { bool p = true; return f.Active == p; });
+                return PlayerWarInsects.Find(f => { bool p = true; return f.Active == p; });
             }
         }
 
@@ -322,9 +322,10 @@ namespace Assets.InsectsWarGame.Entity
         System.Collections.IEnumerator InnerSave(int UcID, string url)
         {
             bool sb = SaveHere(UcID);
+            bool changed = _isChange;
             yield return new WaitForSeconds(0.2f);
 
-            if (_isChange && sb)
+            if (changed && sb)
             {
                 SceneInfo.isLoad = true;
                 _isChange = false;
