@@ -27,8 +27,6 @@ namespace UnityEngine
 
 		public static Object Load(string path, Type systemTypeInstance)
 		{
-			path = path.Replace('\\', '/');
-			if (path.StartsWith("Resources/")) path = path.Substring("Resources/".Length);
 			string key = path + "|" + systemTypeInstance;
 			Object o;
 			if (loaded.TryGetValue(key, out o)) return o;

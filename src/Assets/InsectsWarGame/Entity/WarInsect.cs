@@ -615,13 +615,13 @@ namespace Assets.InsectsWarGame.Entity
         {
             if (isLeft)
             {
-                // Path uses backslashes and a leading folder name inside Resources.Load; returns
+                // Path is relative to a Resources folder and uses forward slashes; returns
                 // null if nothing is found there.
-                return Resources.Load("Resources\\InsectsWarUI\\InsectHeadUI\\left" + type.ToString()) as Texture;
+                return Resources.Load("InsectsWarUI/InsectHeadUI/left" + type.ToString()) as Texture;
             }
             else
             {
-                return Resources.Load("Resources\\InsectsWarUI\\InsectHeadUI\\right" + type.ToString()) as Texture;
+                return Resources.Load("InsectsWarUI/InsectHeadUI/right" + type.ToString()) as Texture;
             }
         }
 
