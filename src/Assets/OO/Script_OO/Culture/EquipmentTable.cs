@@ -16,6 +16,19 @@ namespace Assets.OO.Script_OO.Culture
         {
         }
 
+        private static long lastEquipmentId;
+
+        private static long NewEquipmentId()
+        {
+            long id = long.Parse(DateTime.Now.ToString("yyMMddHHmmssfff", System.Globalization.CultureInfo.InvariantCulture));
+            if (id <= lastEquipmentId)
+            {
+                id = lastEquipmentId + 1;
+            }
+            lastEquipmentId = id;
+            return id;
+        }
+
         /// <summary>
         /// 增加装备属性
         /// 08-16
@@ -95,12 +108,10 @@ namespace Assets.OO.Script_OO.Culture
             {
                 if (item.SearchForChildByTag("EN").Text == EquipmentName)
                 {
-                    // The id is the last two year digits followed by month, day, hour, minute,
-                    // second and millisecond, joined without padding. Its length varies, but it
-                    // has at most 15 digits, so long.Parse stays in range.
-                    string randomString = DateTime.Now.Year.ToString();
-                    string row = randomString.Substring(randomString.Length - 2) +DateTime.Now.Month.ToString()+DateTime.Now.Day.ToString()+DateTime.Now.Hour.ToString()+DateTime.Now.Minute.ToString()+DateTime.Now.Second.ToString()+DateTime.Now.Millisecond.ToString();
-                    long id = long.Parse(row);
+                    // The id is the last two year digits followed by zero-padded month, day, hour,
+                    // minute, second and millisecond, 15 digits in all, raised above the previous
+                    // id when needed so that each id is distinct.
+                    long id = NewEquipmentId();
                     equipmentInfo.Id = id;
                     equipmentInfo.Name = item.SearchForChildByTag("EN").Text;
                     equipmentInfo.Level = int.Parse(item.SearchForChildByTag("Level").Text);
@@ -217,9 +228,7 @@ namespace Assets.OO.Script_OO.Culture
             {
                 if (item.SearchForChildByTag("EN").Text == EquipmentName)
                 {
-                    string randomString = DateTime.Now.Year.ToString();
-                    string row = randomString.Substring(randomString.Length - 2) + DateTime.Now.Month.ToString() + DateTime.Now.Day.ToString() + DateTime.Now.Hour.ToString() + DateTime.Now.Minute.ToString() + DateTime.Now.Second.ToString() + DateTime.Now.Millisecond.ToString();
-                    long id = long.Parse(row);
+                    long id = NewEquipmentId();
                     equipmentInfo.Id = id;
                     equipmentInfo.Name = item.SearchForChildByTag("EN").Text;
                     equipmentInfo.Level = int.Parse(item.SearchForChildByTag("Level").Text);
@@ -314,9 +323,7 @@ namespace Assets.OO.Script_OO.Culture
             {
                 if (item.SearchForChildByTag("EN").Text == EquipmentName)
                 {
-                    string randomString = DateTime.Now.Year.ToString();
-                    string row = randomString.Substring(randomString.Length - 2) + DateTime.Now.Month.ToString() + DateTime.Now.Day.ToString() + DateTime.Now.Hour.ToString() + DateTime.Now.Minute.ToString() + DateTime.Now.Second.ToString() + DateTime.Now.Millisecond.ToString();
-                    long id = long.Parse(row);
+                    long id = NewEquipmentId();
                     equipmentInfo.Id = id;
                     equipmentInfo.Name = item.SearchForChildByTag("EN").Text;
                     equipmentInfo.Level = int.Parse(item.SearchForChildByTag("Level").Text);
@@ -430,9 +437,7 @@ namespace Assets.OO.Script_OO.Culture
                 // decides the result.
                 if (item.SearchForChildByTag("EN").Text == EquipmentName)
                 {
-                    string randomString = DateTime.Now.Year.ToString();
-                    string row = randomString.Substring(randomString.Length - 2) + DateTime.Now.Month.ToString() + DateTime.Now.Day.ToString() + DateTime.Now.Hour.ToString() + DateTime.Now.Minute.ToString() + DateTime.Now.Second.ToString() + DateTime.Now.Millisecond.ToString();
-                    long id = long.Parse(row);
+                    long id = NewEquipmentId();
                     equipmentInfo.Id = id;
                     equipmentInfo.Name = item.SearchForChildByTag("EN").Text;
                     // Level 4 matches the "Suit" case in GetEquipmentChineseInfo.
