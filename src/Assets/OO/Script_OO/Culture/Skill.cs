@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Security;
 using Assets.InsectsWarGame.Entity;
 
@@ -71,6 +72,8 @@ namespace Assets.OO.Script_OO.Culture
 	{
 		public SkillTable(){}
 		
+		private static long _lastSkillId;
+		
 		//增加技能方法
 		public static void AddSkill(long id,string name,decimal price,int level,string tex,double shopsProbability/*出现概率*/)
 		{
@@ -107,15 +110,19 @@ namespace Assets.OO.Script_OO.Culture
 				if(se.SearchForChildByTag("EN").Text==SkillName)
 				{
 					//时间戳
-					string Id = DateTime.Now.Year.ToString().Substring(DateTime.Now.Year.ToString().Length-2)+DateTime.Now.Month.ToString()+DateTime.Now.Day.ToString()
-						+DateTime.Now.Hour.ToString()+DateTime.Now.Minute.ToString()+DateTime.Now.Second.ToString()+DateTime.Now.Millisecond.ToString();
-					long id = long.Parse(Id);
+					string Id = DateTime.Now.ToString("yyMMddHHmmssfff", CultureInfo.InvariantCulture);
+					long id = long.Parse(Id, CultureInfo.InvariantCulture);
+					if(id <= _lastSkillId)
+					{
+						id = _lastSkillId + 1;
+					}
+					_lastSkillId = id;
 					
 					skillTable.Id = id;
 					skillTable.Name = se.SearchForChildByTag("EN").Text;
 					skillTable.Level = int.Parse(se.SearchForChildByTag("Level").Text);
 					skillTable.TexName =se.SearchForChildByTag("EN").Text;
-					skillTable.ShopsProbability =float.Parse(se.SearchForChildByTag("ShopsProbability").Text);
+					skillTable.ShopsProbability =float.Parse(se.SearchForChildByTag("ShopsProbability").Text, CultureInfo.InvariantCulture);
 					break;
 				}
 			}
