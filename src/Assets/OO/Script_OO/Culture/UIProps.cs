@@ -141,10 +141,10 @@ namespace Assets.OO.Script_OO.Culture
                     //根据当前时间生成ID
                     string number = System.DateTime.Now.Year.ToString();
                     //换句话说是今年的最后两位数
-                    string id = number.Substring(number.Length - 2) + System.DateTime.Now.Month.ToString() + System.DateTime.Now.Day.ToString() + System.DateTime.Now.Hour.ToString() + System.DateTime.Now.Minute.ToString() + System.DateTime.Now.Second.ToString() + System.DateTime.Now.Millisecond.ToString();
+                    string id = number.Substring(number.Length - 2) + System.DateTime.Now.Month.ToString("00") + System.DateTime.Now.Day.ToString("00") + System.DateTime.Now.Hour.ToString("00") + System.DateTime.Now.Minute.ToString("00") + System.DateTime.Now.Second.ToString("00") + System.DateTime.Now.Millisecond.ToString("000");
                     // The Id is built from the clock: the last two year digits, then month, day,
-                    // hour, minute, second and millisecond, none zero-padded. For example,
-                    // 2024-03-05 14:07:09.123 gives 24351479123. Two items made within the same
+                    // hour, minute, second and millisecond, each zero-padded. For example,
+                    // 2024-03-05 14:07:09.123 gives 240305140709123. Two items made within the same
                     // millisecond get the same Id.
                     long tempid = long.Parse(id);
                     temp.Id = tempid;
