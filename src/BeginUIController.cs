@@ -286,8 +286,8 @@ public class BeginUIController : MonoBehaviour {
 
     /// <summary>
     /// Jumps straight to item n and sets the arrows. This assumes six items, index 0 to 5; any
-    /// other count leaves the end arrows wrong. Stats are always read from ActiveInsect, even for a
-    /// locked card.
+    /// other count leaves the end arrows wrong. Stats are read from ActiveInsect for an unlocked
+    /// card; a locked card shows masked values.
     /// </summary>
     public void ScrollToItem(int n) {
         Begin_ScrollList.ScrollToItem(n, 0);
@@ -313,6 +313,11 @@ public class BeginUIController : MonoBehaviour {
         var Data = Begin_ScrollList.GetItem(n);
         Data.transform.Find("Parent").GetComponent<BeginRole>().SetActive();
         Name.renderer.material.SetTexture("_MainTex", Data.transform.Find("Parent").GetComponent<BeginRole>().insect.RoleName);
+        IsActive();
+        if (Data.transform.Find("Parent").GetComponent<BeginRole>().IsLock) {
+            SetRoleInfo();
+            return;
+        }
         GameInfo.localPlayer.ActiveInsect.InitializeData();
         WarInsect curInsect = new WarInsect();
      
