@@ -16,7 +16,7 @@ public class BossObjFly : MonoBehaviour {
     }
     void MoveTo()
     {
-        iTween.MoveTo(gameObject, iTween.Hash("position", new Vector3(EndX, EndY, z), "time", MoveTime, "easetype", iTween.EaseType.linear, "oncomplete", "Destroy")); 
+        iTween.MoveTo(gameObject, iTween.Hash("position", new Vector3(EndX, EndY, z), "islocal", true, "time", MoveTime, "easetype", iTween.EaseType.linear, "oncomplete", "Destroy")); 
     }
     /// <summary>
     /// This parameterless overload is what iTween's "Destroy" oncomplete calls; it forwards to
