@@ -880,11 +880,14 @@ public class BossUIController : MonoBehaviour
         }
         else
         {
-            // When the time has run out, the screen is redrawn from SceneInfo.Monster every frame
-            // until a new deadline arrives.
+            // When the time has run out, the screen is redrawn from SceneInfo.Monster once each
+            // time it holds a different boss than the one shown.
             var Boss = SceneInfo.Monster;
             var time = SceneInfo.ServerTime;
-            SetBossInfo(Boss);
+            if (Boss != Monster)
+            {
+                SetBossInfo(Boss);
+            }
         }
     }
     
