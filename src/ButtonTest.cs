@@ -33,6 +33,7 @@ public class ButtonTest : MonoBehaviour
     //------------------------------
     void testtex()
     {
+		GUI.DrawTexture(new Rect(Screen.width / 2 - 120/ 2, Screen.height / 2 - 60 / 2, tex.width, tex.height), tex);
 		for (int i = 0; i < tex.width; i++)
 		{
 			for (int j = 0; j < tex.height; j++)
@@ -41,7 +42,7 @@ public class ButtonTest : MonoBehaviour
 				if (color.a != 0)           //透明度不为0的像素
 				{
 						
-					if(GUI.Button(new Rect(Screen.width / 2 - 120/ 2, Screen.height / 2 - 60 / 2, i, j),tex))
+					if(GUI.Button(new Rect(Screen.width / 2 - 120/ 2 + i, Screen.height / 2 - 60 / 2 + tex.height - 1 - j, 1, 1), GUIContent.none, GUIStyle.none))
 					{
 						Debug.Log("button");
 						

@@ -85,6 +85,16 @@ namespace UnityEngine
 	{
 	}
 
+	public class GUIContent
+	{
+		public static GUIContent none = new GUIContent();
+	}
+
+	public class GUIStyle
+	{
+		public static GUIStyle none = new GUIStyle();
+	}
+
 	public sealed class GUILayoutOption
 	{
 	}
@@ -104,7 +114,9 @@ namespace UnityEngine
 			return clientRect;
 		}
 
-		public static bool Button(Rect position, Texture image) { return false; }
+		public static bool Button(Rect position, GUIContent content, GUIStyle style) { return false; }
+
+		public static void DrawTexture(Rect position, Texture image) { }
 
 		public static bool Button(Rect position, string text) { return false; }
 
