@@ -54,9 +54,6 @@ public class ClickHandle : MonoBehaviour
 
         if (GameObject.Find("Camera").GetComponent<ControlEngine>().State != ControlEngine.WarState.War) return;
 
-        // In this class the lock is released in CardVisible, at the end of the chain.
-        l_SKS_Engine.IsLocked = true;
-
         var queue = SKS_Engine.GetComponent<l_SKS_Engine>().SelectSkillQueue;
         // Only the card at the head of SelectSkillQueue may proceed; CardVisible removes that
         // head.
@@ -66,6 +63,9 @@ public class ClickHandle : MonoBehaviour
         }
         else return;
 
+        // In this class the lock is released in CardVisible, at the end of the chain.
+        l_SKS_Engine.IsLocked = true;
+
         var goBG = this.transform.FindChild("BG").transform.FindChild("bg3").gameObject;
         Destroy(goBG);
 
@@ -73,17 +73,15 @@ public class ClickHandle : MonoBehaviour
         // The effect sits over bg2 at z -9.4; InnerHandle shifts it 1 unit right.
         position = new Vector3(position.x, position.y, -9.4f);
 
-        var SelectSkillEffect = UnityEngine.Object.Instantiate(Resources.Load("Prefabs/UI/SelectSkillEffect")) as GameObject;
-        SelectSkillEffect.transform.position = position;
+        _selectSkillEffect = UnityEngine.Object.Instantiate(Resources.Load("Prefabs/UI/SelectSkillEffect")) as GameObject;
+        _selectSkillEffect.transform.position = position;
 
-        SelectSkillEffect.GetComponent<PackedSprite>().SetAnimCompleteDelegate(CardEffectAnimCompleteHandle);
+        _selectSkillEffect.GetComponent<PackedSprite>().SetAnimCompleteDelegate(CardEffectAnimCompleteHandle);
     }
 
     public void InnerHandle()
     {
         if (l_SKS_Engine.IsLocked) return;
-
-        l_SKS_Engine.IsLocked = true;
 
         var queue = SKS_Engine.GetComponent<l_SKS_Engine>().SelectSkillQueue;
         if (queue.Count > 0)
@@ -91,6 +89,8 @@ public class ClickHandle : MonoBehaviour
             if (queue[0] != TargetName) return;
         }
         else return;
+
+        l_SKS_Engine.IsLocked = true;
 
         var goBG = this.transform.FindChild("BG").transform.FindChild("bg3").gameObject;
         Destroy(goBG);
