@@ -214,7 +214,11 @@ public class DBCenterHandler
         {
             string data = JwwwRequests[wsk].Request.text;
 
-            GameInfo.localPlayer.AthleticsRank = int.Parse(data.Trim());
+            int rank;
+            if (int.TryParse(data.Trim(), out rank))
+            {
+                GameInfo.localPlayer.AthleticsRank = rank;
+            }
         }
 
         JwwwRequests[wsk].Request.Dispose();
