@@ -193,6 +193,9 @@ public class DatingUIConrtoller : MonoBehaviour
                     {
                         if (DBCenterHandler.Home.JwwwRequests[wwwstr].isDone == true)
                         {
+                            _state = DatingUIConrtollerState.DeleteLoading;
+                            spacetime = 0.0f;
+                            loadingObj.transform.FindChild("text").gameObject.GetComponent<SpriteText>().Text = "Error！";
                             if (DBCenterHandler.Home.JwwwRequests[wwwstr].isError == false)
                             {
 
@@ -227,8 +230,8 @@ public class DatingUIConrtoller : MonoBehaviour
                     }
                 }
                 break;
-            // An error reply here leaves the state Normal after cleanup and leaves the overlay in
-            // place.
+            // An error reply here shows the error text on the overlay for one second, then returns
+            // to Normal.
             case DatingUIConrtoller.DatingUIConrtollerState.DeleteFirend:
                 {
                     string wwwstr = "DF";
@@ -236,6 +239,9 @@ public class DatingUIConrtoller : MonoBehaviour
                     {
                         if (DBCenterHandler.Home.JwwwRequests[wwwstr].isDone == true)
                         {
+                            _state = DatingUIConrtollerState.DeleteLoading;
+                            spacetime = 0.0f;
+                            loadingObj.transform.FindChild("text").gameObject.GetComponent<SpriteText>().Text = "Error！";
                             if (DBCenterHandler.Home.JwwwRequests[wwwstr].isError == false)
                             {
                                 string txt = DBCenterHandler.Home.JwwwRequests[wwwstr].Request.text;
