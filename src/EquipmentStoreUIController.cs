@@ -255,7 +255,7 @@ public class EquipmentStoreUIController : MonoBehaviour
         LowChangeRandom = ReturnEquipmentName("Low", LowLevel, HighLevel);
         // This is integer division before the result is stored as a double: 3 low items give 33, 7
         // give 14.
-        double LowProbability = 100 / LowChangeRandom.Count;
+        double LowProbability = 100 / Math.Max(LowChangeRandom.Count, 1);
         //总概率
         double TotalProbability = 0;
         if (LowChangeRandom.Count > 0)
@@ -280,11 +280,12 @@ public class EquipmentStoreUIController : MonoBehaviour
         }
         // Weights are normalized over the tiers that have candidates. With 4 low, 4 mid and 4 high
         // items: 25, 5 and 0.5, total 30.5, giving about 0.820, 0.164 and 0.016.
-        LowProbability /= TotalProbability;
+        LowProbability = LowChangeRandom.Count > 0 ? LowProbability / TotalProbability : 0;
         MidProbability /= TotalProbability;
         HighProbability /= TotalProbability;
-        // Drawing repeats until eight distinct names are collected; a duplicate draw adds nothing
-        // and the loop tries again.
+        // Drawing repeats until eight names are collected; a duplicate draw adds nothing and the
+        // loop tries again, unless the tiers hold fewer than eight distinct names.
+        bool allowRepeat = LowChangeRandom.Concat(MidChangeRandom).Concat(HighChangeRandom).Distinct().Count() < 8;
         while (result.Count < 8)
         {
             // A new generator is created on every pass, so each draw depends entirely on the seed
@@ -296,7 +297,7 @@ public class EquipmentStoreUIController : MonoBehaviour
             {
                 // The same generator that chose the tier also picks the item within it.
                 int valLow = random.Next(0, LowChangeRandom.Count);
-                if(!result.Contains(LowChangeRandom[valLow]))
+                if(!result.Contains(LowChangeRandom[valLow]) || allowRepeat)
                 {
                     result.Add(LowChangeRandom[valLow]);
                 }
@@ -305,7 +306,7 @@ public class EquipmentStoreUIController : MonoBehaviour
             else if (relValue > LowProbability && relValue < LowProbability + MidProbability)
             {
                 int valMid = random.Next(0, MidChangeRandom.Count);
-                if (!result.Contains(MidChangeRandom[valMid]))
+                if (!result.Contains(MidChangeRandom[valMid]) || allowRepeat)
                 {
                     result.Add(MidChangeRandom[valMid]);
                 }
@@ -314,7 +315,7 @@ public class EquipmentStoreUIController : MonoBehaviour
             else if(relValue > (LowProbability + MidProbability) && relValue <1)
             {
                 int valHigh = random.Next(0, HighChangeRandom.Count);
-                if (!result.Contains(HighChangeRandom[valHigh]))
+                if (!result.Contains(HighChangeRandom[valHigh]) || allowRepeat)
                 {
                     result.Add(HighChangeRandom[valHigh]);
                 }
