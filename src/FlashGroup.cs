@@ -74,6 +74,7 @@ public class FlashGroup : MonoBehaviour {
     public void Start(int hp)
     {
         F_YHp.Text = hp.ToString();
+        ScaleCount = 0;
         gameObject.transform.localScale = new Vector3(1, 1, 1);
         // 指向动画展示
         iTween.MoveTo(gameObject, iTween.Hash("position", new Vector3(132f * space, 57.5f, -6f), "time", 0.5f, "easetype", iTween.EaseType.easeInQuad, "oncomplete", "GoToStep1"));
