@@ -844,11 +844,11 @@ public class GameInfo : MonoBehaviour
 								localPlayer.LoginTimes ++;
 							else
 							{
-								if (localPlayer.LastLoginTime.Year == now.Year)
+								int dayGap = (now.Date - localPlayer.LastLoginTime.Date).Days;
 								{
-									if (localPlayer.LastLoginTime.Month == now.Month)
+									if (dayGap >= 1)
 									{
-										if (now.Day - localPlayer.LastLoginTime.Day == 1)
+										if (dayGap == 1)
 										{
 											localPlayer.LoginTimes ++;
 											localPlayer.DailyPrizeMark[0] = 0;
@@ -866,7 +866,7 @@ public class GameInfo : MonoBehaviour
 												localPlayer.DailyPrizeMark[3] = 0;
 											}
 										}	
-										else if (now.Day - localPlayer.LastLoginTime.Day > 1)
+										else if (dayGap > 1)
 											localPlayer.LoginTimes = 0;
 									}
 									
