@@ -22,6 +22,9 @@ public class InsectsWarDataInterface
 
     private WWW _www;
 
+    //当前正在运行的请求协程
+    private IEnumerator _connectRoutine;
+
     //定义静态变量来判别target数据是否被请求到
 
     private static bool _iswwwDone = false;
@@ -159,7 +162,8 @@ public class InsectsWarDataInterface
         _targetPlayer = null;
         _iswwwDone = false;
         _iswwwError = false;
-        GameInfo.Instance.StartCoroutine(ConnectServer());
+        _connectRoutine = ConnectServer();
+        GameInfo.Instance.StartCoroutine(_connectRoutine);
         Debug.Log("ConnectServer~~~");
     }
 
@@ -168,7 +172,11 @@ public class InsectsWarDataInterface
     /// </summary>
     public void StopConnectServer()
     {
-        GameInfo.Instance.StopCoroutine("ConnectServer");
+        if (_connectRoutine != null)
+        {
+            GameInfo.Instance.StopCoroutine(_connectRoutine);
+            _connectRoutine = null;
+        }
         _targetPlayer = null;
         _iswwwDone = false;
         if (this._www != null)

@@ -585,10 +585,10 @@ namespace UnityEngine.StandIn
 			return r.handle;
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner, string name)
+		internal static void StopCoroutines(MonoBehaviour owner, string name, IEnumerator body = null)
 		{
 			foreach (Routine r in routines.ToArray())
-				if (r.owner == owner && (name == null || r.name == name))
+				if (r.owner == owner && (body != null ? r.body == body : name == null || r.name == name))
 				{
 					routines.Remove(r);
 					r.handle.done = true;

@@ -270,6 +270,11 @@ namespace UnityEngine
 			Engine.StopCoroutines(this, methodName);
 		}
 
+		public void StopCoroutine(IEnumerator routine)
+		{
+			Engine.StopCoroutines(this, null, routine);
+		}
+
 		public void StopAllCoroutines()
 		{
 			Engine.StopCoroutines(this, null);
