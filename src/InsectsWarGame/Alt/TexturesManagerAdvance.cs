@@ -17,8 +17,7 @@ namespace InsectsWarGame.Alt
 
         public static void LoadAsset(Material mat)
         {
-            // Matches by material name rather than by reference, so a second material with an
-            // already recorded name is left without a texture.
+            // Matches by reference, so a material that is already recorded is not loaded again.
             if (IfHaveLoaded(mat))
                 return;
 
@@ -78,7 +77,7 @@ namespace InsectsWarGame.Alt
         {
             for (int i = 0; i < _war_sourceobject_box.Count; i++)
             {
-                // Compares by reference, although loading is guarded by name, so only the exact
+                // Compares by reference, as loading does, so only the exact
                 // recorded material is released.
                 if (_war_sourceobject_box[i].Material == mat)
                 {
@@ -117,9 +116,9 @@ namespace InsectsWarGame.Alt
             for (int i = 0; i < _war_sourceobject_box.Count; ++i)
             {
 
-                // A material with the same name counts as loaded even when it is a different
-                // object.
-                if (_war_sourceobject_box[i].Material.name == mat.name)
+                // Only the same material object counts as loaded; another material with the
+                // same name does not.
+                if (_war_sourceobject_box[i].Material == mat)
                 {
                     return true;
                 }
