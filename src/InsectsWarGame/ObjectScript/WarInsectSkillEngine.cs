@@ -687,9 +687,9 @@ namespace InsectsWarGame.ObjectScript
                 if (_warInsectControl.Orientation == "right")
                 {
                     // This runs every frame while the second poison stage is tracked. Each call
-                    // applies x = -x + 0.5 again to the current scale, so x alternates between two
-                    // values (1 → -0.5 → 1) instead of staying fixed.
-                    _effectDict[WST.HighlyToxic].transform.localScale = new Vector3(-_effectDict[WST.HighlyToxic].transform.localScale.x + 0.5f, _effectDict[WST.HighlyToxic].transform.localScale.y, _effectDict[WST.HighlyToxic].transform.localScale.z);
+                    // applies x = -x + 0.5 to the prefab's scale, so x stays at the value set in
+                    // DestroyHighlyToxic0 (1 → -0.5).
+                    _effectDict[WST.HighlyToxic].transform.localScale = new Vector3(-(Resources.Load("Prefabs/UI/NewSkillEffects/HighlyToxic/HighlyToxic1") as GameObject).transform.localScale.x + 0.5f, _effectDict[WST.HighlyToxic].transform.localScale.y, _effectDict[WST.HighlyToxic].transform.localScale.z);
                 }
             }
             
