@@ -78,6 +78,7 @@ public class LoadingSceneController : MonoBehaviour
 					print("load server_cpData...");
 					print("server_dt" + server_dt.ToString());
 					print("cp_update_time" + cp_update_time.ToString());
+					Assets.OO.Script_OO.Culture.SceneInfo.rcp = null;
 					GameInfo.Instance.StartCoroutine(DBCenterHandler.Home.RequestChallengerPushInformation("RC", GameInfo.localPlayer.ActiveInsect.Level));//RequestChallengerPushInformation
 				}
 				else{
@@ -168,11 +169,10 @@ public class LoadingSceneController : MonoBehaviour
 				// On the very first fetch no key exists, so the time stays at 21:00 today and the
 				// next arena visit at or after 21:00 fetches again.
 				if(PlayerPrefs.HasKey("cp_update_time" + GameInfo.UcID)) {
-					// More than three hours past 21:00 (after midnight) keeps today's 21:00, and
-					// anything earlier moves to tomorrow's 21:00. E.g. 22:00 gives ts = 1 h, so
-					// the next refresh is 21:00 the next day; 08:00 gives ts = -13 h, which also
-					// moves to the next day.
-					if(ts.TotalSeconds > (3 * 60 * 60)) {//3小時
+					// Before 21:00 keeps today's 21:00, and anything at or after 21:00 moves to
+					// tomorrow's 21:00. E.g. 22:00 gives ts = 1 h, so the next refresh is 21:00
+					// the next day; 08:00 gives ts = -13 h, which keeps today's 21:00.
+					if(ts.TotalSeconds < 0) {
 						cp_update_time = new DateTime(server_dt.Year, server_dt.Month, server_dt.Day, 21, 0, 0);
 					} else {
 						cp_update_time = new DateTime(server_dt.Year, server_dt.Month, server_dt.Day, 21, 0, 0).AddDays(1);
