@@ -72,6 +72,7 @@ public class LogoScale : MonoBehaviour {
     /// </summary>
     public void StopScale() {
         IsLoop = false;
+        iTween.Stop(gameObject);
         gameObject.transform.localScale = new Vector3(1f,1f,1f);
         _state = ScaleState.Normal;
     }
