@@ -135,8 +135,8 @@ public class MailUIController : MonoBehaviour
 				{
 					try
 					{
-						// Sended is set before parsing, so a sID that does not parse stops here
-						// with Sended still true, and later sends are blocked.
+						// Sended is set before parsing; if parsing or sending throws, the error
+						// result is shown and Sended is cleared once it has been shown.
 						Sended = true;
 						SendSucceed = false;
 						string content = "玩家" + GameInfo.localPlayer.Id + "发送消息：" + sText;
@@ -145,6 +145,8 @@ public class MailUIController : MonoBehaviour
 					}
 					catch
 					{
+						NoticeResult = false;
+						SendSucceed = true;
 					}
 				}
 			}
