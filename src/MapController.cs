@@ -218,8 +218,8 @@ public class MapController : MonoBehaviour
                     Vector3 position = new Vector3(0f, 0f, 0f);
                     // Moves MapGroup so the province's centre lands on the origin, offset by half
                     // its scaled size.
-                    positon.x = position.x - (colliders[i].transform.localPosition.x + width / 2.0f);
-                    positon.y = position.y - (colliders[i].transform.localPosition.y + height / 2.0f);
+                    positon.x = position.x - (colliders[i].transform.localPosition.x * MapGroup.transform.localScale.x + width / 2.0f);
+                    positon.y = position.y - (colliders[i].transform.localPosition.y * MapGroup.transform.localScale.y + height / 2.0f);
 
                     iTween.MoveTo(MapGroup, iTween.Hash("position", new Vector3(positon.x, positon.y, 0f), "time", 0.8f, "easetype", iTween.EaseType.linear));
 
@@ -367,7 +367,7 @@ public class MapController : MonoBehaviour
 
     /// <summary>
     /// Start reapplies the gray names, the GuangDong highlight, "GD" and the cached ranking.
-    /// Position and scale reset, but DragCount and the slider do not.
+    /// Position, scale, DragCount and the slider reset as well.
     /// </summary>
     public void ReSet()
     {
@@ -375,6 +375,9 @@ public class MapController : MonoBehaviour
         InsectsWarDataInterface.ProvinceCode = "GD";
         MapGroup.transform.localPosition = new Vector3(0f, 0f, 0f);
         MapGroup.transform.localScale = new Vector3(1f, 1f, MapGroup.transform.localScale.z); ;
+        Vector3 dragPos = Drag.transform.localPosition;
+        Drag.transform.localPosition = new Vector3(-136f, dragPos.y - DragCount * 9.25f, -4f);
+        DragCount = 0;
 
     }
 
