@@ -23,13 +23,13 @@ public class MapPosControl : MonoBehaviour
             // one from this frame.
             if (e != null)
             {
-                if (e.type == EventType.MouseDown)
+                if (Input.GetMouseButtonDown(0))
                 {
                     startX = Camera.main.ScreenToWorldPoint(Input.mousePosition).x;
                     isDrag = true;
                 }
 
-                if (e.type == EventType.MouseUp)
+                if (Input.GetMouseButtonUp(0))
                 {
                     isDrag = false;
                 }
