@@ -169,6 +169,7 @@ public class PropsStoreController : MonoBehaviour {
 			{
 				StoreDialog.transform.FindChild ("PurchaseSuccess").transform.localScale=new Vector3(0.0f,0.0f,0.0f);
 				StoreDialog.transform.FindChild ("PurchaseFailed").transform.localScale=new Vector3(1.0f,1.0f,1.0f);
+				Invoke ("HideBuyTip", 1.0f);
 				iTween.ScaleTo (StoreDialog, iTween.Hash("scale",new Vector3(1.0f,1.0f,1.0f),
 				                                         "time",0.5f,
 				                                         "easetype",iTween.EaseType.easeInOutQuad
