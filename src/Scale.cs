@@ -72,6 +72,7 @@ public class Scale : MonoBehaviour {
     public void StopScale()
     {
         IsLoop = false;
+        iTween.Stop(gameObject, "scale");
         // Resets to unit scale, not InitScale.
         gameObject.transform.localScale = new Vector3(1, 1, 1);
         _state = ScaleState.Normal;

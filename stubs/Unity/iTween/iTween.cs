@@ -143,6 +143,12 @@ public class iTween : MonoBehaviour
 		foreach (iTween t in Tweens(target)) Destroy(t);
 	}
 
+	public static void Stop(GameObject target, string type)
+	{
+		foreach (iTween t in Tweens(target))
+			if (string.Equals(t.kind.ToString(), type, StringComparison.OrdinalIgnoreCase)) Destroy(t);
+	}
+
 	static List<iTween> Tweens(GameObject target)
 	{
 		List<iTween> list = new List<iTween>();
