@@ -11,6 +11,7 @@ public class SecretAbility : MonoBehaviour
 	public bool Left = true;
 	private int SACount = 3;
 	private int[] SAT= new int[3];
+	private bool[] SAUsed = new bool[3];
  
 	public GameObject StarSlice;
 	private bool have_sas = false;
@@ -223,7 +224,7 @@ public class SecretAbility : MonoBehaviour
 			
 			// if object hit
 			if (Physics.Raycast (ray, out hit)) {
-				// Always true, so every branch below runs whenever its slot is hit.
+				// Always true; each branch below also needs its slot not to have been used yet.
 				bool param_ec = true;
 				// Only a hit on an NX03 child counts; which slot was tapped is read from the
 				// parent's name.
@@ -232,8 +233,9 @@ public class SecretAbility : MonoBehaviour
 					if(hit.collider.gameObject.transform.parent.gameObject.name=="SA01")
 					{
 						//put this sa01 to Left side , it is offside to show up
-						if(param_ec)
+						if(param_ec && !SAUsed[0])
 						{
+							SAUsed[0] = true;
 							Debug.Log("Click SA01");
 							GameObject go = this.SA01.transform.FindChild("NX04").gameObject;
 							iTween.FadeTo(go, 0.0f, 0.5f);
@@ -253,8 +255,9 @@ public class SecretAbility : MonoBehaviour
 					}else if(hit.collider.gameObject.transform.parent.gameObject.name=="SA02")
 					{
 						//put this sa02 to Left side , it is offside to show up
-						if(param_ec)
+						if(param_ec && !SAUsed[1])
 						{
+							SAUsed[1] = true;
 							Debug.Log("Click SA02");
 							GameObject go = this.SA02.transform.FindChild("NX04").gameObject;
 							iTween.FadeTo(go, 0.0f, 0.5f);
@@ -269,8 +272,9 @@ public class SecretAbility : MonoBehaviour
 					}else if(hit.collider.gameObject.transform.parent.gameObject.name=="SA03")
 					{
 						//put this sa03 to Left side , it is offside to show up
-						if(param_ec)
+						if(param_ec && !SAUsed[2])
 						{
+							SAUsed[2] = true;
 							Debug.Log("Click SA03");
 							GameObject go = this.SA03.transform.FindChild("NX04").gameObject;
 							iTween.FadeTo(go, 0.0f, 0.5f);
