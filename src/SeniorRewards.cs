@@ -615,6 +615,7 @@ public class SeniorRewards : MonoBehaviour
                     iTween.FadeTo(TIP0, 0, 0.2f);
                     iTween.FadeTo(EXPRESULT, 0, 0.2f);
                     Invoke("CreatExpCard", 0.2f);
+                    _time_space = 0;
                     _state = SeniorRewardsState.CreatCard;
                 }
                 break;
