@@ -338,22 +338,21 @@ public class SeniorRewardsCard : MonoBehaviour
 						
 						
 						
-						// Checked once per step, so at most one level is gained per step. After a
-						// tap with a large remainder, further level-ups happen on later frames
-						// only if _exp_temp is still above zero.
-						if (SeniorRewards.current_exp >= GameInfo.LevelExperienceDict[SeniorRewards.current_level])
+						// Checked repeatedly per step, so a large remainder can gain several
+						// levels at once.
+						while (SeniorRewards.current_exp >= GameInfo.LevelExperienceDict[SeniorRewards.current_level])
 						{
 							if (isSkip)
 							{
 								isSkip=false;
 								// After a tap the excess carries over. For example, with 900
 								// needed and 1200 reached, 300 remains at the next level. The
-								// 1-to-1000 steps instead restart at 0.
+								// 1-to-1000 steps carry their excess over as well.
 								SeniorRewards.current_exp-=GameInfo.LevelExperienceDict[SeniorRewards.current_level];
 							}
 							else
 							{
-								SeniorRewards.current_exp = 0;
+								SeniorRewards.current_exp-=GameInfo.LevelExperienceDict[SeniorRewards.current_level];
 							}
 							
 							SeniorRewards.current_level++;
