@@ -149,11 +149,11 @@ public class SkillStoreController:MonoBehaviour
 	
 	private void CheckObjState()
 	{//检查技能组中的状态标签是否切换，当有技能控件被选择时调用
-		// Every registered tab except the current one is reset to state 1, leaving one tab shown
-		// as selected.
+		// Every registered tab that still exists, except the current one, is reset to state 1,
+		// leaving one tab shown as selected.
 		for(int i=0;i<SelectObjGroup.Count;i++)
 		{//检查技能组中对象的状态
-			if(CurrentSelectObj!=SelectObjGroup[i])
+			if(SelectObjGroup[i]!=null && CurrentSelectObj!=SelectObjGroup[i])
 			{//如果某对象不等于当前对象
 				((AutoSpriteBase)SelectObjGroup[i]).SetState(1);//跳转为默认状态
 			}
@@ -177,6 +177,7 @@ public class SkillStoreController:MonoBehaviour
 				StoreDialog.transform.FindChild("PurchaseSuccess").transform.localScale=new Vector3(0,0,0);
 				StoreDialog.transform.FindChild("PurchaseFailed").transform.localScale=new Vector3(1,1,1);
 				iTween.ScaleTo(StoreDialog,iTween.Hash("scale",new Vector3(1,1,1),"time",0.5f,"easetype",iTween.EaseType.easeInOutQuad));
+				Invoke("HideBuyTip",1f);
 			}
 		}
 	}
