@@ -31,6 +31,7 @@ public class SpreeScale : MonoBehaviour {
     /// Setting isStop only halts the next step, so the scale is forced back to 1 here.
     /// </summary>
     public void StopScale() {
+        iTween.Stop(gameObject, "scale");
         gameObject.transform.localScale = new Vector3(1f,1f,1f);
         isStop = true;
     }
