@@ -19,8 +19,8 @@ public class SpreeSelected : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Scale, Up and Fade each start their tweens once and move on; Shake is re-entered every frame
-	/// until ShakeLeft switches to Up.
+	/// Scale, Up and Fade each start their tweens once and move on; Shake starts the swing chain once
+	/// and ShakeLeft switches to Up when it ends.
 	/// </summary>
 	void Update () {
         switch(_state)
@@ -32,9 +32,10 @@ public class SpreeSelected : MonoBehaviour {
                 iTween.ScaleTo(gameObject, iTween.Hash("scale", new Vector3(2f, 2f, 2f), "time", 0f, "easetype", iTween.EaseType.linear));
                 _state = SpreeState.Shake;
                 break;
-            // ShakeLeft runs each frame while in this state, so ShakeCount also counts these
-            // calls, not only finished swings.
+            // ShakeLeft runs once here; the tween callbacks chain the rest, so ShakeCount
+            // counts only swings.
             case SpreeState.Shake:
+                _state = SpreeState.End;
                 ShakeLeft();
                 break;
             case SpreeState.Up:
@@ -65,7 +66,7 @@ public class SpreeSelected : MonoBehaviour {
             iTween.RotateTo(gameObject, iTween.Hash("rotation", new Vector3(0f, 0f, 0f), "time", 0.1f, "easetype", iTween.EaseType.easeInQuad));
             _state = SpreeState.Up;
         }
-        // ShakeCount is never reset, so a later StartState goes straight to the upright step.
+        // ShakeCount is reset by StartState, so each run shakes again before the upright step.
         ShakeCount++;
     }
     private void ShakeRight() {
@@ -80,7 +81,7 @@ public class SpreeSelected : MonoBehaviour {
         iTween.ScaleTo(gameObject, iTween.Hash("scale", new Vector3(1f, 1f, 1f), "time", 0f, "easetype", iTween.EaseType.linear));
         iTween.FadeTo(ThankFriends, iTween.Hash("alpha", 1f, "time", 0.1f, "easetype", iTween.EaseType.easeInBack));
         gameObject.transform.localPosition = new Vector3(0f, 0f, 0f);
-        gameObject.transform.localRotation = new Quaternion(0f, 0f, 0f, 0f);
+        gameObject.transform.localRotation = Quaternion.identity;
     }
 
     public void StopState() {
@@ -88,6 +89,7 @@ public class SpreeSelected : MonoBehaviour {
     }
 
     public void StartState() {
+        ShakeCount = 0;
         _state = SpreeState.Scale;
     }
 }

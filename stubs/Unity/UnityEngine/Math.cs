@@ -61,6 +61,8 @@ namespace UnityEngine
 		public float w;
 
 		public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
+
+		public static Quaternion identity { get { return new Quaternion(0f, 0f, 0f, 1f); } }
 	}
 
 	public struct Color
