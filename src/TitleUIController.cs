@@ -46,8 +46,8 @@ public class TitleUIController : MonoBehaviour {
     public GameObject LackOfPowerDialog;
     bool IsButtonDown;
 	/// <summary>
-	/// Guards B_Yes against repeat clicks; it is never cleared here, so only one challenge can
-	/// start per instance of this screen.
+	/// Guards B_Yes against repeat clicks; it is cleared again when a challenge attempt cannot
+	/// start, so the player can retry.
 	/// </summary>
 	void Start () {
     
@@ -90,6 +90,10 @@ public class TitleUIController : MonoBehaviour {
                     {
                         StartChallengeBefore();
                     }
+                    else
+                    {
+                        IsButtonDown = false;
+                    }
                     if (loadingObj != null)
                     {
                         Destroy(loadingObj);
@@ -105,6 +109,10 @@ public class TitleUIController : MonoBehaviour {
                    if (InsectsWarDataInterface.Instance.InitializeChallengeComputerPlayer(ControlEngine.TargetChallengeDesignationsType))
                    {
                        StartChallengeBefore();
+                   }
+                   else
+                   {
+                       IsButtonDown = false;
                    }
                    if (loadingObj != null)
                    {
@@ -122,6 +130,7 @@ public class TitleUIController : MonoBehaviour {
             {
                 showtime = 0;
                 showerror = false;
+                IsButtonDown = false;
                 if (loadingObj != null)
                 {
                     Destroy(loadingObj);
@@ -441,8 +450,7 @@ public class TitleUIController : MonoBehaviour {
     void B_Yes()
     {
 
-        // Set before any check, so a click with too little stamina still blocks any later clicks
-        // on this button.
+        // Set before any check, and cleared again on any path where the challenge cannot start.
         if (!IsButtonDown)
         {
             IsButtonDown = true;
@@ -470,6 +478,10 @@ public class TitleUIController : MonoBehaviour {
                     {
                         StartChallengeBefore();
                     }
+                    else
+                    {
+                        IsButtonDown = false;
+                    }
                 }
             }
             else
@@ -478,6 +490,7 @@ public class TitleUIController : MonoBehaviour {
                 // two.
                 PowerDialog.transform.localScale = new Vector3(0, 0, 0);
                 LackOfPowerDialog.transform.localScale = new Vector3(1, 1, 1);
+                IsButtonDown = false;
             }
         }
     }
