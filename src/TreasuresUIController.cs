@@ -405,15 +405,18 @@ public class TreasuresUIController : MonoBehaviour
     /// </summary>
     void PlayPart2(SpriteBase sprite)
     {
-        iTween.FadeTo(SuitImageGroup[0], iTween.Hash("alpha", 0f, "time", .5f, "easetype", iTween.EaseType.linear));
+        iTween.FadeTo(SuitImageGroup[Level - 1], iTween.Hash("alpha", 0f, "time", .5f, "easetype", iTween.EaseType.linear));
         Evolution.PlayAnim("Part2", 0);
 		
 		
         Evolution.SetAnimCompleteDelegate(StopPlay);
         // Fades to zero and scales up instantly, so this image is enabled but stays invisible
         // until StopPlay fades in the next tier.
-        iTween.FadeTo(SuitImageGroup[1], iTween.Hash("alpha", 0f, "time", 0.0f, "easetype", iTween.EaseType.linear));
-        iTween.ScaleTo(SuitImageGroup[1], iTween.Hash("scale", new Vector3(1, 1, 1), "time", 0.0f, "easetype", iTween.EaseType.linear));
+        if (Level < SuitImageGroup.Count)
+        {
+            iTween.FadeTo(SuitImageGroup[Level], iTween.Hash("alpha", 0f, "time", 0.0f, "easetype", iTween.EaseType.linear));
+            iTween.ScaleTo(SuitImageGroup[Level], iTween.Hash("scale", new Vector3(1, 1, 1), "time", 0.0f, "easetype", iTween.EaseType.linear));
+        }
     }
 
     void StopPlay(SpriteBase sprite)
@@ -423,9 +426,11 @@ public class TreasuresUIController : MonoBehaviour
         TexturesManager.UnloadAsset(M_Upgrade.name);
         iTween.ScaleTo(ReceiveSuccessDialog, iTween.Hash("scale", new Vector3(1, 1, 1), "time", .5f, "easetype", iTween.EaseType.linear));
         iTween.ScaleTo(ReceiveSuccessDialog, iTween.Hash("scale", new Vector3(0, 0, 0), "time", .5f, "easetype", iTween.EaseType.linear, "delay", 2f));
-        // SuitImageGroup[Level] is the next tier's image; claiming tier 6 would index a seventh
-        // entry.
-        iTween.FadeTo(SuitImageGroup[Level], iTween.Hash("alpha", 1f, "time", 1.0f, "easetype", iTween.EaseType.linear, "delay", 3.0f));
+        // SuitImageGroup[Level] is the next tier's image; after tier 6 there is none to show.
+        if (Level < SuitImageGroup.Count)
+        {
+            iTween.FadeTo(SuitImageGroup[Level], iTween.Hash("alpha", 1f, "time", 1.0f, "easetype", iTween.EaseType.linear, "delay", 3.0f));
+        }
         // Reset runs at 4 s after the unlock effect at 3 s, and reloads state through
         // GetSuitState.
         Invoke("Reset", 4f);
@@ -443,8 +448,9 @@ public class TreasuresUIController : MonoBehaviour
 
     private void SetUnlocking()
     {
-        // Level is still the old tier here, so Level indexes the following tier's item.
-        SuitItemGroup[Level].GetComponent<SuitItem>().SetUnlocking();
+        // Level is still the old tier here, so Level indexes the following tier's item; after
+        // tier 6 there is none.
+        if (Level < SuitItemGroup.Count) SuitItemGroup[Level].GetComponent<SuitItem>().SetUnlocking();
     }
 
     private void SetChallenge()
