@@ -702,8 +702,8 @@ public class TrialsUIController : MonoBehaviour
 
     #region 点击是否开始试练的事件
     /// <summary>
-    /// Once set, this blocks further B_Yes handling, because nothing shown here resets it. Any
-    /// later taps do nothing.
+    /// Once set, this blocks further B_Yes handling until CloseLackOfPowerDialog resets it. Any
+    /// other later taps do nothing.
     /// </summary>
     bool IsButtonDown = false; //是否可以点击
     public void B_Yes()
@@ -829,6 +829,7 @@ public class TrialsUIController : MonoBehaviour
     void CloseLackOfPowerDialog()
     {
         LackOfPowerDialog.transform.localScale = new Vector3( 0, 0, 0 );
+        IsButtonDown = false;
     }
     
     public int CurType = 0;
@@ -911,8 +912,8 @@ public class TrialsUIController : MonoBehaviour
     private void ChallengeUpdate()
     {
         // Runs every frame. It converts the data and loads scene 4 once the request has finished
-        // and the server data has been accepted for the trial type that was sent. The condition
-        // remains true while the async load is running.
+        // and the server data has been accepted for the trial type that was sent. GetServerData
+        // clears IswwwDone, so this runs once per request.
         if (InsectsWarDataInterface.IswwwDone == true && TMode == CurType && InsectsWarDataInterface.Instance.GetServerData())
         {
             // Clears _jump so that a later visit to this screen can start a new challenge.
