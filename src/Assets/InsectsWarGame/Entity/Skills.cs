@@ -134,9 +134,13 @@ namespace Assets.InsectsWarGame.Entity
             // The new list is replaced at once; the caller gets the insect's own live skill list,
             // so edits to it change the insect.
             IList<Skills> skills = new List<Skills>();
-            // Find returns null for an unknown warInsectID, and reading WarInsectSkills then
-            // throws; playerID is not used.
-            skills = GameInfo.localPlayer.PlayerWarInsects.Find(fid => fid.Id == warInsectID).WarInsectSkills;
+            // Find returns null for an unknown warInsectID; the new list made above is then
+            // returned empty. playerID is not used.
+            var warInsect = GameInfo.localPlayer.PlayerWarInsects.Find(fid => fid.Id == warInsectID);
+            if (warInsect != null)
+            {
+                skills = warInsect.WarInsectSkills;
+            }
             return skills;
         }
     }
