@@ -59,7 +59,7 @@ namespace Assets.OO.Script_OO.Culture
         {
             PeruCanTable p = new PeruCanTable();
             string year = DateTime.Now.Year.ToString();
-            string id = year.Substring(year.Length-2)+DateTime.Now.Month + "" + DateTime.Now.Day + "" + DateTime.Now.Hour + "" + DateTime.Now.Minute + "" + DateTime.Now.Second + "" + DateTime.Now.Millisecond;
+            string id = year.Substring(year.Length-2)+DateTime.Now.Month.ToString("00") + DateTime.Now.Day.ToString("00") + DateTime.Now.Hour.ToString("00") + DateTime.Now.Minute.ToString("00") + DateTime.Now.Second.ToString("00") + DateTime.Now.Millisecond.ToString("000");
             p.Id = long.Parse(id); //工具帶有遞增LONG型ID 
             p.Name = PeruCanName;
             p.TexName = PeruCanName;
