@@ -229,27 +229,27 @@ public class PropsStoreController : MonoBehaviour {
 			{
 				// Tiers are matched by exact equality, so a ShopsProbability value outside these
 				// six puts the item in no tier.
-				if(double.Parse(info.SearchForChildByTag("ShopsProbability").Text)==0.05)
+				if(double.Parse(info.SearchForChildByTag("ShopsProbability").Text, System.Globalization.CultureInfo.InvariantCulture)==0.05)
 				{
 					Orange.Add(info.SearchForChildByTag("EN").Text);
 				}
-				else if(double.Parse(info.SearchForChildByTag("ShopsProbability").Text)==0.1)
+				else if(double.Parse(info.SearchForChildByTag("ShopsProbability").Text, System.Globalization.CultureInfo.InvariantCulture)==0.1)
 				{
 					Blue.Add(info.SearchForChildByTag("EN").Text);
 				}
-				else if(double.Parse(info.SearchForChildByTag("ShopsProbability").Text)==0.2)
+				else if(double.Parse(info.SearchForChildByTag("ShopsProbability").Text, System.Globalization.CultureInfo.InvariantCulture)==0.2)
 				{
 					Green.Add(info.SearchForChildByTag("EN").Text);
 				}
-				else if(double.Parse(info.SearchForChildByTag("ShopsProbability").Text)==0.5)
+				else if(double.Parse(info.SearchForChildByTag("ShopsProbability").Text, System.Globalization.CultureInfo.InvariantCulture)==0.5)
 				{
 					White.Add(info.SearchForChildByTag("EN").Text);
 				}
-				else if(double.Parse(info.SearchForChildByTag("ShopsProbability").Text)==1)
+				else if(double.Parse(info.SearchForChildByTag("ShopsProbability").Text, System.Globalization.CultureInfo.InvariantCulture)==1)
 				{
 					Red.Add(info.SearchForChildByTag("EN").Text);
 				}
-				else if(double.Parse(info.SearchForChildByTag("ShopsProbability").Text)==2)
+				else if(double.Parse(info.SearchForChildByTag("ShopsProbability").Text, System.Globalization.CultureInfo.InvariantCulture)==2)
 				{
 					Colour.Add(info.SearchForChildByTag("EN").Text);
 				}

@@ -311,7 +311,7 @@ public class SkillStoreController:MonoBehaviour
 		foreach(System.Security.SecurityElement tempSe in se.Children)
 		{//读取XML信息，判断名称
 			
-			if(double.Parse(tempSe.SearchForChildByTag("ShopsProbability").Text)==p)
+			if(double.Parse(tempSe.SearchForChildByTag("ShopsProbability").Text, System.Globalization.CultureInfo.InvariantCulture)==p)
 			{
 				myname=tempSe.SearchForChildByTag("EN").Text;
 				break;

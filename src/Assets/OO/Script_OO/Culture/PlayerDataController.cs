@@ -561,27 +561,27 @@ public class PrizeInfo : MonoBehaviour
             {
                 // Exact double comparison; a table value not matching one of the six listed odds
                 // is never offered.
-                if (double.Parse(Element.SearchForChildByTag("ShopsProbability").Text) == 0.05)  //如果该昆虫获取物品基础概率为0.05
+                if (double.Parse(Element.SearchForChildByTag("ShopsProbability").Text, System.Globalization.CultureInfo.InvariantCulture) == 0.05)  //如果该昆虫获取物品基础概率为0.05
                 {
                     p1_5Name.Add(Element.SearchForChildByTag("EN").Text);  //添加1:5的物品
                 }
-                else if (double.Parse(Element.SearchForChildByTag("ShopsProbability").Text) == 0.1)   //如果该昆虫获取物品基础概率为0.1
+                else if (double.Parse(Element.SearchForChildByTag("ShopsProbability").Text, System.Globalization.CultureInfo.InvariantCulture) == 0.1)   //如果该昆虫获取物品基础概率为0.1
                 {
                     p2_5Name.Add(Element.SearchForChildByTag("EN").Text);   //添加2:5的物品
                 }
-                else if (double.Parse(Element.SearchForChildByTag("ShopsProbability").Text) == 0.2)   //如果该昆虫获取物品基础概率为0.2
+                else if (double.Parse(Element.SearchForChildByTag("ShopsProbability").Text, System.Globalization.CultureInfo.InvariantCulture) == 0.2)   //如果该昆虫获取物品基础概率为0.2
                 {
                     p3_2Name.Add(Element.SearchForChildByTag("EN").Text);   //添加3:2的物品
                 }
-                else if (double.Parse(Element.SearchForChildByTag("ShopsProbability").Text) == 0.5)  //如果该昆虫获取物品基础概率为0.5
+                else if (double.Parse(Element.SearchForChildByTag("ShopsProbability").Text, System.Globalization.CultureInfo.InvariantCulture) == 0.5)  //如果该昆虫获取物品基础概率为0.5
                 {
                     p5_name.Add(Element.SearchForChildByTag("EN").Text);   //添加5:0的物品
                 }
-                else if (double.Parse(Element.SearchForChildByTag("ShopsProbability").Text) == 1)   //如果该昆虫获取物品基础概率为1
+                else if (double.Parse(Element.SearchForChildByTag("ShopsProbability").Text, System.Globalization.CultureInfo.InvariantCulture) == 1)   //如果该昆虫获取物品基础概率为1
                 {
                     p10_name.Add(Element.SearchForChildByTag("EN").Text);   //添加1:0的物品
                 }
-                else if (double.Parse(Element.SearchForChildByTag("ShopsProbability").Text) == 2)  //如果该昆虫获取物品基础概率为2
+                else if (double.Parse(Element.SearchForChildByTag("ShopsProbability").Text, System.Globalization.CultureInfo.InvariantCulture) == 2)  //如果该昆虫获取物品基础概率为2
                 {
                     p20_name.Add(Element.SearchForChildByTag("EN").Text);   //添加1:0的物品
                 }
@@ -720,7 +720,7 @@ public class PrizeInfo : MonoBehaviour
         SecurityElement root = XMLRead.MonoXMLRead("Skill");
         foreach (SecurityElement Element in root.Children)
         {
-            if (double.Parse(Element.SearchForChildByTag("ShopsProbability").Text) == p)
+            if (double.Parse(Element.SearchForChildByTag("ShopsProbability").Text, System.Globalization.CultureInfo.InvariantCulture) == p)
             {
                 name = Element.SearchForChildByTag("EN").Text;
                 break;

@@ -153,7 +153,7 @@ namespace Assets.OO.Script_OO.Culture
                     temp.Type = int.Parse(c.SearchForChildByTag("Type").Text);
                     temp.TexName = c.SearchForChildByTag("EN").Text;
                     // The value is parsed as float and then widened to double.
-                    temp.ShopsProbability = float.Parse(c.SearchForChildByTag("ShopsProbability").Text);
+                    temp.ShopsProbability = float.Parse(c.SearchForChildByTag("ShopsProbability").Text, System.Globalization.CultureInfo.InvariantCulture);
                     break;
                 }
             }
