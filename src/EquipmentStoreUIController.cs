@@ -175,7 +175,7 @@ public class EquipmentStoreUIController : MonoBehaviour
     {
         for (int i = 0; i < SelectObjGroup.Count; i++)
         {
-            if (CurrentSelectObj != SelectObjGroup[i])
+            if (SelectObjGroup[i] != null && CurrentSelectObj != SelectObjGroup[i])
             {
                 // Every tab other than the current one is put in state 1, leaving the current tab
                 // as the only one not reset.

@@ -143,7 +143,7 @@ public class PropsStoreController : MonoBehaviour {
 	void CheckObjState()
 	{
 		for (int i = 0; i < SelectObjGroup.Count; ++i) {
-			if(CurrentSelectObj!=SelectObjGroup[i])
+			if(SelectObjGroup[i]!=null && CurrentSelectObj!=SelectObjGroup[i])
 			{
 				SelectObjGroup[i].SetState(1);
 			}
