@@ -128,8 +128,8 @@ public class DatingMailController : MonoBehaviour
                 // result.
                 DatingMailController.Sended = true;
                 DatingMailController.SendSucceed = false;
-                // int.Parse throws on an ID it cannot read; the empty catch then drops the send
-                // without showing the overlay, but Sended has already been set to true.
+                // int.Parse throws on an ID it cannot read; the catch then drops the send
+                // without showing the overlay and clears Sended, so a later send can go.
                 Notice.SendNotice(int.Parse(sID), "玩家" + GameInfo.localPlayer.Id + "发送消息：" + sText);
 
                 loadingObj = GameObject.Instantiate(Resources.Load("Prefabs/UI/loading")) as GameObject;
@@ -138,6 +138,7 @@ public class DatingMailController : MonoBehaviour
             }
             catch
             {
+                DatingMailController.Sended = false;
             }
             
         }
