@@ -87,11 +87,12 @@ public class Aperture : MonoBehaviour
         IsLoop = true;
     }
     /// <summary>
-    /// The scale resets to 1, but tweens already running can still finish and call back.
+    /// The scale resets to 1, and the scale tweens still running are stopped first.
     /// </summary>
     public void StopScale()
     {
         IsLoop = false;
+        iTween.Stop(gameObject, "scale");
         gameObject.transform.localScale = new Vector3(1, 1, 1);
         _state = ScaleState.Normal;
     }
