@@ -85,6 +85,8 @@ public class MainMenuTests
 			g.Run("press " + Menu + " GoToChest");
 			g.Run("press " + Menu + "/ReturnController Chest2Begin");
 			Assert.Equal(active, (int)g.Value("GameInfo.localPlayer.ActiveInsect.Type"));
+			// Back on the unlocked first card, its start button shows.
+			Assert.DoesNotContain("Button_Start (scale 0)", g.Run("show " + Begin));
 			g.Run("quit");
 			g = world.SignIn();
 			g.Run("press " + Menu + " GoToAdventureUI");
@@ -139,6 +141,20 @@ public class MainMenuTests
 			g.Run("press " + Award + " ContinuousLanding_1");
 			Assert.Equal(2040, (int)g.Value("GameInfo.localPlayer.Coin"));
 			Assert.Equal(1, (int)g.Value("GameInfo.localPlayer.DailyPrizeMark")[0]);
+		}
+	}
+
+	[Fact]
+	public void J10_ASignInAMonthAfterTheLastEndsTheStreak()
+	{
+		using (Game.World world = new Game.World())
+		{
+			Game g = Player(world, 1);
+			g.Value("GameInfo.localPlayer").LoginTimes = 3;
+			g.Value("GameInfo.localPlayer").LastLoginTime = DateTime.Now.AddMonths(-1);
+			g.Run("quit");
+			g = world.SignIn();
+			Assert.Equal(0, (int)g.Value("GameInfo.localPlayer.LoginTimes"));
 		}
 	}
 
