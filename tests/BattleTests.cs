@@ -257,10 +257,17 @@ public class BattleTests
 			EnterBattle(g);
 			g.Run("press " + Map + "GoToMail_UI");
 			Assert.Contains("LackOfCoinDialog (scale 0)", g.Run("show Battle/Mail_UI"));
+			// An ID that is no number: the error shows, the map comes back, and the mended ID sends.
 			g.Run("press Battle/Mail_UI/ClickButtonID");
-			g.Run("type " + id);
+			g.Run("type 12a");
 			g.Run("press Battle/Mail_UI/ClickButtonText");
 			g.Run("type 再战一场");
+			g.Run("press Battle/Mail_UI/Send");
+			Assert.Contains("Send Error!", g.Run("show Camera/loading"));
+			Assert.True(g.RunUntil(() => MapShown(g), 3));
+			g.Run("press " + Map + "GoToMail_UI");
+			g.Run("press Battle/Mail_UI/ClickButtonID");
+			g.Run("type " + id);
 			g.Run("press Battle/Mail_UI/Send");
 			Assert.Contains("SENDING.....", g.Run("show Camera/loading"));
 			Assert.True(g.RunUntil(() => (int)g.Value("GameInfo.localPlayer.Coin") == 500));
@@ -342,6 +349,8 @@ public class BattleTests
 			int first = Pick(g);
 			Assert.True(g.RunUntil(() => Rewards(g).State.ToString() == "ButtonClick", 30));
 			Assert.Equal(2, (int)g.Value("GameInfo.localPlayer.ActiveInsect.Level"));
+			// The level-up fires its fireworks once.
+			Assert.Equal(3, Regex.Matches(g.Run("show SeniorRewards(Clone)"), "SeniorRewardsFireworks").Count);
 			Assert.Equal(200 + first - 206, (long)g.Value("GameInfo.localPlayer.ActiveInsect.Experience"));
 			Assert.Equal(2000 + 66, (int)g.Value("GameInfo.localPlayer.Coin"));
 			Assert.InRange((int)g.Value("GameInfo.localPlayer.Power"), 5 + 1, 5 + 2);
