@@ -107,12 +107,19 @@ public class AdventureTests
 		using (Game.World w = new Game.World())
 		{
 			// At level 100 a trial won pays no reward cards; the floor's first nine stages are done.
-			Game g = SignIn(w, 100);
+			Game g = SignIn(w, 100, r => r.Power = 4);
 			for (int k = 1; k <= 9; k++)
 				g.Value("GameInfo.localPlayer.ActiveInsect.InsectsTrialsModeMark")[k] = 3;
 			Return(g, 10);
 			Press(g, "TrialsUI/Back/Button/Up_Btn_1", "SetNextFloor");
 			Assert.Equal(0f, Scale(g, Stages + "10/ConditionsBP1"));
+			// Too little power: the lack-of-power dialog; with the power back, the trial can be tried again.
+			Press(g, Stages + "10", "Challenge");
+			Press(g, Trials, "B_Yes");
+			Assert.Equal(1f, Scale(g, Trials + "/LackOfPowerDialog"));
+			Press(g, Trials, "CloseLackOfPowerDialog");
+			g.Value("GameInfo.localPlayer").Power = 10;
+			g.Call("APlayer.Encrypt", 10L, 0);
 			Press(g, Stages + "10", "Challenge");
 			Press(g, Trials, "B_Yes");
 			Assert.True(LoadsTheFight(g));
@@ -344,6 +351,23 @@ public class AdventureTests
 	}
 
 	[Fact]
+	public void Arena_AVisitTheMorningAfterTheRefreshTimeFetchesTheChallengersAgain_TheNextRefreshIsThatEvening()
+	{
+		using (Game.World w = new Game.World())
+		{
+			Game g = Enter(w, 40, 40);
+			string key = "cp_update_time" + g.Value("GameInfo.UcID");
+			object earlier = g.Value("SceneInfo.rcp");
+			// The next morning by the server's clock: the refresh time (the first visit's evening) has passed.
+			DateTime morning = ((DateTime)g.Value("SceneInfo.ServerTime")).Date.AddDays(1).AddHours(8);
+			Set(g, "SceneInfo", "ServerTime", morning);
+			Return(g, 40);
+			Assert.NotSame(earlier, g.Value("SceneInfo.rcp"));
+			Assert.Equal(morning.Date.AddHours(21), DateTime.FromBinary(long.Parse((string)g.Call("PlayerPrefs.GetString", key))));
+		}
+	}
+
+	[Fact]
 	public void EachScreenReturnsToTheMainMenuWithThePlayersFigures()
 	{
 		using (Game.World w = new Game.World())
@@ -403,6 +427,25 @@ public class AdventureTests
 		}
 	}
 
+	[Fact]
+	public void Suit_TheSixthTierClaimedEndsItsEffectWithThePiecesHidden()
+	{
+		using (Game.World w = new Game.World())
+		{
+			Game g = SignIn(w, 80);
+			dynamic unlocked = g.Value("GameInfo.localPlayer.PlayerSuitUnlockIdentification");
+			for (int k = 0; k < 5; k++)
+				unlocked[k] = true;
+			g.Value("GameInfo.localPlayer.ActiveInsect").WarInsectSuitChips = new[] { 10, 10, 10 };
+			Return(g, 30);
+			Assert.Equal(1f, Scale(g, Treasures + "/Suit_1"));
+			Press(g, Treasures, "Suit");
+			g.Run("wait 9");
+			Assert.True((bool)unlocked[5]);
+			Assert.Equal(0f, Scale(g, Treasures + "/Suit_1"));
+		}
+	}
+
 	// ---- J28 titles ----
 
 	const string Titles = "TitleUI/TitleUIController";
@@ -412,12 +455,19 @@ public class AdventureTests
 	{
 		using (Game.World w = new Game.World())
 		{
-			Game g = SignIn(w, 65);
+			Game g = SignIn(w, 65, r => r.Power = 4);
 			dynamic held = g.Value("GameInfo.localPlayer.PlayerDesignations");
 			foreach (dynamic d in ((IEnumerable)held.Keys).Cast<object>().Take(6).ToList())
 				held[d] = true;
 			Return(g, 50);
 			Assert.Equal(1f, Scale(g, Titles + "/Title6/TitleItem/TitleBP_Challenge"));
+			// Too little power: the lack-of-power dialog; with the power back, the challenge can be tried again.
+			Press(g, Titles + "/Title6/TitleItem", "Challenge");
+			Press(g, Titles, "B_Yes");
+			Assert.Equal(1f, Scale(g, Titles + "/LackOfPowerDialog"));
+			Press(g, Titles, "CloseLackOfPowerDialog");
+			g.Value("GameInfo.localPlayer").Power = 10;
+			g.Call("APlayer.Encrypt", 10L, 0);
 			Press(g, Titles + "/Title6/TitleItem", "Challenge");
 			Assert.Equal(1f, Scale(g, Titles + "/PowerDialog"));
 			Press(g, Titles, "B_Yes");
