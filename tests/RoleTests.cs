@@ -1,5 +1,6 @@
 extern alias gs;
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Threading;
 using Assets.OO.Script_OO.Culture;
@@ -111,6 +112,13 @@ public class RoleTests
 			Assert.Equal(1, boss.FriendsDayAttacked);
 			Assert.Equal(2, w.Server.Store.Link(asking.Id, me).Help);
 			Assert.Contains("F_Fate \"1\"", g.Run("show " + Dating + "/Dating_ScrollList"));
+
+			// With the server gone the delete ends in a network error: the loading overlay still closes.
+			w.Server.Stop();
+			g.Run("press " + Row + " FsDelete");
+			g.Run("press Parent/Dialogs/DialogsController DeleteFs");
+			g.Run("wait 3");
+			Assert.Contains("no active object", g.Run("show loading(Clone)"));
 		}
 	}
 
@@ -258,12 +266,42 @@ public class RoleTests
 			Assert.Equal(new[] { (string)prop.Name }, Names(g, "GameInfo.localPlayer.Props"));
 			Assert.Equal(new[] { "YuHe", (string)skill.Name }, Names(g, "GameInfo.localPlayer.Skills"));
 			int diamond = Player(g).Diamond;
+
+			// With no diamonds a refresh fails: its dialog goes again, and a refresh with diamonds still works.
+			g.Run("wait 2"); // the purchase's dialog closes first
+			Player(g).Diamond = 0;
+			g.Call("APlayer.Encrypt", 0L, 2);
+			g.Run("press " + SkStore + "SkillStoreUIController ClickRefresh");
+			g.Run("wait 2");
+			Assert.Contains("StoreDialog (scale 0)", g.Run("show " + SkStore + "SkillStoreUIController"));
+			Player(g).Diamond = diamond;
+			g.Call("APlayer.Encrypt", (long)diamond, 2);
 			g.Run("press " + SkStore + "SkillStoreUIController ClickRefresh");
 			g.Run("wait 2");
 			Assert.Equal(diamond - 1, (int)Player(g).Diamond);
 
 			g.Run("press Parent/MainUIController/ReturnController StoreReturn");
 			Assert.Equal(2, g.Run("show Culture/Skill_UI").Split("SkillSelection(Clone)").Length - 1);
+		}
+	}
+
+	[Fact]
+	public void J32_OnADeviceWritingADecimalComma_ThePropsAndSkillStoresStillFillTheirEightOffers()
+	{
+		using (Game.World w = new Game.World())
+		{
+			Game g = Role(w, "GoToCultureUI");
+			CultureInfo was = CultureInfo.CurrentCulture; // the game runs on this thread
+			try
+			{
+				CultureInfo.CurrentCulture = new CultureInfo("fr-FR"); // the tables' "0.5" is no number there
+				Store(g, "DaoJu");
+				g.Run("press Parent/MainUIController/ReturnController StoreReturn");
+				Store(g, "JiNeng");
+			}
+			finally { CultureInfo.CurrentCulture = was; }
+			Assert.Equal(8, (int)Player(g).PropsStoreBox.Count);
+			Assert.Equal(8, (int)Player(g).SkillStoreBox.Count);
 		}
 	}
 
