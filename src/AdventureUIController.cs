@@ -1130,7 +1130,7 @@ public class AdventureUIController : MonoBehaviour
                 {
 				GameInfo.localPlayer.Power = GameInfo.localPlayer.Power;                        
 					// Records the new total before Power is incremented on the next line.
-					APlayer.Encrypt(GameInfo.localPlayer.Power + hp, 0);
+					APlayer.Encrypt(GameInfo.localPlayer.Power + hp, APlayer.POWER_ID);
 
                     GameInfo.localPlayer.Power += hp;
                     F_Hp.transform.localScale = new Vector3(1f, 1f, 1f);

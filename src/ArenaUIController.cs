@@ -108,17 +108,17 @@ public class ArenaUIController : MonoBehaviour
 				{
                     // The encrypted copy gets the new total before Coin is raised, so both hold
                     // the same value.
-                    APlayer.Encrypt(GameInfo.localPlayer.Coin + Award * 3, 1);
+                    APlayer.Encrypt(GameInfo.localPlayer.Coin + Award * 3, APlayer.COIN_ID);
 					GameInfo.localPlayer.Coin += Award * 3;
 				}
 				else if (SceneInfo.TodayBattleRecord[0].WinCount >= 7 && SceneInfo.TodayBattleRecord[0].WinCount < 10)
 				{
-                    APlayer.Encrypt(GameInfo.localPlayer.Coin + Award * 7, 1);
+                    APlayer.Encrypt(GameInfo.localPlayer.Coin + Award * 7, APlayer.COIN_ID);
 					GameInfo.localPlayer.Coin += Award * 7;
 				}
 				else if (SceneInfo.TodayBattleRecord[0].WinCount == 10)
 				{
-                    APlayer.Encrypt(GameInfo.localPlayer.Coin + Award * 10, 1);
+                    APlayer.Encrypt(GameInfo.localPlayer.Coin + Award * 10, APlayer.COIN_ID);
 					GameInfo.localPlayer.Coin += Award * 10;
 				}
 			}

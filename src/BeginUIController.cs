@@ -222,7 +222,7 @@ public class BeginUIController : MonoBehaviour {
             F_Level.Text = "等级：" + curInsect.Level.ToString();
             // The Encrypt calls pass 3 for level and 4 for experience; what these do is not shown
             // here.
-            Assets.InsectsWarGame.APlayer.Encrypt(curInsect.Level, 3);
+            Assets.InsectsWarGame.APlayer.Encrypt(curInsect.Level, Assets.InsectsWarGame.APlayer.LEVEL_ID);
             if (Data.transform.Find("Parent").GetComponent<BeginRole>().insect.Type == WarInsectType.Alternatus)
             {
                 // Alternatus shows its attack with a 120% bonus tag and Wasp shows its defense
@@ -248,7 +248,7 @@ public class BeginUIController : MonoBehaviour {
             BurstingProbability.Text = "爆："+curInsect.CritProbability.ToString() + "%";
             SkillsProbability.Text = "技：" + curInsect.SkillsProbability.ToString() + "%";
             BattergProbability.Text = "连："+curInsect.BatterProbability.ToString() + "%";
-            Assets.InsectsWarGame.APlayer.Encrypt(curInsect.Experience, 4);
+            Assets.InsectsWarGame.APlayer.Encrypt(curInsect.Experience, Assets.InsectsWarGame.APlayer.EXP_ID);
             F_Experience.Text = "经验："+curInsect.Experience.ToString() + "/" + curInsect.CurrentLevelMaxExperience.ToString();
             if (GameInfo.localPlayer.ActiveInsect.WarInsectType != Assets.InsectsWarGame.Entity.WarInsectType.Alternatus
                 && GameInfo.localPlayer.ActiveInsect.WarInsectType != Assets.InsectsWarGame.Entity.WarInsectType.Wasp)

@@ -323,10 +323,10 @@ public class BossUIController : MonoBehaviour
                     {
                         _BossReceive = BossReceiveState.End;
                         //更新数据
-                        APlayer.Encrypt(GameInfo.localPlayer.Coin + Coin, 1);
+                        APlayer.Encrypt(GameInfo.localPlayer.Coin + Coin, APlayer.COIN_ID);
                         GameInfo.localPlayer.Coin += Coin;
                         GameInfo.localPlayer.Power = GameInfo.localPlayer.Power;
-                        APlayer.Encrypt(GameInfo.localPlayer.Power + Hp, 0);
+                        APlayer.Encrypt(GameInfo.localPlayer.Power + Hp, APlayer.POWER_ID);
                         GameInfo.localPlayer.Power += Hp;
                         // Experience is passed on as a level-up amount instead of being added to a
                         // field here.

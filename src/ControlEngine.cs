@@ -478,7 +478,7 @@ public class ControlEngine : MonoBehaviour {
 		
 		// Each change to Experience or Level is preceded by an APlayer.Encrypt call with the same
 		// new value. Keep each pair together when editing.
-		APlayer.Encrypt(GameInfo.localPlayer.ActiveInsect.Experience + experience, 4);
+		APlayer.Encrypt(GameInfo.localPlayer.ActiveInsect.Experience + experience, APlayer.EXP_ID);
 		GameInfo.localPlayer.ActiveInsect.Experience += experience;
 		isSaveLvUp = true;
 		// Carries over the surplus per level. For example, Experience 90 + 50 = 140 at a threshold
@@ -486,9 +486,9 @@ public class ControlEngine : MonoBehaviour {
 		// level's threshold. LevelExperienceDict must contain every level reached, or the lookup
 		// throws.
 		while(GameInfo.localPlayer.ActiveInsect.Experience >=GameInfo.LevelExperienceDict[GameInfo.localPlayer.ActiveInsect.Level]) {
-			APlayer.Encrypt(GameInfo.localPlayer.ActiveInsect.Experience - GameInfo.LevelExperienceDict[GameInfo.localPlayer.ActiveInsect.Level], 4);
+			APlayer.Encrypt(GameInfo.localPlayer.ActiveInsect.Experience - GameInfo.LevelExperienceDict[GameInfo.localPlayer.ActiveInsect.Level], APlayer.EXP_ID);
 			GameInfo.localPlayer.ActiveInsect.Experience = GameInfo.localPlayer.ActiveInsect.Experience - GameInfo.LevelExperienceDict[GameInfo.localPlayer.ActiveInsect.Level];
-			APlayer.Encrypt(GameInfo.localPlayer.ActiveInsect.Level + 1, 3);
+			APlayer.Encrypt(GameInfo.localPlayer.ActiveInsect.Level + 1, APlayer.LEVEL_ID);
 			GameInfo.localPlayer.ActiveInsect.Level += 1;
 			if(GameInfo.localPlayer.ActiveInsect.Level >= 10) {
 				//英雄宏图
@@ -2506,10 +2506,10 @@ public class ControlEngine : MonoBehaviour {
 			}
 			print("bat1:"+value1);
 			if(GameInfo.localPlayer.Coin - Convert.ToInt32(value1)<0) {
-				APlayer.Encrypt(0,1);
+				APlayer.Encrypt(0,APlayer.COIN_ID);
 				GameInfo.localPlayer.Coin = 0;
 			}else{
-				APlayer.Encrypt(GameInfo.localPlayer.Coin - Convert.ToInt32(value1),1);
+				APlayer.Encrypt(GameInfo.localPlayer.Coin - Convert.ToInt32(value1),APlayer.COIN_ID);
 				GameInfo.localPlayer.Coin -= Convert.ToInt32(value1);
 			}
 

@@ -44,7 +44,7 @@ public class DailyAwardController : MonoBehaviour {
             CL1.GetComponent<DailyAwardItem>().SetReceive(3);
             F_Cost1.Text = CL1.GetComponent<DailyAwardItem>().BonusNum.ToString();
             // Encrypt gets the new total before Coin is raised, so both hold the same sum.
-            Assets.InsectsWarGame.APlayer.Encrypt(GameInfo.localPlayer.Coin + CL1.GetComponent<DailyAwardItem>().BonusNum, 1);
+            Assets.InsectsWarGame.APlayer.Encrypt(GameInfo.localPlayer.Coin + CL1.GetComponent<DailyAwardItem>().BonusNum, Assets.InsectsWarGame.APlayer.COIN_ID);
             GameInfo.localPlayer.Coin += CL1.GetComponent<DailyAwardItem>().BonusNum;
             GoldGroup1.GetComponent<TittleFlashGroup>().StartState();
             // Setting the mark after paying keeps this reward from being paid twice.
@@ -64,7 +64,7 @@ public class DailyAwardController : MonoBehaviour {
         {
             CL2.GetComponent<DailyAwardItem>().SetReceive(3);
             F_Cost2.Text = CL2.GetComponent<DailyAwardItem>().BonusNum.ToString();
-            Assets.InsectsWarGame.APlayer.Encrypt(GameInfo.localPlayer.Coin + CL2.GetComponent<DailyAwardItem>().BonusNum, 1);
+            Assets.InsectsWarGame.APlayer.Encrypt(GameInfo.localPlayer.Coin + CL2.GetComponent<DailyAwardItem>().BonusNum, Assets.InsectsWarGame.APlayer.COIN_ID);
             GameInfo.localPlayer.Coin += CL2.GetComponent<DailyAwardItem>().BonusNum;
             GoldGroup2.GetComponent<TittleFlashGroup>().StartState();
             GameInfo.localPlayer.DailyPrizeMark[1] = 1;
@@ -85,7 +85,7 @@ public class DailyAwardController : MonoBehaviour {
         {
             CL7.GetComponent<DailyAwardItem>().SetReceive(3);
             F_Cost3.Text = CL7.GetComponent<DailyAwardItem>().BonusNum.ToString();
-            Assets.InsectsWarGame.APlayer.Encrypt(GameInfo.localPlayer.Coin + CL7.GetComponent<DailyAwardItem>().BonusNum, 1);
+            Assets.InsectsWarGame.APlayer.Encrypt(GameInfo.localPlayer.Coin + CL7.GetComponent<DailyAwardItem>().BonusNum, Assets.InsectsWarGame.APlayer.COIN_ID);
             GameInfo.localPlayer.Coin += CL7.GetComponent<DailyAwardItem>().BonusNum;
             GoldGroup3.GetComponent<TittleFlashGroup>().StartState();
             GameInfo.localPlayer.DailyPrizeMark[2] = 1;
@@ -105,7 +105,7 @@ public class DailyAwardController : MonoBehaviour {
         {
             CL30.GetComponent<DailyAwardItem>().SetReceive(3);
             F_Cost4.Text = CL30.GetComponent<DailyAwardItem>().BonusNum.ToString();
-            Assets.InsectsWarGame.APlayer.Encrypt(GameInfo.localPlayer.Coin + CL30.GetComponent<DailyAwardItem>().BonusNum, 1);
+            Assets.InsectsWarGame.APlayer.Encrypt(GameInfo.localPlayer.Coin + CL30.GetComponent<DailyAwardItem>().BonusNum, Assets.InsectsWarGame.APlayer.COIN_ID);
             GameInfo.localPlayer.Coin += CL30.GetComponent<DailyAwardItem>().BonusNum;
             GoldGroup4.GetComponent<TittleFlashGroup>().StartState();
             GameInfo.localPlayer.DailyPrizeMark[3] = 1;

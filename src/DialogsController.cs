@@ -93,29 +93,29 @@ public class DialogsController : MonoBehaviour {
 			GameInfo.localPlayer.Power = GameInfo.localPlayer.Power;
 			// The new value is given to APlayer.Encrypt before the field itself is changed, with
 			// index 0 for power, 1 for coins and 2 for diamonds.
-			APlayer.Encrypt(GameInfo.localPlayer.Power + 5, 0);
+			APlayer.Encrypt(GameInfo.localPlayer.Power + 5, APlayer.POWER_ID);
 			GameInfo.localPlayer.Power += 5;
-			APlayer.Encrypt(GameInfo.localPlayer.Diamond - 25, 2);
+			APlayer.Encrypt(GameInfo.localPlayer.Diamond - 25, APlayer.DIAMOND_ID);
 			GameInfo.localPlayer.Diamond -=25;
 			break;
 		case 2 :
 			GameInfo.localPlayer.OOX2 = true;
-			APlayer.Encrypt(GameInfo.localPlayer.Diamond - 150, 2);
+			APlayer.Encrypt(GameInfo.localPlayer.Diamond - 150, APlayer.DIAMOND_ID);
 			GameInfo.localPlayer.Diamond -=150;
 			break;
 		case 3 :
 			GameInfo.localPlayer.OOX3 = true;
-			APlayer.Encrypt(GameInfo.localPlayer.Diamond - 400, 2);
+			APlayer.Encrypt(GameInfo.localPlayer.Diamond - 400, APlayer.DIAMOND_ID);
 			GameInfo.localPlayer.Diamond -=400;
 			break;
 		case 4 :
 			GameInfo.localPlayer.OOVIP1 = true;
-			APlayer.Encrypt(GameInfo.localPlayer.Diamond - 150, 2);
+			APlayer.Encrypt(GameInfo.localPlayer.Diamond - 150, APlayer.DIAMOND_ID);
 			GameInfo.localPlayer.Diamond -=150;
 			break;
 		case 5 :
 			GameInfo.localPlayer.OOVIP2 = true;
-			APlayer.Encrypt(GameInfo.localPlayer.Diamond - 500, 2);
+			APlayer.Encrypt(GameInfo.localPlayer.Diamond - 500, APlayer.DIAMOND_ID);
 			GameInfo.localPlayer.Diamond -=500;
 			break;
 		default :
@@ -254,7 +254,7 @@ public class DialogsController : MonoBehaviour {
 		// The diamonds are taken only when the balance covers the price. Otherwise the
 		// purchase-failed tip scales in and HideBuyTip shrinks it after 1 s.
 		if(num <= GameInfo.localPlayer.Diamond){
-			APlayer.Encrypt(GameInfo.localPlayer.Diamond - num, 2);
+			APlayer.Encrypt(GameInfo.localPlayer.Diamond - num, APlayer.DIAMOND_ID);
 			GameInfo.localPlayer.Diamond -= num;
 
 			BeginUIController beginUICtrl = GameObject.Find("MainUIController").transform.Find("Main_UI_Panel").transform.Find("Begin_UI").transform.Find("BeginUIController").GetComponent<BeginUIController>();
@@ -300,7 +300,7 @@ public class DialogsController : MonoBehaviour {
 	{
 		SceneInfo.EnterMainScene=false;
 		cost = int.Parse(F_Diamond.Text);
-		APlayer.Encrypt(GameInfo.localPlayer.Diamond - cost, 2);
+		APlayer.Encrypt(GameInfo.localPlayer.Diamond - cost, APlayer.DIAMOND_ID);
 		GameInfo.localPlayer.Diamond = GameInfo.localPlayer.Diamond - cost;
 
 		InsectsWarDataInterface.Instance.InitializeMatch();

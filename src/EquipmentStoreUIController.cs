@@ -147,7 +147,7 @@ public class EquipmentStoreUIController : MonoBehaviour
         {
             // The encrypted copy is written with the new balance before the plain field is
             // updated; type 1 is used for coins and 2 for diamonds throughout this class.
-            APlayer.Encrypt(GameInfo.localPlayer.Coin - gold, 1);
+            APlayer.Encrypt(GameInfo.localPlayer.Coin - gold, APlayer.COIN_ID);
             GameInfo.localPlayer.Coin = GameInfo.localPlayer.Coin - gold;
         }
     }
@@ -228,7 +228,7 @@ public class EquipmentStoreUIController : MonoBehaviour
         Dialogs.Dismiss();
         // The encrypted diamond value is written before the field, matching the order used in the
         // buy methods.
-        APlayer.Encrypt(GameInfo.localPlayer.Diamond - 1, 2);
+        APlayer.Encrypt(GameInfo.localPlayer.Diamond - 1, APlayer.DIAMOND_ID);
         GameInfo.localPlayer.Diamond = GameInfo.localPlayer.Diamond - 1;
 		SetInitialInfo();
 		Goods[0].GetComponent<EquipmentGoods>().ClickSelection();
@@ -467,17 +467,17 @@ public class EquipmentStoreUIController : MonoBehaviour
                 // when both flags are set.
                 if (GameInfo.localPlayer.OOVIP1)
                 {
-                    APlayer.Encrypt(GameInfo.localPlayer.Diamond - (int)(Price * 0.8), 2);
+                    APlayer.Encrypt(GameInfo.localPlayer.Diamond - (int)(Price * 0.8), APlayer.DIAMOND_ID);
                     GameInfo.localPlayer.Diamond = GameInfo.localPlayer.Diamond - (int)(Price * 0.8);
                 }
                 else if (GameInfo.localPlayer.OOVIP2)
                 {
-                    APlayer.Encrypt(GameInfo.localPlayer.Diamond - (int)(Price * 0.5), 2);
+                    APlayer.Encrypt(GameInfo.localPlayer.Diamond - (int)(Price * 0.5), APlayer.DIAMOND_ID);
                     GameInfo.localPlayer.Diamond = GameInfo.localPlayer.Diamond - (int)(Price * 0.5);
                 }
                 else
                 {
-                    APlayer.Encrypt(GameInfo.localPlayer.Diamond - Price, 2);
+                    APlayer.Encrypt(GameInfo.localPlayer.Diamond - Price, APlayer.DIAMOND_ID);
                     GameInfo.localPlayer.Diamond = GameInfo.localPlayer.Diamond - Price;
                 }
 
@@ -512,17 +512,17 @@ public class EquipmentStoreUIController : MonoBehaviour
                 curObj.transform.Find("CanNotBugBP").transform.localScale = new Vector3(1f, 1f, 1f);
                 if (GameInfo.localPlayer.OOVIP1)
                 {
-                    APlayer.Encrypt(GameInfo.localPlayer.Coin - (int)(Price * 0.8), 1);
+                    APlayer.Encrypt(GameInfo.localPlayer.Coin - (int)(Price * 0.8), APlayer.COIN_ID);
                     GameInfo.localPlayer.Coin = GameInfo.localPlayer.Coin - (int)(Price * 0.8);
                 }
                 else if (GameInfo.localPlayer.OOVIP2)
                 {
-                    APlayer.Encrypt(GameInfo.localPlayer.Coin - (int)(Price * 0.5), 1);
+                    APlayer.Encrypt(GameInfo.localPlayer.Coin - (int)(Price * 0.5), APlayer.COIN_ID);
                     GameInfo.localPlayer.Coin = GameInfo.localPlayer.Coin - (int)(Price * 0.5);
                 }
                 else
                 {
-                    APlayer.Encrypt(GameInfo.localPlayer.Coin - Price, 1);
+                    APlayer.Encrypt(GameInfo.localPlayer.Coin - Price, APlayer.COIN_ID);
                     GameInfo.localPlayer.Coin = GameInfo.localPlayer.Coin - Price;
                 }
 
@@ -595,17 +595,17 @@ public class EquipmentStoreUIController : MonoBehaviour
                 curObj.transform.Find("CanNotBugBP").transform.localScale = new Vector3(1f, 1f, 1f);
                 if (GameInfo.localPlayer.OOVIP1)
                 {
-                    APlayer.Encrypt(GameInfo.localPlayer.Diamond - (int)(Price * 0.8), 2);
+                    APlayer.Encrypt(GameInfo.localPlayer.Diamond - (int)(Price * 0.8), APlayer.DIAMOND_ID);
                     GameInfo.localPlayer.Diamond = GameInfo.localPlayer.Diamond - (int)(Price * 0.8);
                 }
                 else if (GameInfo.localPlayer.OOVIP2)
                 {
-                    APlayer.Encrypt(GameInfo.localPlayer.Diamond - (int)(Price * 0.5), 2);
+                    APlayer.Encrypt(GameInfo.localPlayer.Diamond - (int)(Price * 0.5), APlayer.DIAMOND_ID);
                     GameInfo.localPlayer.Diamond = GameInfo.localPlayer.Diamond - (int)(Price * 0.5);
                 }
                 else
                 {
-                    APlayer.Encrypt(GameInfo.localPlayer.Diamond - Price, 2);
+                    APlayer.Encrypt(GameInfo.localPlayer.Diamond - Price, APlayer.DIAMOND_ID);
                     GameInfo.localPlayer.Diamond = GameInfo.localPlayer.Diamond - Price;
                 }
                 if (GameInfo.localPlayer.PlayerAchievement.MagicStart == 0 && cureq.Level >= 2)
@@ -636,17 +636,17 @@ public class EquipmentStoreUIController : MonoBehaviour
                 curObj.transform.Find("CanNotBugBP").transform.localScale = new Vector3(1f, 1f, 1f);
                 if (GameInfo.localPlayer.OOVIP1)
                 {
-                    APlayer.Encrypt(GameInfo.localPlayer.Coin - (int)(Price * 0.8), 1);
+                    APlayer.Encrypt(GameInfo.localPlayer.Coin - (int)(Price * 0.8), APlayer.COIN_ID);
                     GameInfo.localPlayer.Coin = GameInfo.localPlayer.Coin - (int)(Price * 0.8);
                 }
                 else if (GameInfo.localPlayer.OOVIP2)
                 {
-                    APlayer.Encrypt(GameInfo.localPlayer.Coin - (int)(Price * 0.5), 1);
+                    APlayer.Encrypt(GameInfo.localPlayer.Coin - (int)(Price * 0.5), APlayer.COIN_ID);
                     GameInfo.localPlayer.Coin = GameInfo.localPlayer.Coin - (int)(Price * 0.5);
                 }
                 else
                 {
-                    APlayer.Encrypt(GameInfo.localPlayer.Coin - Price, 1);
+                    APlayer.Encrypt(GameInfo.localPlayer.Coin - Price, APlayer.COIN_ID);
                     GameInfo.localPlayer.Coin = GameInfo.localPlayer.Coin - Price;
                 }
 

@@ -949,11 +949,11 @@ public class GameInfo : MonoBehaviour
 		localPlayer.Designation = Json_Self.GetVal(szReturn, "Designation");
 		localPlayer.Password = Json_Self.GetVal(szReturn, "Password");
 		localPlayer.UniqueNumber = Json_Self.GetVal(szReturn, "UniqueNumber");
-        APlayer.Encrypt(int.Parse(Json_Self.GetVal(szReturn, "Coin")), 1);
+        APlayer.Encrypt(int.Parse(Json_Self.GetVal(szReturn, "Coin")), APlayer.COIN_ID);
 		localPlayer.Coin = int.Parse(Json_Self.GetVal(szReturn, "Coin"));
-        APlayer.Encrypt(int.Parse(Json_Self.GetVal(szReturn, "Diamond")), 2);
+        APlayer.Encrypt(int.Parse(Json_Self.GetVal(szReturn, "Diamond")), APlayer.DIAMOND_ID);
 		localPlayer.Diamond = int.Parse(Json_Self.GetVal(szReturn, "Diamond"));
-        APlayer.Encrypt(int.Parse(Json_Self.GetVal(szReturn, "Power")), 0);
+        APlayer.Encrypt(int.Parse(Json_Self.GetVal(szReturn, "Power")), APlayer.POWER_ID);
 		localPlayer.Power = int.Parse(Json_Self.GetVal(szReturn, "Power"));       
 		localPlayer.Ip = Json_Self.GetVal(szReturn, "Ip");
 		localPlayer.Province = Json_Self.GetVal(szReturn, "Province");
@@ -985,8 +985,8 @@ public class GameInfo : MonoBehaviour
 			warInsect.Active = dics ["Active"].ToString () == "0" ? false : true;
 			if(warInsect.Active || APlayer.isSaveMDNum)
 			{
-	            APlayer.Encrypt(int.Parse(dics["Level"]), 3);
-	            APlayer.Encrypt(int.Parse(dics["Experience"]), 4);
+	            APlayer.Encrypt(int.Parse(dics["Level"]), APlayer.LEVEL_ID);
+	            APlayer.Encrypt(int.Parse(dics["Experience"]), APlayer.EXP_ID);
 			}
 			warInsect.Level = int.Parse (dics ["Level"]);
 			warInsect.Type = int.Parse (dics ["Type"]);

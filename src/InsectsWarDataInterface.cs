@@ -217,7 +217,7 @@ public class InsectsWarDataInterface
             GameInfo.localPlayer.Power = GameInfo.localPlayer.Power;
 
 
-            APlayer.Encrypt(GameInfo.localPlayer.Power - 5, 0);   // 切磋销毁5体力 加混淆
+            APlayer.Encrypt(GameInfo.localPlayer.Power - 5, APlayer.POWER_ID);   // 切磋销毁5体力 加混淆
             GameInfo.localPlayer.Power = GameInfo.localPlayer.Power - 5;//销毁5个点的体力值
             if (GameObject.Find("loading") != null)
             {

@@ -87,7 +87,7 @@ public class MailUIController : MonoBehaviour
             else
             {
                 GameObject.Find("Camera").GetComponent<ControlEngine>().ShowLoading(true, "Send Succeed!");
-                APlayer.Encrypt(GameInfo.localPlayer.Coin - 1000, 1);
+                APlayer.Encrypt(GameInfo.localPlayer.Coin - 1000, APlayer.COIN_ID);
                 GameInfo.localPlayer.Coin -= 1000;
             }
 

@@ -290,7 +290,7 @@ public class OOUIControl : MonoBehaviour {
 				GameInfo.localPlayer.Power=GameInfo.localPlayer.Power;//计算能量值
 				// The stored value is written before the in-memory Power drops by one, so both end
 				// at the same reduced amount.
-				Assets.InsectsWarGame.APlayer.Encrypt(GameInfo.localPlayer.Power-1,0);
+				Assets.InsectsWarGame.APlayer.Encrypt(GameInfo.localPlayer.Power-1,Assets.InsectsWarGame.APlayer.POWER_ID);
 				GameInfo.localPlayer.Power--;
 				CE.StartBattle();
 				if(GameInfo.localPlayer.PlayerAchievement.StartWar==0){

@@ -127,7 +127,7 @@ public class PropsStoreController : MonoBehaviour {
 		{
 		// Encrypt gets the new balance before the field is updated. Type 1 is coins and type 2 is
 		// diamonds.
-		APlayer.Encrypt(GameInfo.localPlayer.Coin-gold,1);
+		APlayer.Encrypt(GameInfo.localPlayer.Coin-gold,APlayer.COIN_ID);
 		GameInfo.localPlayer.Coin=GameInfo.localPlayer.Coin-gold;
 		}
 	}
@@ -434,17 +434,17 @@ public class PropsStoreController : MonoBehaviour {
 				{
 					// The (int) cast truncates the discount. For example, 7 diamonds at 0.8 is
 					// 5.6, charged as 5. VIP1 is checked before VIP2.
-					APlayer.Encrypt(GameInfo.localPlayer.Diamond - (int)(Price*0.8),2);
+					APlayer.Encrypt(GameInfo.localPlayer.Diamond - (int)(Price*0.8),APlayer.DIAMOND_ID);
 					GameInfo.localPlayer.Diamond-=(int)(Price*0.8);
 				}
 				else if(GameInfo.localPlayer.OOVIP2)
 				{
-					APlayer.Encrypt(GameInfo.localPlayer.Diamond - (int)(Price*0.5),2);
+					APlayer.Encrypt(GameInfo.localPlayer.Diamond - (int)(Price*0.5),APlayer.DIAMOND_ID);
 					GameInfo.localPlayer.Diamond-=(int)(Price*0.5);
 				}
 				else
 				{
-					APlayer.Encrypt(GameInfo.localPlayer.Diamond - Price,2);
+					APlayer.Encrypt(GameInfo.localPlayer.Diamond - Price,APlayer.DIAMOND_ID);
 					GameInfo.localPlayer.Diamond-=Price;
 				}
 				SetInitialInfo();
@@ -468,17 +468,17 @@ public class PropsStoreController : MonoBehaviour {
 				GameObject.Find("Culture").transform.Find("Props_UI").transform.Find ("Props_Selection_Controller").GetComponent<PropsSelectionController> ().AddSelection (curpr);
 				if(GameInfo.localPlayer.OOVIP1)
 				{
-					APlayer.Encrypt(GameInfo.localPlayer.Coin - (int)(Price*0.8),1);
+					APlayer.Encrypt(GameInfo.localPlayer.Coin - (int)(Price*0.8),APlayer.COIN_ID);
 					GameInfo.localPlayer.Coin-=(int)(Price*0.8);
 				}
 				else if(GameInfo.localPlayer.OOVIP2)
 				{
-					APlayer.Encrypt(GameInfo.localPlayer.Coin - (int)(Price*0.5),1);
+					APlayer.Encrypt(GameInfo.localPlayer.Coin - (int)(Price*0.5),APlayer.COIN_ID);
 					GameInfo.localPlayer.Coin-=(int)(Price*0.5);
 				}
 				else
 				{
-					APlayer.Encrypt(GameInfo.localPlayer.Coin - Price,1);
+					APlayer.Encrypt(GameInfo.localPlayer.Coin - Price,APlayer.COIN_ID);
 					GameInfo.localPlayer.Coin-=Price;
 				}
 				SetInitialInfo();

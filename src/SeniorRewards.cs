@@ -494,7 +494,7 @@ public class SeniorRewards : MonoBehaviour
                             {
                                 UPGRADEDATAPANEL.SetActiveRecursively(false);
                             }
-                            Assets.InsectsWarGame.APlayer.Encrypt(GameInfo.localPlayer.Diamond - 1, 2);
+                            Assets.InsectsWarGame.APlayer.Encrypt(GameInfo.localPlayer.Diamond - 1, Assets.InsectsWarGame.APlayer.DIAMOND_ID);
                             GameInfo.localPlayer.Diamond = GameInfo.localPlayer.Diamond - 1;
                             // Shuffle runs on the next frame and increments _sum_shuffle_count.
                             // The second draw is therefore the last one offered a redraw.
@@ -675,16 +675,16 @@ public class SeniorRewards : MonoBehaviour
                             // Each reward writes the encrypted copy (0 power, 1 gold, 2 diamond)
                             // with the new total before the plain field is raised. Keep both in
                             // step.
-                            Assets.InsectsWarGame.APlayer.Encrypt(GameInfo.localPlayer.Diamond + increase_diamond, 2);
+                            Assets.InsectsWarGame.APlayer.Encrypt(GameInfo.localPlayer.Diamond + increase_diamond, Assets.InsectsWarGame.APlayer.DIAMOND_ID);
                             GameInfo.localPlayer.Diamond += increase_diamond;
                             
                             UPGRADEDATAPANEL.GetComponent<UpgradeDataControl>().Gold = increase_gold;
                             UPGRADEDATAPANEL.GetComponent<UpgradeDataControl>().Power = increase_power;
-                            Assets.InsectsWarGame.APlayer.Encrypt(GameInfo.localPlayer.Coin + increase_gold, 1);
+                            Assets.InsectsWarGame.APlayer.Encrypt(GameInfo.localPlayer.Coin + increase_gold, Assets.InsectsWarGame.APlayer.COIN_ID);
                             GameInfo.localPlayer.Coin += increase_gold;
 
                             GameInfo.localPlayer.Power = GameInfo.localPlayer.Power;
-                            Assets.InsectsWarGame.APlayer.Encrypt(GameInfo.localPlayer.Power + increase_power, 0);
+                            Assets.InsectsWarGame.APlayer.Encrypt(GameInfo.localPlayer.Power + increase_power, Assets.InsectsWarGame.APlayer.POWER_ID);
                             GameInfo.localPlayer.Power += increase_power;
 
                             UPGRADEDATAPANEL.GetComponent<UpgradeDataControl>().UpdateData();
@@ -696,10 +696,10 @@ public class SeniorRewards : MonoBehaviour
                             UPGRADEDATAPANEL.GetComponent<UpgradeDataControl>().Gold = increase_gold;
                             UPGRADEDATAPANEL.GetComponent<UpgradeDataControl>().Power = increase_power;
 
-                            Assets.InsectsWarGame.APlayer.Encrypt(GameInfo.localPlayer.Coin + increase_gold, 1);
+                            Assets.InsectsWarGame.APlayer.Encrypt(GameInfo.localPlayer.Coin + increase_gold, Assets.InsectsWarGame.APlayer.COIN_ID);
                             GameInfo.localPlayer.Coin += increase_gold;
                             GameInfo.localPlayer.Power = GameInfo.localPlayer.Power;
-                            Assets.InsectsWarGame.APlayer.Encrypt(GameInfo.localPlayer.Power + increase_power, 0);
+                            Assets.InsectsWarGame.APlayer.Encrypt(GameInfo.localPlayer.Power + increase_power, Assets.InsectsWarGame.APlayer.POWER_ID);
                             GameInfo.localPlayer.Power += increase_power;
                         }
                         

@@ -126,7 +126,7 @@ public class SkillStoreController:MonoBehaviour
 		{
 			// The encrypted value is written before the in-memory Coin, so both hold the same new
 			// balance.
-			Assets.InsectsWarGame.APlayer.Encrypt(GameInfo.localPlayer.Coin-gold,1);
+			Assets.InsectsWarGame.APlayer.Encrypt(GameInfo.localPlayer.Coin-gold,Assets.InsectsWarGame.APlayer.COIN_ID);
 			GameInfo.localPlayer.Coin=GameInfo.localPlayer.Coin-gold;
 		}
 	}
@@ -203,7 +203,7 @@ public class SkillStoreController:MonoBehaviour
 		Dialogs.Dismiss();
 		// One diamond is charged per refresh, written encrypted first and then to the in-memory
 		// balance.
-		Assets.InsectsWarGame.APlayer.Encrypt(GameInfo.localPlayer.Diamond-1,2);    //写钻石的数据	
+		Assets.InsectsWarGame.APlayer.Encrypt(GameInfo.localPlayer.Diamond-1,Assets.InsectsWarGame.APlayer.DIAMOND_ID);    //写钻石的数据	
 		GameInfo.localPlayer.Diamond--;
 		SetInitialInfo();
 	}
@@ -381,17 +381,17 @@ public class SkillStoreController:MonoBehaviour
 				{//如果是vip，购买打八折
 					// VIP1 pays 80% and VIP2 50%, truncated: price 7 costs 5 for VIP1 and 3 for
 					// VIP2.
-					Assets.InsectsWarGame.APlayer.Encrypt(GameInfo.localPlayer.Diamond-(int)(Price*0.8),2);    //写数据
+					Assets.InsectsWarGame.APlayer.Encrypt(GameInfo.localPlayer.Diamond-(int)(Price*0.8),Assets.InsectsWarGame.APlayer.DIAMOND_ID);    //写数据
 					GameInfo.localPlayer.Diamond=GameInfo.localPlayer.Diamond-(int)(Price*0.8);
 				}
 				else if(GameInfo.localPlayer.OOVIP2==true)
 				{
-					Assets.InsectsWarGame.APlayer.Encrypt(GameInfo.localPlayer.Diamond-(int)(Price*0.5),2);    //写数据
+					Assets.InsectsWarGame.APlayer.Encrypt(GameInfo.localPlayer.Diamond-(int)(Price*0.5),Assets.InsectsWarGame.APlayer.DIAMOND_ID);    //写数据
 					GameInfo.localPlayer.Diamond=GameInfo.localPlayer.Diamond-(int)(Price*0.5);	
 				}
 				else
 				{
-					Assets.InsectsWarGame.APlayer.Encrypt(GameInfo.localPlayer.Diamond-Price,2);    //写数据
+					Assets.InsectsWarGame.APlayer.Encrypt(GameInfo.localPlayer.Diamond-Price,Assets.InsectsWarGame.APlayer.DIAMOND_ID);    //写数据
 					GameInfo.localPlayer.Diamond=GameInfo.localPlayer.Diamond-Price;
 				}
 				SetInitialInfo();  		//读入初始信息
@@ -413,17 +413,17 @@ public class SkillStoreController:MonoBehaviour
 			UnityEngine.GameObject.Find("Culture").transform.Find("Skill_UI").transform.Find("Skill_Selection_Controller").GetComponent<SkillSelectionController>().AddSelection(cursk);			
 			if(GameInfo.localPlayer.OOVIP1==true)
 			{//如果是vip，购买打八折
-				Assets.InsectsWarGame.APlayer.Encrypt(GameInfo.localPlayer.Coin-(int)(Price*0.8),1);    //写数据
+				Assets.InsectsWarGame.APlayer.Encrypt(GameInfo.localPlayer.Coin-(int)(Price*0.8),Assets.InsectsWarGame.APlayer.COIN_ID);    //写数据
 				GameInfo.localPlayer.Coin=GameInfo.localPlayer.Coin-(int)(Price*0.8);
 			}
 			else if(GameInfo.localPlayer.OOVIP2==true)
 			{
-				Assets.InsectsWarGame.APlayer.Encrypt(GameInfo.localPlayer.Coin-(int)(Price*0.5),1);    //写数据
+				Assets.InsectsWarGame.APlayer.Encrypt(GameInfo.localPlayer.Coin-(int)(Price*0.5),Assets.InsectsWarGame.APlayer.COIN_ID);    //写数据
 				GameInfo.localPlayer.Coin=GameInfo.localPlayer.Coin-(int)(Price*0.5);	
 			}
 			else
 			{
-				Assets.InsectsWarGame.APlayer.Encrypt(GameInfo.localPlayer.Coin-Price,1);    //写数据
+				Assets.InsectsWarGame.APlayer.Encrypt(GameInfo.localPlayer.Coin-Price,Assets.InsectsWarGame.APlayer.COIN_ID);    //写数据
 				GameInfo.localPlayer.Coin=GameInfo.localPlayer.Coin-Price;
 			}
 			SetInitialInfo();  		//读入初始信息

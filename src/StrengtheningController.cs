@@ -462,7 +462,7 @@ public class StrengtheningController : MonoBehaviour
             {
                 case "Low":
                     //玩家金钱
-                    Assets.InsectsWarGame.APlayer.Encrypt(GameInfo.localPlayer.Coin - GetPrice(1), 1);
+                    Assets.InsectsWarGame.APlayer.Encrypt(GameInfo.localPlayer.Coin - GetPrice(1), Assets.InsectsWarGame.APlayer.COIN_ID);
                     GameInfo.localPlayer.Coin -= GetPrice(1);
                     
                     if (num <= 5)
@@ -479,7 +479,7 @@ public class StrengtheningController : MonoBehaviour
                     break;
                 case "Mid":
                      //玩家金钱
-                 Assets.InsectsWarGame.APlayer.Encrypt(GameInfo.localPlayer.Coin - GetPrice(2), 1);
+                 Assets.InsectsWarGame.APlayer.Encrypt(GameInfo.localPlayer.Coin - GetPrice(2), Assets.InsectsWarGame.APlayer.COIN_ID);
                  GameInfo.localPlayer.Coin -= GetPrice(2);
                  if (num <= 7)
                  {
@@ -495,7 +495,7 @@ public class StrengtheningController : MonoBehaviour
                     break;
                 case "High":
                     //玩家钻石
-                 Assets.InsectsWarGame.APlayer.Encrypt(GameInfo.localPlayer.Diamond - GetPrice(3), 2);
+                 Assets.InsectsWarGame.APlayer.Encrypt(GameInfo.localPlayer.Diamond - GetPrice(3), Assets.InsectsWarGame.APlayer.DIAMOND_ID);
                  GameInfo.localPlayer.Diamond -= GetPrice(3);
                  if (num <= 9)
                  {

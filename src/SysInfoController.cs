@@ -63,7 +63,7 @@ public class SysInfoController : MonoBehaviour {
                             print("Coin:" + nt0.Result);
                             // Encrypt receives the same new total that Coin is set to on the next
                             // line, so keep the two sums together.
-                            APlayer.Encrypt(GameInfo.localPlayer.Coin + Convert.ToInt32(nt0.Result),1);  
+                            APlayer.Encrypt(GameInfo.localPlayer.Coin + Convert.ToInt32(nt0.Result),APlayer.COIN_ID);  
                             GameInfo.localPlayer.Coin += Convert.ToInt32(nt0.Result);
 
                             
@@ -95,7 +95,7 @@ public class SysInfoController : MonoBehaviour {
                     {
                         case "0":
                             type_A = "金币";
-                            APlayer.Encrypt(GameInfo.localPlayer.Coin + Convert.ToInt32(nt2.Result),1);  
+                            APlayer.Encrypt(GameInfo.localPlayer.Coin + Convert.ToInt32(nt2.Result),APlayer.COIN_ID);  
                             GameInfo.localPlayer.Coin += Convert.ToInt32(nt2.Result);
                             break;
                         case "1":
@@ -105,7 +105,7 @@ public class SysInfoController : MonoBehaviour {
                         case "2":
                             type_A = "体力";
                             GameInfo.localPlayer.Power = GameInfo.localPlayer.Power;
-                            APlayer.Encrypt(GameInfo.localPlayer.Power + Convert.ToInt32(nt2.Result),0);  
+                            APlayer.Encrypt(GameInfo.localPlayer.Power + Convert.ToInt32(nt2.Result),APlayer.POWER_ID);  
                             GameInfo.localPlayer.Power += Convert.ToInt32(nt2.Result);
                             break;
                     }

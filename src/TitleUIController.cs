@@ -500,7 +500,7 @@ public class TitleUIController : MonoBehaviour {
         GameInfo.localPlayer.Power = GameInfo.localPlayer.Power;
         // Passes the stamina value after the cost, for example 12 - 5 = 7, before the field itself
         // is lowered by 5 below.
-        Assets.InsectsWarGame.APlayer.Encrypt(GameInfo.localPlayer.Power - 5,0);
+        Assets.InsectsWarGame.APlayer.Encrypt(GameInfo.localPlayer.Power - 5,Assets.InsectsWarGame.APlayer.POWER_ID);
         GameInfo.localPlayer.Power -= 5;
         FlashGroup.GetComponent<TittleFlashGroup>().StartState();
         // The 0.8 second delay lets the flash effect play before the battle scene loads.

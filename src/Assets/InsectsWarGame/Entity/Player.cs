@@ -394,13 +394,13 @@ namespace Assets.InsectsWarGame.Entity
             ap.Password = Password;
             ap.UniqueNumber = UniqueNumber;
 
-            APlayer.Encrypt(Coin, 1);
+            APlayer.Encrypt(Coin, APlayer.COIN_ID);
             ap.Coin = Coin;
 
-            APlayer.Encrypt(Diamond, 2);
+            APlayer.Encrypt(Diamond, APlayer.DIAMOND_ID);
             ap.Diamond = Diamond;
 
-            APlayer.Encrypt(Power, 0);
+            APlayer.Encrypt(Power, APlayer.POWER_ID);
             ap.Power = Power;
 
             ap.Ip = Ip;
