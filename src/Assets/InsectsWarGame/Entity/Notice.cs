@@ -217,7 +217,7 @@ namespace Assets.InsectsWarGame.Entity
                             if (www.text.Equals("Succeed"))
                             {
                                 //是消息记录写入
-                                if (CurrentUpdateNotice.Type == 3)
+                                if (CurrentUpdateNotice.Type == (int)NoticeType.Whisper)
                                 {
                                     if (MailUIController.Sended)
                                     {
@@ -234,7 +234,7 @@ namespace Assets.InsectsWarGame.Entity
                             else
                             {
                                 //是消息记录写入
-                                if (CurrentUpdateNotice.Type == 3)
+                                if (CurrentUpdateNotice.Type == (int)NoticeType.Whisper)
                                 {
                                     if (MailUIController.Sended)
                                     {
@@ -329,7 +329,7 @@ namespace Assets.InsectsWarGame.Entity
                 PlayerID = targetPlayerID,
                 SendDate = DateTime.Now,
                 UpdateType = 0,
-                Type = 3
+                Type = (int)NoticeType.Whisper
             });
         }
 
