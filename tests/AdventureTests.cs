@@ -119,7 +119,7 @@ public class AdventureTests
 			Assert.Equal(1f, Scale(g, Trials + "/LackOfPowerDialog"));
 			Press(g, Trials, "CloseLackOfPowerDialog");
 			g.Value("GameInfo.localPlayer").Power = 10;
-			g.Call("APlayer.Encrypt", 10L, 0);
+			g.Call("APlayer.Encrypt", 10L, APlayer.POWER_ID);
 			Press(g, Stages + "10", "Challenge");
 			Press(g, Trials, "B_Yes");
 			Assert.True(LoadsTheFight(g));
@@ -467,7 +467,7 @@ public class AdventureTests
 			Assert.Equal(1f, Scale(g, Titles + "/LackOfPowerDialog"));
 			Press(g, Titles, "CloseLackOfPowerDialog");
 			g.Value("GameInfo.localPlayer").Power = 10;
-			g.Call("APlayer.Encrypt", 10L, 0);
+			g.Call("APlayer.Encrypt", 10L, APlayer.POWER_ID);
 			Press(g, Titles + "/Title6/TitleItem", "Challenge");
 			Assert.Equal(1f, Scale(g, Titles + "/PowerDialog"));
 			Press(g, Titles, "B_Yes");

@@ -272,7 +272,7 @@ public class BattleTests
 			Assert.Contains("SENDING.....", g.Run("show Camera/loading"));
 			Assert.True(g.RunUntil(() => (int)g.Value("GameInfo.localPlayer.Coin") == 500));
 			lock (w.Server.Store)
-				Assert.Contains(w.Server.Store.Notices, n => n.PlayerID == id && n.Type == 3
+				Assert.Contains(w.Server.Store.Notices, n => n.PlayerID == id && n.Type == gs::InsectsWar.Server.Store.NoticeWhisper
 					&& System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(n.Message)).EndsWith("再战一场"));
 			Assert.True(g.RunUntil(() => MapShown(g)));
 			// The send's return unlocks the map: a shake finds an opponent.

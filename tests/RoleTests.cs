@@ -270,12 +270,12 @@ public class RoleTests
 			// With no diamonds a refresh fails: its dialog goes again, and a refresh with diamonds still works.
 			g.Run("wait 2"); // the purchase's dialog closes first
 			Player(g).Diamond = 0;
-			g.Call("APlayer.Encrypt", 0L, 2);
+			g.Call("APlayer.Encrypt", 0L, Assets.InsectsWarGame.APlayer.DIAMOND_ID);
 			g.Run("press " + SkStore + "SkillStoreUIController ClickRefresh");
 			g.Run("wait 2");
 			Assert.Contains("StoreDialog (scale 0)", g.Run("show " + SkStore + "SkillStoreUIController"));
 			Player(g).Diamond = diamond;
-			g.Call("APlayer.Encrypt", (long)diamond, 2);
+			g.Call("APlayer.Encrypt", (long)diamond, Assets.InsectsWarGame.APlayer.DIAMOND_ID);
 			g.Run("press " + SkStore + "SkillStoreUIController ClickRefresh");
 			g.Run("wait 2");
 			Assert.Equal(diamond - 1, (int)Player(g).Diamond);
@@ -331,7 +331,7 @@ public class RoleTests
 
 			// Too little gold: the failure shows, nothing is bought or paid.
 			Player(g).Coin = 0;
-			g.Call("APlayer.Encrypt", 0L, 1);
+			g.Call("APlayer.Encrypt", 0L, Assets.InsectsWarGame.APlayer.COIN_ID);
 			g.Run("wait 2");
 			Buy(g, EqStore, "EquipmentStoreBox", "EquipmentStoreUIController", true);
 			g.Run("wait 0.6");
@@ -409,7 +409,7 @@ public class RoleTests
 		{
 			Game g = Role(w, "GoToCultureUI", "SetLowEquipmentInfo:MuJia");
 			Player(g).Coin = 100000;
-			g.Call("APlayer.Encrypt", 100000L, 1);
+			g.Call("APlayer.Encrypt", 100000L, Assets.InsectsWarGame.APlayer.COIN_ID);
 			Strengthen(g, 1);
 			bool won = Try(g, "Low");
 			Assert.Equal(100000 - 40, (int)Player(g).Coin);
@@ -443,7 +443,7 @@ public class RoleTests
 			Assert.Equal("NotBeStrengthened", Dialog(g));
 			Assert.Equal(coin, (int)Player(g).Coin);
 			Player(g).Coin = 10;
-			g.Call("APlayer.Encrypt", 10L, 1);
+			g.Call("APlayer.Encrypt", 10L, Assets.InsectsWarGame.APlayer.COIN_ID);
 			Strengthen(g, 1);
 			Try(g, "Low");
 			g.Run("wait 0.6");

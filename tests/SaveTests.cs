@@ -1,3 +1,4 @@
+extern alias gs;
 using System.Linq;
 using Xunit;
 
@@ -141,7 +142,7 @@ public class SaveTests
 			long b = world.Fighter().Id;
 			long a = world.Server.Store.CreatePlayer(100009, "127.0.0.1").Id;
 			for (int i = 0; i < 2; i++)
-				world.Server.Store.AddNotice(b, 3, System.Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes("玩家" + a + "发送消息：hi")), System.DateTime.Now);
+				world.Server.Store.AddNotice(b, gs::InsectsWar.Server.Store.NoticeWhisper, System.Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes("玩家" + a + "发送消息：hi")), System.DateTime.Now);
 			Game game = world.SignIn();
 			Assert.True(game.RunUntil(() => game.Value("MainUIController.notices.Count") == 2, 15));
 			game.Run("press Parent/MainUIController GoToSysInfo_UI");
