@@ -883,7 +883,6 @@ public class BossUIController : MonoBehaviour
             // When the time has run out, the screen is redrawn from SceneInfo.Monster once each
             // time it holds a different boss than the one shown.
             var Boss = SceneInfo.Monster;
-            var time = SceneInfo.ServerTime;
             if (Boss != Monster)
             {
                 SetBossInfo(Boss);
