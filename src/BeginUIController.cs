@@ -220,8 +220,6 @@ public class BeginUIController : MonoBehaviour {
             WarInsect curInsect = new WarInsect();
             curInsect = GameInfo.localPlayer.ActiveInsect;
             F_Level.Text = "等级：" + curInsect.Level.ToString();
-            // The Encrypt calls pass 3 for level and 4 for experience; what these do is not shown
-            // here.
             Assets.InsectsWarGame.APlayer.Encrypt(curInsect.Level, Assets.InsectsWarGame.APlayer.LEVEL_ID);
             if (Data.transform.Find("Parent").GetComponent<BeginRole>().insect.Type == WarInsectType.Alternatus)
             {
