@@ -96,6 +96,18 @@ public class AdventureTests
 		return g.Value("ControlEngine.Mode").ToString();
 	}
 
+	/// <summary>Challenge and B_Yes with too little power show the screen's lack-of-power dialog; it is closed and
+	/// the power put back to 10.</summary>
+	static void RefusedForPowerThenPowerBack(Game g, string item, string screen)
+	{
+		Press(g, item, "Challenge");
+		Press(g, screen, "B_Yes");
+		Assert.Equal(1f, Scale(g, screen + "/LackOfPowerDialog"));
+		Press(g, screen, "CloseLackOfPowerDialog");
+		g.Value("GameInfo.localPlayer").Power = 10;
+		g.Call("APlayer.Encrypt", 10L, APlayer.POWER_ID);
+	}
+
 	// ---- J24 trials ----
 
 	const string Trials = "TrialsUI/TrialsUIController";
@@ -114,12 +126,7 @@ public class AdventureTests
 			Press(g, "TrialsUI/Back/Button/Up_Btn_1", "SetNextFloor");
 			Assert.Equal(0f, Scale(g, Stages + "10/ConditionsBP1"));
 			// Too little power: the lack-of-power dialog; with the power back, the trial can be tried again.
-			Press(g, Stages + "10", "Challenge");
-			Press(g, Trials, "B_Yes");
-			Assert.Equal(1f, Scale(g, Trials + "/LackOfPowerDialog"));
-			Press(g, Trials, "CloseLackOfPowerDialog");
-			g.Value("GameInfo.localPlayer").Power = 10;
-			g.Call("APlayer.Encrypt", 10L, APlayer.POWER_ID);
+			RefusedForPowerThenPowerBack(g, Stages + "10", Trials);
 			Press(g, Stages + "10", "Challenge");
 			Press(g, Trials, "B_Yes");
 			Assert.True(LoadsTheFight(g));
@@ -462,12 +469,7 @@ public class AdventureTests
 			Return(g, 50);
 			Assert.Equal(1f, Scale(g, Titles + "/Title6/TitleItem/TitleBP_Challenge"));
 			// Too little power: the lack-of-power dialog; with the power back, the challenge can be tried again.
-			Press(g, Titles + "/Title6/TitleItem", "Challenge");
-			Press(g, Titles, "B_Yes");
-			Assert.Equal(1f, Scale(g, Titles + "/LackOfPowerDialog"));
-			Press(g, Titles, "CloseLackOfPowerDialog");
-			g.Value("GameInfo.localPlayer").Power = 10;
-			g.Call("APlayer.Encrypt", 10L, APlayer.POWER_ID);
+			RefusedForPowerThenPowerBack(g, Titles + "/Title6/TitleItem", Titles);
 			Press(g, Titles + "/Title6/TitleItem", "Challenge");
 			Assert.Equal(1f, Scale(g, Titles + "/PowerDialog"));
 			Press(g, Titles, "B_Yes");
