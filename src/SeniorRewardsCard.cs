@@ -345,15 +345,10 @@ public class SeniorRewardsCard : MonoBehaviour
 							if (isSkip)
 							{
 								isSkip=false;
-								// After a tap the excess carries over. For example, with 900
-								// needed and 1200 reached, 300 remains at the next level. The
-								// 1-to-1000 steps carry their excess over as well.
-								SeniorRewards.current_exp-=GameInfo.LevelExperienceDict[SeniorRewards.current_level];
 							}
-							else
-							{
-								SeniorRewards.current_exp-=GameInfo.LevelExperienceDict[SeniorRewards.current_level];
-							}
+							// The excess carries over, after a tap as after the 1-to-1000 steps. For
+							// example, with 900 needed and 1200 reached, 300 remains at the next level.
+							SeniorRewards.current_exp-=GameInfo.LevelExperienceDict[SeniorRewards.current_level];
 							
 							SeniorRewards.current_level++;
 							GameObject.Find("SeniorRewards(Clone)").GetComponent<SeniorRewards>().level = SeniorRewards.current_level;
