@@ -16,16 +16,20 @@ namespace Assets.OO.Script_OO.Culture
         {
         }
 
-        private static long lastEquipmentId;
+        private static long lastId;
 
-        private static long NewEquipmentId()
+        /// <summary>
+        /// An id from the time (yyMMddHHmmssfff), raised above the last one given, so that items and
+        /// skills made within one millisecond still differ.
+        /// </summary>
+        internal static long NewId()
         {
             long id = long.Parse(DateTime.Now.ToString("yyMMddHHmmssfff", System.Globalization.CultureInfo.InvariantCulture));
-            if (id <= lastEquipmentId)
+            if (id <= lastId)
             {
-                id = lastEquipmentId + 1;
+                id = lastId + 1;
             }
-            lastEquipmentId = id;
+            lastId = id;
             return id;
         }
 
@@ -111,7 +115,7 @@ namespace Assets.OO.Script_OO.Culture
                     // The id is the last two year digits followed by zero-padded month, day, hour,
                     // minute, second and millisecond, 15 digits in all, raised above the previous
                     // id when needed so that each id is distinct.
-                    long id = NewEquipmentId();
+                    long id = NewId();
                     equipmentInfo.Id = id;
                     equipmentInfo.Name = item.SearchForChildByTag("EN").Text;
                     equipmentInfo.Level = int.Parse(item.SearchForChildByTag("Level").Text);
@@ -228,7 +232,7 @@ namespace Assets.OO.Script_OO.Culture
             {
                 if (item.SearchForChildByTag("EN").Text == EquipmentName)
                 {
-                    long id = NewEquipmentId();
+                    long id = NewId();
                     equipmentInfo.Id = id;
                     equipmentInfo.Name = item.SearchForChildByTag("EN").Text;
                     equipmentInfo.Level = int.Parse(item.SearchForChildByTag("Level").Text);
@@ -323,7 +327,7 @@ namespace Assets.OO.Script_OO.Culture
             {
                 if (item.SearchForChildByTag("EN").Text == EquipmentName)
                 {
-                    long id = NewEquipmentId();
+                    long id = NewId();
                     equipmentInfo.Id = id;
                     equipmentInfo.Name = item.SearchForChildByTag("EN").Text;
                     equipmentInfo.Level = int.Parse(item.SearchForChildByTag("Level").Text);
@@ -437,7 +441,7 @@ namespace Assets.OO.Script_OO.Culture
                 // decides the result.
                 if (item.SearchForChildByTag("EN").Text == EquipmentName)
                 {
-                    long id = NewEquipmentId();
+                    long id = NewId();
                     equipmentInfo.Id = id;
                     equipmentInfo.Name = item.SearchForChildByTag("EN").Text;
                     // Level 4 matches the "Suit" case in GetEquipmentChineseInfo.

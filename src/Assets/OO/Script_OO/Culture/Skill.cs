@@ -72,8 +72,6 @@ namespace Assets.OO.Script_OO.Culture
 	{
 		public SkillTable(){}
 		
-		private static long _lastSkillId;
-		
 		//增加技能方法
 		public static void AddSkill(long id,string name,decimal price,int level,string tex,double shopsProbability/*出现概率*/)
 		{
@@ -110,13 +108,7 @@ namespace Assets.OO.Script_OO.Culture
 				if(se.SearchForChildByTag("EN").Text==SkillName)
 				{
 					//时间戳
-					string Id = DateTime.Now.ToString("yyMMddHHmmssfff", CultureInfo.InvariantCulture);
-					long id = long.Parse(Id, CultureInfo.InvariantCulture);
-					if(id <= _lastSkillId)
-					{
-						id = _lastSkillId + 1;
-					}
-					_lastSkillId = id;
+					long id = EquipmentTable.NewId();
 					
 					skillTable.Id = id;
 					skillTable.Name = se.SearchForChildByTag("EN").Text;
