@@ -375,6 +375,20 @@ public class AdventureTests
 	}
 
 	[Fact]
+	public void Arena_AFirstVisitInTheEveningSetsTheNextRefreshForTheNextEvening()
+	{
+		using (Game.World w = new Game.World())
+		{
+			Game g = SignIn(w, 40);
+			DateTime evening = DateTime.Today.AddHours(22);
+			Set(g, "SceneInfo", "ServerTime", evening);
+			Return(g, 40);
+			string key = "cp_update_time" + g.Value("GameInfo.UcID");
+			Assert.Equal(evening.Date.AddDays(1).AddHours(21), DateTime.FromBinary(long.Parse((string)g.Call("PlayerPrefs.GetString", key))));
+		}
+	}
+
+	[Fact]
 	public void EachScreenReturnsToTheMainMenuWithThePlayersFigures()
 	{
 		using (Game.World w = new Game.World())
