@@ -150,25 +150,24 @@ public class WarInsectControl : MonoBehaviour {
         }
 
         if (b) {
-            // These checks run in order and none of them stops the rest, so a later match
-            // overwrites an earlier one. A name that contains several of these keys ends up with
-            // the index of the last check it matches.
+            // The first key that the name contains decides, so "GuaiSheng" is not taken for
+            // "Sheng" nor "Xian" for "Xia".
             if (WarInsect.WarInsectEquipments[0].Name.Contains("Mo")) {
                 WarInsect.SuiteIndex = 5;
             }
-            if (WarInsect.WarInsectEquipments[0].Name.Contains("Jing")) {
+            else if (WarInsect.WarInsectEquipments[0].Name.Contains("Jing")) {
                 WarInsect.SuiteIndex = 4;
             }
-            if (WarInsect.WarInsectEquipments[0].Name.Contains("GuaiSheng")) {
+            else if (WarInsect.WarInsectEquipments[0].Name.Contains("GuaiSheng")) {
                 WarInsect.SuiteIndex = 3;
             }
-            if (WarInsect.WarInsectEquipments[0].Name.Contains("Xian")) {
+            else if (WarInsect.WarInsectEquipments[0].Name.Contains("Xian")) {
                 WarInsect.SuiteIndex = 0;
             }
-            if (WarInsect.WarInsectEquipments[0].Name.Contains("Xia")) {
+            else if (WarInsect.WarInsectEquipments[0].Name.Contains("Xia")) {
                 WarInsect.SuiteIndex = 1;
             }
-            if (WarInsect.WarInsectEquipments[0].Name.Contains("Sheng")) {
+            else if (WarInsect.WarInsectEquipments[0].Name.Contains("Sheng")) {
                 WarInsect.SuiteIndex = 2;
             }
         }
@@ -694,9 +693,10 @@ public class WarInsectControl : MonoBehaviour {
                 if (CE.RotaryTableEngine.RightRotaryTableResultData.ResultType == CardFlop.FlopResultType.Even) {
                     float[] q = new float[2];
                     q = TargetWarInsectControl.CE.ExtractPropData(GameInfo.localPlayer,WST.Defense, TargetWarInsectControl.CE.LeftProps, true);
-                    // Defence only reduces damage when the defender's side got an Even result. The
-                    // absorbed amount is truncated: Defense 50 with q[0] 0.3 absorbs 15, so a
-                    // 40-point hit becomes 25.
+                    // Defence only reduces damage when the attacker's side got an Even result: a
+                    // batter, whose damage ControlEngine works out without defence. The absorbed
+                    // amount is truncated: Defense 50 with q[0] 0.3 absorbs 15, so a 40-point hit
+                    // becomes 25.
                     int absorbedDamage = (int)(warInsect.Defense * q[0]);
                     CurrentDamage -= absorbedDamage;
                 }

@@ -171,6 +171,27 @@ public class BattleTests
 		}
 	}
 
+	[Theory]
+	[InlineData("GuaiSheng", "SED")]
+	[InlineData("Xian", "SEA")]
+	public void J17_AFighterInAFullSuitShowsThatSuitsEffect(string suit, string effect)
+	{
+		using (Game.World w = new Game.World())
+		{
+			Game g = SignIn(w);
+			dynamic insect = g.Value("GameInfo.localPlayer.ActiveInsect");
+			for (int k = 1; k <= 3; k++)
+				g.Call("EquipmentTable.CreateEquipment", g.Call("EquipmentTable.GetSuitEquipmentInfo", suit + k));
+			foreach (dynamic e in (IEnumerable)g.Value("GameInfo.localPlayer.Equipments"))
+				if (e.IsSuit == 1) insect.WarInsectEquipments.Add(e);
+			EnterBattle(g);
+			StartFight(g);
+			// The effect shows while the fighter waits to be hit.
+			Assert.True(g.RunUntil(() => Regex.IsMatch(g.Run("show"), @"(?m)^SE[A-F]\(Clone\)")));
+			Assert.Matches("(?m)^" + effect + @"\(Clone\)", g.Run("show"));
+		}
+	}
+
 	/// <summary>Another stored player: an active insect of the type and level, in the province.</summary>
 	static PlayerRecord Opponent(Game.World w, int type, int level, string province)
 	{
