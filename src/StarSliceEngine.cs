@@ -1037,9 +1037,11 @@ public class StarSliceEngine : MonoBehaviour
                                     go.GetComponent<StarControl>().SlicedBomb();
 
 
-                                    // Hitting a bomb ends the frenzy at once and starts the camera
-                                    // shake.
+                                    // Hitting a bomb ends the frenzy at once, puts the normal
+                                    // gravity back as the frenzy's end does, and starts the
+                                    // camera shake.
                                     _state = StarSliceEngineState.StarSliceCarnageStop;
+                                    Physics.gravity = new Vector3(0, -130, 0);
 
                                     isOver = true;
                                     shakeSwitch = true;
@@ -1157,6 +1159,7 @@ public class StarSliceEngine : MonoBehaviour
                                 isOver = true;
 
                                 _state = StarSliceEngineState.StarSliceCarnageStop;
+                                Physics.gravity = new Vector3(0, -130, 0);
 
                                 shakeSwitch = true;
                             }

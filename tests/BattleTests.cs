@@ -328,6 +328,8 @@ public class BattleTests
 			Assert.True(Fight.SliceUntil(g, () => coins() > 0, "Star00", true));
 			Assert.Equal(0, coins() % 9);
 			Assert.True(Fight.SliceUntil(g, () => g.Run("show").Contains("GameOverPanel"), "Bomb00", true));
+			// The frenzy's high gravity ends with the bomb, as it ends when the time is up.
+			Assert.Equal(-130f, (float)g.Value("Physics.gravity").y);
 			int won = coins();
 			Assert.True(g.RunUntil(() => g.Run("show Camera").Contains("F_Coin \"" + won + "\"")));
 			Touch(g, "Camera/MatchReward", "B_Yes");
