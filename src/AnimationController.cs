@@ -26,15 +26,10 @@ public class AnimationController : MonoBehaviour
         switch (state)
         {
             case 0:
-                // If starttime has not yet passed, the state still advances without playing Anim0,
-                // so Anim0 plays only when the first frame is already past starttime.
+                // Anim0 waits until starttime has passed.
                 if (timeline > starttime)
                 {
                     self.PlayAnim("Anim0");
-                    state++;
-                }
-                else
-                {
                     state++;
                 }
                 break;
