@@ -113,8 +113,6 @@ public class ClickHandle : MonoBehaviour
 
         //取得技能
         var name = _skns[kv.Next(0, _skns.Count)];
-
-        name = WST.Capture.ToString();
         // This name must match a prefab under SkillCards and one under SkillWords, and also a WST
         // member, since MoveWordsBack runs Enum.Parse on it.
         _targetName = name;
