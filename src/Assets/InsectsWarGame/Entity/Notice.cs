@@ -124,7 +124,7 @@ namespace Assets.InsectsWarGame.Entity
         static System.Collections.IEnumerator InnerUpdateNotice(ANotice notice)
         {
             www = new WWW(GameInfo.serverUrl + "NoticeHandler.ashx?mode=2" +
-                "&content=" + JsonMapper.ToJson(notice));
+                "&content=" + Uri.EscapeDataString(JsonMapper.ToJson(notice)));
             yield return www;
             Updated = true;
         }
