@@ -432,9 +432,9 @@ public class PrizeInfo : MonoBehaviour
         // Each name is prefixed with L, M or H so the tier survives the mixed pick below.
         low = ReturnEquipmentName("Low", level);   //等级要求不超过此虫等级+10的低级装备
 
-        // Integer division before widening: with 3 low items lowPro is 33, with more than 100 it
-        // is 0, and with none the division throws.
-        double lowPro = 100 / low.Count;     //当前能获取低级装备的概率
+        // Only the ratios of the three weights count after they are normalised; with no low item
+        // the weights are worked out as for one.
+        double lowPro = 100.0 / System.Math.Max(low.Count, 1);     //当前能获取低级装备的概率
 
         double allPro = 0;      //全部概率
 
@@ -445,8 +445,8 @@ public class PrizeInfo : MonoBehaviour
         #region  中级
         List<string> mid = new List<string>();   //获取中级装备                    
         mid = ReturnEquipmentName("Mid", level);   //等级要求不超过此虫等级+10的中级装备
-        // Mid weight is five times low and high ten times mid: with lowPro 33, mid is 165 and high
-        // 1650, so high equipment dominates when available.
+        // Mid weight is five times low and high ten times mid: 1 : 5 : 50 when all three tiers
+        // have items, so high equipment dominates when available.
         double midPri = 5 * lowPro;      //获取该虫获取中级装备的概率
         if (mid.Count > 0)
             allPro += midPri;
@@ -464,8 +464,9 @@ public class PrizeInfo : MonoBehaviour
         string resultName = string.Empty;
 
         //将各个区间概率归一化
-        lowPro = lowPro / allPro;
-        midPri = midPri / allPro;
+        // A tier with no item keeps no share, so no roll lands on an empty list.
+        lowPro = low.Count > 0 ? lowPro / allPro : 0;
+        midPri = mid.Count > 0 ? midPri / allPro : 0;
         highPri = highPri / allPro;
 
 
