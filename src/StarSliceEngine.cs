@@ -771,6 +771,8 @@ public class StarSliceEngine : MonoBehaviour
                         _rotary_table_engine.LeftRotaryTableResultData.BatterAndBurstValue = result.Count;
                         switch (result.Type)
                         {
+                            // A run of circle stars alone has no colour and counts as an attack.
+                            case StarType.CircleStar:
                             case StarType.BlueStar:
                                 _rotary_table_engine.LeftRotaryTableResultData.ResultType = CardFlop.FlopResultType.Attack;
                                 _rotary_table_engine.LeftRotaryTableResultData.WST = WST.Attack;
@@ -1367,6 +1369,9 @@ public class StarSliceEngine : MonoBehaviour
                 sliceResultTipObjects.RemoveAt(i);
             }
         }
+
+        // The skill follows the newest tip: a run that shows none leaves none from an earlier run.
+        _target_wst = WST.None;
 
         //紫星才有可能产生特殊技能
         if (sliceCount > 3 && sliceStarType == StarType.PurpleStar)

@@ -670,6 +670,8 @@ public class BattleTests
 			Assert.Equal("Attack Attack 3", decide("BlueStar BlueStar BlueStar"));
 			Assert.Equal("Burst Crit 1", decide("BlueStar BlueStar CircleStar RedStar"));
 			Assert.Equal("Even Batter 5", decide("RedStar GreenStar CircleStar GreenStar GreenStar GreenStar"));
+			// Circle stars alone (the lucky ability) make an attack, not the last round's result again.
+			Assert.Equal("Attack Attack 1", decide("CircleStar"));
 			// Four purple: a skill only when the fighter has one to give.
 			Assert.Equal("Attack Attack 4", decide("PurpleStar PurpleStar PurpleStar PurpleStar"));
 			// An upgraded fighter with three skills has four to draw from: one always comes (possession, or the
@@ -684,6 +686,8 @@ public class BattleTests
 			}
 			for (int i = 0; i < 6; i++)
 				Assert.Contains(decide("PurpleStar PurpleStar PurpleStar PurpleStar"), new[] { "Skill DemonicPossession 4", "Attack Attack 4 special" });
+			// The last run decides: a short purple run after the skill's run gives no skill.
+			Assert.Equal("Attack Attack 1", decide("PurpleStar PurpleStar PurpleStar PurpleStar BlueStar PurpleStar"));
 		}
 	}
 
