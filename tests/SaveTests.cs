@@ -117,6 +117,23 @@ public class SaveTests
 	}
 
 	[Fact]
+	public void J35_AnInboxPollThatFailedIsAskedAgain_TheNewNoticeArrives()
+	{
+		using (Game.World world = new Game.World())
+		{
+			Game game = world.SignIn();
+			long id = (long)game.Value("GameInfo.localPlayer.Id");
+			int port = world.Server.Port;
+			world.Server.Stop();
+			game.Run("wait 12");
+			world.Server = new gs::InsectsWar.Server.GameServer(port);
+			world.Server.Start();
+			world.Server.Store.AddNotice(id, gs::InsectsWar.Server.Store.NoticeWhisper, "aGk=", System.DateTime.Now);
+			Assert.True(game.RunUntil(() => game.Value("GameInfo.localPlayer.Notices.Count") > 0, 30));
+		}
+	}
+
+	[Fact]
 	public void J35_AMailSentJustBeforeQuitReachesItsTargetOnce_TheNextStartDoesNotSendItAgain()
 	{
 		using (Game.World world = new Game.World())

@@ -297,6 +297,12 @@ namespace Assets.InsectsWarGame.Entity
 	                        _notices.RemoveAt(i);
 	                    }
 					}
+					else
+					{
+						// A failed poll is released as GetNotices releases a good one, so the next poll asks again.
+						DBCenterHandler.Home.JwwwRequests["request_player_notices"].Request.Dispose();
+						DBCenterHandler.Home.JwwwRequests.Remove("request_player_notices");
+					}
                     DState = DownNoticesState.TimeWaitToDownload;
                     break;
             }
