@@ -81,6 +81,9 @@ public class PersonalSettingsUIController : MonoBehaviour {
 		F_BriefIntroduction.Text = GameInfo.localPlayer.Summary;
 		
 		F_Name.Text = GameInfo.localPlayer.Name;
+		// Text typed on an earlier visit that was left with Return is not carried into this one.
+		sName = sText = string.Empty;
+		ButtonNameDown = ButtonBIDown = false;
 		SexID = GameInfo.localPlayer.Sex;
 		AvatarId = GameInfo.localPlayer.UserAvatarID;
 		

@@ -186,6 +186,14 @@ public class MainMenuTests
 			g.Run("type 大螳螂");
 			g.Run("press " + Settings + " Determine");
 			Assert.Equal(new[] { 0, 3 }, new[] { (int)g.Value("GameInfo.localPlayer.Sex"), (int)g.Value("GameInfo.localPlayer.UserAvatarID") });
+			// A name typed and then left with Return is not applied by a later save.
+			g.Run("press " + Menu + " GoToPersonalSettings");
+			g.Run("press " + Settings + " ClickButtonName");
+			g.Run("type 错名");
+			g.Run("press " + Menu + "/ReturnController PersonalSettingsReturn");
+			g.Run("press " + Menu + " GoToPersonalSettings");
+			g.Run("press " + Settings + " Determine");
+			Assert.Equal("大螳螂", (string)g.Value("GameInfo.localPlayer.Name"));
 		}
 	}
 
