@@ -483,9 +483,9 @@ public class ControlEngine : MonoBehaviour {
 		isSaveLvUp = true;
 		// Carries over the surplus per level. For example, Experience 90 + 50 = 140 at a threshold
 		// of 100 gives Level+1 with 40 left, and the loop repeats while 40 still meets the next
-		// level's threshold. LevelExperienceDict must contain every level reached, or the lookup
-		// throws.
-		while(GameInfo.localPlayer.ActiveInsect.Experience >=GameInfo.LevelExperienceDict[GameInfo.localPlayer.ActiveInsect.Level]) {
+		// level's threshold. LevelExperienceDict holds levels 1 to 100, so the carry stops at 100
+		// and any more experience is kept there.
+		while(GameInfo.localPlayer.ActiveInsect.Level < 100 && GameInfo.localPlayer.ActiveInsect.Experience >=GameInfo.LevelExperienceDict[GameInfo.localPlayer.ActiveInsect.Level]) {
 			APlayer.Encrypt(GameInfo.localPlayer.ActiveInsect.Experience - GameInfo.LevelExperienceDict[GameInfo.localPlayer.ActiveInsect.Level], APlayer.EXP_ID);
 			GameInfo.localPlayer.ActiveInsect.Experience = GameInfo.localPlayer.ActiveInsect.Experience - GameInfo.LevelExperienceDict[GameInfo.localPlayer.ActiveInsect.Level];
 			APlayer.Encrypt(GameInfo.localPlayer.ActiveInsect.Level + 1, APlayer.LEVEL_ID);

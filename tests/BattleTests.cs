@@ -727,6 +727,13 @@ public class BattleTests
 				Assert.DoesNotContain(w.Server.Store.WorldNews, n => n.Information.Contains("升到了11级") || n.Information.Contains("升到了21级"));
 			}
 			Assert.Equal(1, (int)g.Value("GameInfo.localPlayer.PlayerAchievement.LevelReached"));
+
+			// Level 100 is the last: experience past its threshold is kept, with no level 101.
+			insect.Level = 99;
+			insect.Experience = 0;
+			g.Call("ControlEngine.SetPlayerWarInsectLevel", (long)need[99] + (long)need[100] + 3);
+			Assert.Equal(100, (int)insect.Level);
+			Assert.Equal((long)need[100] + 3, (long)insect.Experience);
 		}
 	}
 }
