@@ -217,7 +217,7 @@ namespace Assets.InsectsWarGame.Entity
                             if (www.text.Equals("Succeed"))
                             {
                                 //是消息记录写入
-                                if (CurrentUpdateNotice.Type == (int)NoticeType.Whisper)
+                                if (CurrentUpdateNotice.Type == (int)NoticeType.Whisper && CurrentUpdateNotice.UpdateType == 0)
                                 {
                                     if (MailUIController.Sended)
                                     {
@@ -234,7 +234,7 @@ namespace Assets.InsectsWarGame.Entity
                             else
                             {
                                 //是消息记录写入
-                                if (CurrentUpdateNotice.Type == (int)NoticeType.Whisper)
+                                if (CurrentUpdateNotice.Type == (int)NoticeType.Whisper && CurrentUpdateNotice.UpdateType == 0)
                                 {
                                     if (MailUIController.Sended)
                                     {
