@@ -202,6 +202,8 @@ public class ControlEngine : MonoBehaviour {
 
 	float time = 0;
 	bool isOver = false;
+	// The side that cast the super crit that SupperCritHandle carries out two seconds later.
+	bool _supperCritByLeft = false;
 	
 	public static bool isStart = false;
 	public static bool isEnd = false;
@@ -1724,7 +1726,7 @@ public class ControlEngine : MonoBehaviour {
 	/// </summary>
 	/// 
 	void SupperCritHandle() {
-		if(_rotaryTableEngine.LeftRotaryTableResultData.WST == WST.SupperCrit) {
+		if(_supperCritByLeft) {
 			int _1 = _targetPlayer.ActiveInsect.Hp;
 			//需要根据等级 使小强剩余血量=20% 
 			if(GameInfo.localPlayer.ActiveInsect.Level == _targetPlayer.ActiveInsect.Level) {
@@ -1823,6 +1825,7 @@ public class ControlEngine : MonoBehaviour {
 						iTween.FadeUpdate(_mask, 1, 0);
 						left.WarInsectSkillEngine.ShowSkillEffects(WST.SupperCrit);
 						_rds[_hitCount].LeftAction = WarInsect.WarInsectAction.Nirvana;
+						_supperCritByLeft = true;
 						Invoke("SupperCritHandle", 2.0f);
 					}
 					
@@ -2142,6 +2145,7 @@ public class ControlEngine : MonoBehaviour {
 							iTween.FadeUpdate(_mask, 1, 0);
 							right.WarInsectSkillEngine.ShowSkillEffects(WST.SupperCrit);
 							_rds[_hitCount].RightAction = WarInsect.WarInsectAction.Nirvana;
+							_supperCritByLeft = false;
 							Invoke("SupperCritHandle", 2.0f);
 						}
 						

@@ -556,6 +556,15 @@ public class BattleTests
 				Assert.True(right.WarInsectSkillEngine.StatusWarSkills.Contains(skill(name)));
 			}
 
+			// The opponent's super crit leaves the player a fifth of his MaxHp (equal levels), also when the
+			// player's own last spin was a super crit.
+			ce.RotaryTableEngine.LeftRotaryTableResultData.WST = skill("SupperCrit");
+			right.WarInsectSkillEngine.WskStack.Push(skill("SupperCrit"));
+			hit("right", "Attack", 1, 200);
+			g.Run("wait 2.5");
+			Assert.Equal(200, (int)it.Hp);
+			Assert.InRange((int)me.Hp, 0, 20);
+
 			// An attack prop adds 40% at four hits or more, and is then used up; below four it waits.
 			Type props = T(g, "Assets.InsectsWarGame.Entity.Props");
 			for (int i = 0; i < 2; i++)
