@@ -385,9 +385,11 @@ namespace Alt.Security
 
         public void Read(byte[] buffer, int offset, int count)
         {
-            if (_aesmstream != null)
+            // Crypt's result: the cipher text after an encryption, the plain text after a decryption.
+            MemoryStream result = _aesstyle == EDStyle.Decrypt ? _noaesmstream : _aesmstream;
+            if (result != null)
             {
-                _aesmstream.Read(buffer, offset, count);
+                result.Read(buffer, offset, count);
             }
         }
         private MemoryStream _noaesmstream;
