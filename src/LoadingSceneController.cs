@@ -166,17 +166,14 @@ public class LoadingSceneController : MonoBehaviour
 				DateTime cp_update_time = new DateTime(server_dt.Year, server_dt.Month, server_dt.Day, 21, 0, 0);
 				TimeSpan ts = server_dt - cp_update_time;
 
-				// On the very first fetch no key exists: before 21:00 the time stays at 21:00
-				// today, and at or after 21:00 it moves on as below, as on a later fetch.
-				if(PlayerPrefs.HasKey("cp_update_time" + GameInfo.UcID) || ts.TotalSeconds >= 0) {
-					// Before 21:00 keeps today's 21:00, and anything at or after 21:00 moves to
-					// tomorrow's 21:00. E.g. 22:00 gives ts = 1 h, so the next refresh is 21:00
-					// the next day; 08:00 gives ts = -13 h, which keeps today's 21:00.
-					if(ts.TotalSeconds < 0) {
-						cp_update_time = new DateTime(server_dt.Year, server_dt.Month, server_dt.Day, 21, 0, 0);
-					} else {
-						cp_update_time = new DateTime(server_dt.Year, server_dt.Month, server_dt.Day, 21, 0, 0).AddDays(1);
-					}
+				// Before 21:00 keeps today's 21:00, and anything at or after 21:00 moves to
+				// tomorrow's 21:00, on the first fetch as on later ones. E.g. 22:00 gives ts = 1 h,
+				// so the next refresh is 21:00 the next day; 08:00 gives ts = -13 h, which keeps
+				// today's 21:00.
+				if(ts.TotalSeconds < 0) {
+					cp_update_time = new DateTime(server_dt.Year, server_dt.Month, server_dt.Day, 21, 0, 0);
+				} else {
+					cp_update_time = new DateTime(server_dt.Year, server_dt.Month, server_dt.Day, 21, 0, 0).AddDays(1);
 				}
 
 				PlayerPrefs.SetString("cp_update_time" + GameInfo.UcID, cp_update_time.ToBinary().ToString());
