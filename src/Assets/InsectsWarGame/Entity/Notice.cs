@@ -299,9 +299,8 @@ namespace Assets.InsectsWarGame.Entity
 					}
 					else
 					{
-						// A failed poll is released as GetNotices releases a good one, so the next poll asks again.
-						DBCenterHandler.Home.JwwwRequests["request_player_notices"].Request.Dispose();
-						DBCenterHandler.Home.JwwwRequests.Remove("request_player_notices");
+						// GetNotices releases a failed poll too (it reads nothing from it), so the next poll asks again.
+						DBCenterHandler.Home.GetNotices("request_player_notices");
 					}
                     DState = DownNoticesState.TimeWaitToDownload;
                     break;
